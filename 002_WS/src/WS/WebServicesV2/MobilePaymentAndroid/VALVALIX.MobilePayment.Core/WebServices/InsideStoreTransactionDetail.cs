@@ -1,0 +1,14 @@
+using BririDex.Shared.Core.WebServices;
+
+
+namespace VALVALIX.MobilePayment.Core.WebServices
+{
+    //--------------------------------------------------------------------------------------------------------------------------------
+    public class InsideStoreTransactionDetail : TransactionDetail
+    {
+        //--------------------------------------------------------------------------------------------------------------------------------
+        public InsideStoreTransactionDetail()
+        {
+        }
+    }
+}
