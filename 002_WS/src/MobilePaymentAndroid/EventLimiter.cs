@@ -25,6 +25,11 @@ namespace BririDex.Shared.Core.UI.EventLimiter
 			Logger.Trace("[EventLimiter:EventLimiter]");
 		}
 
+		public bool EventTooSoon(object oTarget)
+		{
+			return IsEventTooSoon(oTarget);
+		}
+
 		public bool IsEventTooSoon(object oTarget)
 		{
 			bool bTooSoon = false;

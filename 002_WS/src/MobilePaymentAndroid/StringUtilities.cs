@@ -5,16 +5,16 @@ using System;
 
 namespace BririDex.Shared.Core.Utilities
 {
-	public class StringUtilities
+	public static class StringUtilities
 	{
         // Handles strings...
         // Surprisingly useful for some of these to be static methods
-        public static string ForceString(object oObject)
+        public static string ForceString(this object oObject)
         {
             return ForceString(oObject, "");
         }
 
-        public static string ForceString(object oObject, string sNullValue)
+        public static string ForceString(this object oObject, string sNullValue)
         {
             return (oObject != null) ? oObject.ToString() : sNullValue;
         }
@@ -26,7 +26,7 @@ namespace BririDex.Shared.Core.Utilities
 			return GetPropertiesAsJson(o);
 		}
 
-		protected static string GetPropertiesAsJson(object o)
+		private static string GetPropertiesAsJson(object o)
 		{
 			string sJson = null;
 

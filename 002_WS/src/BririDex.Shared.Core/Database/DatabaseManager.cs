@@ -61,7 +61,7 @@ namespace BririDex.Shared.Core.Database
         public bool Close()
         {
             Logger.Trace("[DatabaseManager:Close]");
-            SQLiteConnectionPool.Shared.Reset();
+            SQLiteAsyncConnection.ResetPool();
             Connection = null;
             return true;
         }

@@ -1,3 +1,4 @@
+using BririDex.Shared.Core.Models;
 using System;
 
 namespace VALVALIX.MobilePayment.Core.Models {

@@ -1,3 +1,4 @@
+using BririDex.Shared.Core.Models;
 using System;
 using System.Threading.Tasks;
 using Stateless;

@@ -67,7 +67,7 @@ namespace BririDex.Shared.Core.Database
                     CreateTablesResult oTableResult = await this.CreateTables(oConn);
                     if (oTableResult != null)
                     {
-                        foreach (KeyValuePair<Type, int> oPair in oTableResult.Results)
+                        foreach (KeyValuePair<Type, CreateTableResult> oPair in oTableResult.Results)
                         {
                             Logger.Trace("[BaseDataModel:Initialize] Result oPair.Key=" + oPair.Key);
                             Logger.Trace("[BaseDataModel:Initialize] Result oPair.Value=" + oPair.Value);
@@ -326,6 +326,11 @@ namespace BririDex.Shared.Core.Database
             return await this.QueryFirst<T, U>(oFilterExpressionList, oSortExpressionList, oSortAscendingList, oConn);
         }
 
+        public async Task<T> QueryFirst<T, U>(List<Expression<Func<T, bool>>> oFilterExpressionList, List<Expression<Func<T, U>>> oSortExpressionList, List<bool> oSortAscendingList) where T : new()
+        {
+            return await this.QueryFirst<T, U>(oFilterExpressionList, oSortExpressionList, oSortAscendingList, null);
+        }
+
         public async Task<T> QueryFirst<T, U>(List<Expression<Func<T, bool>>> oFilterExpressionList, List<Expression<Func<T, U>>> oSortExpressionList, List<bool> oSortAscendingList, SQLiteAsyncConnection oConn) where T : new()
         {
             T oResult = default(T);
@@ -357,6 +362,11 @@ namespace BririDex.Shared.Core.Database
             oFilterExpressionList.Add(oFilterExpression);
 
             return await this.QueryCountCore<T>(oFilterExpressionList);
+        }
+
+        public async Task<int> QueryCount<T>() where T : BaseTable, new()
+        {
+            return await this.QueryCountCore<T>(null);
         }
 
         public async Task<int> QueryCount<T>(List<Expression<Func<T, bool>>> oFilterExpressionList) where T : BaseTable, new()

@@ -1,6 +1,7 @@
 using VALVALIX.MobilePayment.Core.WebServices;
 using BririDex.Shared.Core.Diagnostics;
 using VALVALIX.MobilePayment.Core.Utilities;
+using BririDex.Shared.Core.Models;
 using System;
 
 namespace VALVALIX.MobilePayment.Core.Models.Login
