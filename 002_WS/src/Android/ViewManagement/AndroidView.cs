@@ -2,6 +2,7 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 using VALVALIX.MobilePayment.Core.UI.ViewManagement;
+using BririDex.Shared.Core.UI.ViewCoordination;
 
 namespace VALVALIX.MobilePayment.Android.UI.ViewManagement
 {
@@ -51,6 +52,14 @@ namespace VALVALIX.MobilePayment.Android.UI.ViewManagement
                 bReturn = true;
             }
             return bReturn;
+        }
+
+        /// <summary>
+        /// True when the other platform view wraps the same Android View
+        /// </summary>
+        public bool SamePlatformView(IPlatformView oView)
+        {
+            return (oView is AndroidView) && (this.View == ((AndroidView)oView).View);
         }
     }
 }

@@ -20,6 +20,8 @@ using System.Text;
 using BririDex.Shared.Core.Diagnostics;
 using VALVALIX.MobilePayment.Core.Models;
 using VALVALIX.MobilePayment.Core.Authorize;
+using BririDex.Shared.Core.UI.ViewCoordination;
+using BririDex.Shared.Core.UI.EventLimiter;
 
 namespace VALVALIX.MobilePayment.Android.UI
 {

@@ -19,6 +19,7 @@ using VALVALIX.MobilePayment.Core.WebServices.Types;
 using ZXing;
 using ZXing.Common;
 using ZXing.Mobile;
+using BririDex.Shared.Core.UI.ViewCoordination;
 
 namespace VALVALIX.MobilePayment.Android.UI
 {

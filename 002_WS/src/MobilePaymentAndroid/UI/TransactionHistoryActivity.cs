@@ -17,6 +17,7 @@ using VALVALIX.MobilePayment.Core.UI.ViewManagement;
 using VALVALIX.MobilePayment.Core.Utilities;
 using VALVALIX.MobilePayment.Core.WebServices;
 using VALVALIX.MobilePayment.Core.WebServices.Types;
+using BririDex.Shared.Core.UI.ViewCoordination;
 
 namespace VALVALIX.MobilePayment.Android.UI
 {

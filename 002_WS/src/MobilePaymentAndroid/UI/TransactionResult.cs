@@ -17,6 +17,7 @@ using VALVALIX.MobilePayment.Core.WebServices.Types;
 using BririDex.Shared.Core.Diagnostics;
 
 using ViewGroup = VALVALIX.MobilePayment.Core.UI.ViewManagement.ViewGroup;
+using BririDex.Shared.Core.UI.ViewCoordination;
 
 namespace VALVALIX.MobilePayment.Android.UI
 {

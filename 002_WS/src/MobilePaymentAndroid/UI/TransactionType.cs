@@ -36,6 +36,7 @@ using System.Linq;
 using ZXing.QrCode.Internal;
 using ZXingActivity = Com.Google.Zxing.Client.Android.CaptureActivity;
 using ViewGroup = VALVALIX.MobilePayment.Core.UI.ViewManagement.ViewGroup;
+using BririDex.Shared.Core.UI.ViewCoordination;
 
 namespace VALVALIX.MobilePayment.Android.UI
 {

@@ -28,6 +28,7 @@ using VALVALIX.MobilePayment.Core.Models;
 using VALVALIX.MobilePayment.Core.Utilities;
 
 using VALVALIX.MobilePayment.Core.WebServices;
+using BririDex.Shared.Core.UI.ViewCoordination;
 
 namespace VALVALIX.MobilePayment.Android.UI
 {

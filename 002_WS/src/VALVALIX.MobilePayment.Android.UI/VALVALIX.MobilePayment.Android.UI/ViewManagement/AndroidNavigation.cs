@@ -2,6 +2,7 @@ using Android.Views;
 using Android.Widget;
 using VALVALIX.MobilePayment.Core.UI.ViewManagement;
 using BririDex.Shared.Core.Diagnostics;
+using BririDex.Shared.Core.UI.ViewCoordination;
 
 namespace VALVALIX.MobilePayment.Android.UI.ViewManagement
 {

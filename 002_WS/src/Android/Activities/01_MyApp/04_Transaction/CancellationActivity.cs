@@ -16,6 +16,7 @@ using VALVALIX.MobilePayment.Core.WebServices;
 using VALVALIX.MobilePayment.Core.WebServices.CancelCardTransaction;
 using VALVALIX.MobilePayment.Core.Utilities;
 using VALVALIX.MobilePayment.Android.UI.ViewManagement;
+using BririDex.Shared.Core.UI.ViewCoordination;
 
 namespace VALVALIX.MobilePayment.Android.UI
 {
