@@ -26,5 +26,11 @@ namespace VALVALIX.MobilePayment.Core.Utilities
         {
             return BririDex.Shared.Core.Utilities.StringUtilities.GetProperties(t);
         }
+
+        // The OTA (ISO 8601) date and time that the host service takes
+        public static string ToOTADate(this DateTime oDateTime)
+        {
+            return oDateTime.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

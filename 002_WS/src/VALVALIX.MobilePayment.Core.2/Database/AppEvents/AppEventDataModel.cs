@@ -24,7 +24,7 @@ namespace VALVALIX.MobilePayment.Core.Database.AppEvents
         protected override async Task<CreateTablesResult> CreateTables(SQLiteAsyncConnection oConn)
         {
             Logger.Trace("[AppEventDataModel:CreateTables]");
-            return await oConn.CreateTableAsync<AppEvent>();
+            return await oConn.CreateTablesAsync(CreateFlags.None, typeof(AppEvent));
         }
 
         protected override async Task<int> DropTables(SQLiteAsyncConnection oConn)
