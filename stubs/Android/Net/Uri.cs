@@ -1,0 +1,12 @@
+// Stand-in for Android.Net.Uri: a URI kept as its text.
+namespace Android.Net
+{
+    public class Uri : Java.Lang.Object
+    {
+        readonly string m_sUri;
+        Uri(string sUri) { m_sUri = sUri; }
+
+        public static Uri FromParts(string scheme, string ssp, string fragment) => new Uri(scheme + ":" + ssp + (fragment == null ? "" : "#" + fragment));
+        public override string ToString() => m_sUri;
+    }
+}
