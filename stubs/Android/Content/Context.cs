@@ -6,8 +6,6 @@ namespace Android.Content
 {
     public class Context : Java.Lang.Object
     {
-        public Context() { }
-
         public virtual string PackageName => Device.PackageName;
         public Permission CheckSelfPermission(string permission) => Device.CheckPermission(permission);
     }

@@ -22,11 +22,6 @@ namespace Pub.Zentemex.Easypermissions
 			get { return _members.ManagedPeerType; }
 		}
 
-		internal static IntPtr class_ref {
-			get {
-				return _members.JniPeerType.PeerReference.Handle;
-			}
-		}
 
 		internal PermissionRequest (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
@@ -48,11 +43,6 @@ namespace Pub.Zentemex.Easypermissions
 				get { return _members.ManagedPeerType; }
 			}
 
-			internal static IntPtr class_ref {
-				get {
-					return _members.JniPeerType.PeerReference.Handle;
-				}
-			}
 
 			internal Builder (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
@@ -63,22 +53,7 @@ namespace Pub.Zentemex.Easypermissions
 				if (Handle != IntPtr.Zero)
 					return;
 
-				const string __id = "(Landroid/app/Activity;I[Ljava/lang/String;)V";
-				IntPtr native_perms = JNIEnv.NewArray (perms);
-				try {
-					JniArgumentValue* __args = stackalloc JniArgumentValue [3];
-					__args [0] = new JniArgumentValue ((activity == null) ? IntPtr.Zero : ((global::Java.Lang.Object) activity).Handle);
-					__args [1] = new JniArgumentValue (requestCode);
-					__args [2] = new JniArgumentValue (native_perms);
-					var __r = _members.InstanceMethods.StartCreateInstance (__id, GetType (), __args);
-					SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
-					_members.InstanceMethods.FinishCreateInstance (__id, this, __args);
-				} finally {
-					if (perms != null) {
-						JNIEnv.CopyArray (native_perms, perms);
-						JNIEnv.DeleteLocalRef (native_perms);
-					}
-				}
+				CreateInstance ("(Landroid/app/Activity;I[Ljava/lang/String;)V", activity, requestCode, perms);
 			}
 
 			// Metadata.xml XPath constructor reference: path="/api/package[@name='pub.zentemex.easypermissions']/class[@name='PermissionRequest.Builder']/constructor[@name='PermissionRequest.Builder' and count(parameter)=3 and parameter[1][@type='android.support.v4.app.Fragment'] and parameter[2][@type='int'] and parameter[3][@type='java.lang.String...']]"
@@ -88,11 +63,15 @@ namespace Pub.Zentemex.Easypermissions
 				if (Handle != IntPtr.Zero)
 					return;
 
-				const string __id = "(Landroid/support/v4/app/Fragment;I[Ljava/lang/String;)V";
+				CreateInstance ("(Landroid/support/v4/app/Fragment;I[Ljava/lang/String;)V", fragment, requestCode, perms);
+			}
+
+			unsafe void CreateInstance (string __id, global::Java.Lang.Object host, int requestCode, string[] perms)
+			{
 				IntPtr native_perms = JNIEnv.NewArray (perms);
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue [3];
-					__args [0] = new JniArgumentValue ((fragment == null) ? IntPtr.Zero : ((global::Java.Lang.Object) fragment).Handle);
+					__args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : host.Handle);
 					__args [1] = new JniArgumentValue (requestCode);
 					__args [2] = new JniArgumentValue (native_perms);
 					var __r = _members.InstanceMethods.StartCreateInstance (__id, GetType (), __args);
