@@ -68,7 +68,7 @@ namespace MobilePayment.Tests.Core
             public string HardwareMake => "Acme";
             public string HardwareModel => "P1";
             public string HostSystem => "host";
-            public string GetIPAddress(string sDefault) => "10.0.0.2";
+            public string GetIPAddress(string sDefault) => "127.0.0.2";
         }
 
         [Fact]
@@ -82,7 +82,7 @@ namespace MobilePayment.Tests.Core
             var oGiven = new ApplicationInfo(new DeviceInfo { Name = "Other", Version = "1" });
 
             Assert.Equal("Android/9/Acme/P1", oSystem.Name + "/" + oSystem.Version + "/" + oSystem.HardwareMake + "/" + oSystem.HardwareModel);
-            Assert.Equal("10.0.0.2", oSystem.GetIPAddress("0.0.0.0"));
+            Assert.Equal("127.0.0.2", oSystem.GetIPAddress("0.0.0.0"));
             Assert.Equal("Mobile Payment 2.1.0 host", oApp.Name + " " + oApp.Version + " " + oApp.HostSystem);
             Assert.Equal("Other", oGiven.Name);
         }
