@@ -5,7 +5,7 @@ using Android.Runtime;
 
 namespace Android.App
 {
-    public class Activity : Context
+    public partial class Activity : Context
     {
         public void RequestPermissions(string[] permissions, int requestCode) => Device.RequestPermissions(permissions, requestCode, OnRequestPermissionsResult);
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }

@@ -49,7 +49,7 @@ namespace Android.App
         }
     }
 
-    public static class Device
+    public static partial class Device
     {
         enum Grant { Granted, Denied, DeniedForever }
 

@@ -4,7 +4,7 @@ using Android.Content.PM;
 
 namespace Android.Content
 {
-    public class Context : Java.Lang.Object
+    public partial class Context : Java.Lang.Object
     {
         public virtual string PackageName => Device.PackageName;
         public Permission CheckSelfPermission(string permission) => Device.CheckPermission(permission);

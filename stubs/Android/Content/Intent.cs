@@ -1,7 +1,7 @@
 // Stand-in for Android.Content.Intent: an action with its data and flags.
 namespace Android.Content
 {
-    public class Intent : Java.Lang.Object
+    public partial class Intent : Java.Lang.Object
     {
         public Intent(string action) { Action = action; }
         public Intent(string action, Android.Net.Uri uri) : this(action) { Data = uri; }

@@ -1,7 +1,7 @@
 // Stand-in for Android.Net.Uri: a URI kept as its text.
 namespace Android.Net
 {
-    public class Uri : Java.Lang.Object
+    public partial class Uri : Java.Lang.Object
     {
         readonly string m_sUri;
         Uri(string sUri) { m_sUri = sUri; }
