@@ -1,6 +1,7 @@
-// Stand-in for the Android device the app runs on: the installed app's manifest and run-time permission grants, the permission prompt and dialog a person answers, and the intents sent to other apps.
+// Stand-in for the Android device the app runs on: the installed app's manifest, data folder and run-time permission grants, the permission prompt and dialog a person answers, and the intents sent to other apps.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Android.Content;
@@ -39,6 +40,7 @@ namespace Android.App
         }
 
         public string Title { get; }
+        public bool Cancelable { get; internal set; } = true;
         public string Message { get; }
         public string ButtonText(DialogButtonType eButton) => m_oButtons[eButton].Item1;
 
@@ -71,11 +73,18 @@ namespace Android.App
         public static void Reset()
         {
             s_oApps.Clear(); s_oApp = null; PackageName = null; Prompt = null; Dialog = null; Intents.Clear();
+            ResetScreen();
         }
 
-        // Installs the app of an AndroidManifest.xml (its package and uses-permission lines) and runs it; an app installed again keeps its grants.
-        public static void Install(string sManifestPath)
+        // Installs the app of a folder in Xamarin's layout (Properties/AndroidManifest.xml, Resources/), or of a manifest: its package and
+        // uses-permission lines, its resources named by its Resource class, and its data in the data folder (a new temporary one if none is given).
+        // An app installed again keeps its grants.
+        public static void Install(string sAppPath, Type oResource = null, string sDataFolder = null)
         {
+            string sManifestPath = Directory.Exists(sAppPath) ? Path.Combine(sAppPath, "Properties", "AndroidManifest.xml") : sAppPath;
+            LoadResources(Directory.Exists(sAppPath) ? sAppPath : Path.GetDirectoryName(Path.GetDirectoryName(Path.GetFullPath(sAppPath))), oResource);
+            DataFolder = sDataFolder ?? Directory.CreateTempSubdirectory("android-data").FullName;
+            s_oPreferences.Clear();
             XElement oManifest = XDocument.Load(sManifestPath).Root;
             XNamespace oAndroid = "http://schemas.android.com/apk/res/android";
             PackageName = (string)oManifest.Attribute("package");
@@ -111,6 +120,11 @@ namespace Android.App
         }
 
         internal static void Show(DeviceDialog oDialog) { Dialog = oDialog; }
-        internal static void StartActivity(Intent oIntent) { Intents.Add(oIntent); }
+        // An intent that names an activity starts it once the UI thread is free; others are recorded.
+        internal static void StartActivity(Intent oIntent)
+        {
+            if (oIntent.Component != null) Post(() => Launch(oIntent));
+            else Intents.Add(oIntent);
+        }
     }
 }

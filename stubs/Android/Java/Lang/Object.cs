@@ -14,6 +14,9 @@ namespace Java.Lang
         public Object(IntPtr handle, JniHandleOwnership transfer) { if (handle != IntPtr.Zero) SetHandle(handle, transfer); }
 
         public IntPtr Handle { get; private set; }
+
+        // The device gives an app object it created through the binding constructor its Java object.
+        internal void BindHandle() { if (Handle == IntPtr.Zero) Handle = JNIEnv.HandleOf(this); }
         public virtual JniPeerMembers JniPeerMembers => null;
         protected virtual IntPtr ThresholdClass => IntPtr.Zero;
         protected virtual Type ThresholdType => GetType();

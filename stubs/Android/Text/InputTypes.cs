@@ -1,0 +1,42 @@
+// Stand-in for Android.Text.InputTypes and Android.Views.InputMethods.ImeAction: a text field's input type and keyboard action, as layouts name them.
+using System;
+
+namespace Android.Text
+{
+    [Flags]
+    public enum InputTypes
+    {
+        Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4, MaskClass = 0xf, MaskVariation = 0xff0,
+        TextVariationUri = 0x10, TextVariationEmailAddress = 0x20, TextVariationPersonName = 0x60, TextVariationPassword = 0x80,
+        TextVariationVisiblePassword = 0x90, TextVariationWebPassword = 0xe0, NumberVariationPassword = 0x10, NumberFlagDecimal = 0x2000
+    }
+
+    internal static class LayoutValues
+    {
+        // "textPassword|textEmailAddress" and the like, as aapt reads the inputType attribute.
+        internal static InputTypes ParseInputType(string sValue)
+        {
+            InputTypes eType = InputTypes.Null;
+            foreach (string sPart in sValue.Split('|'))
+                eType |= sPart.Trim() switch
+                {
+                    "text" => InputTypes.ClassText, "number" => InputTypes.ClassNumber, "phone" => InputTypes.ClassPhone, "datetime" => InputTypes.ClassDatetime,
+                    "textUri" => InputTypes.ClassText | InputTypes.TextVariationUri, "textEmailAddress" => InputTypes.ClassText | InputTypes.TextVariationEmailAddress,
+                    "textPersonName" => InputTypes.ClassText | InputTypes.TextVariationPersonName, "textPassword" => InputTypes.ClassText | InputTypes.TextVariationPassword,
+                    "textVisiblePassword" => InputTypes.ClassText | InputTypes.TextVariationVisiblePassword, "textWebPassword" => InputTypes.ClassText | InputTypes.TextVariationWebPassword,
+                    "numberPassword" => InputTypes.ClassNumber | InputTypes.NumberVariationPassword, "numberDecimal" => InputTypes.ClassNumber | InputTypes.NumberFlagDecimal,
+                    _ => InputTypes.Null
+                };
+            return eType;
+        }
+
+        // "actionGo" is ImeAction.Go.
+        internal static Views.InputMethods.ImeAction ParseImeOptions(string sValue) =>
+            Enum.TryParse(sValue.Split('|')[0].Replace("action", ""), true, out Views.InputMethods.ImeAction e) ? e : Views.InputMethods.ImeAction.Unspecified;
+    }
+}
+
+namespace Android.Views.InputMethods
+{
+    public enum ImeAction { Unspecified = 0, ImeNull = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6, Previous = 7 }
+}

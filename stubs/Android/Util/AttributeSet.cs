@@ -1,0 +1,14 @@
+// Stand-in for Android.Util.IAttributeSet: a layout element's attributes, handed to the views it builds.
+using System.Xml.Linq;
+
+namespace Android.Util
+{
+    public interface IAttributeSet : Runtime.IJavaObject { }
+
+    internal class XmlAttributeSet : Java.Lang.Object, IAttributeSet
+    {
+        internal XmlAttributeSet(XElement oElement) { Element = oElement; }
+
+        internal XElement Element { get; }
+    }
+}
