@@ -62,15 +62,15 @@ namespace Android.App
         // On the UI thread it runs at once, else it is queued there.
         public void RunOnUiThread(Action action) => Device.RunOnUiThread(action);
 
-        // The device moves the activity (and its fragments) one step at a time.
+        // The device moves the activity one step at a time; its fragments follow it up, and go down before it.
         internal void MoveTo(int iState)
         {
             while (LifeState != iState)
             {
                 int iFrom = LifeState;
                 if (iState > iFrom) { LifeState = iFrom + 1; if (iFrom == Initial) OnCreate(null); else if (iFrom == Created) OnStart(); else OnResume(); }
-                else { LifeState = iFrom == Created ? Destroyed : iFrom - 1; if (iFrom == Resumed) OnPause(); else if (iFrom == Started) OnStop(); else OnDestroy(); }
-                FollowState(LifeState);
+                else { FollowState(iFrom == Created ? Destroyed : iFrom - 1); LifeState = iFrom == Created ? Destroyed : iFrom - 1; if (iFrom == Resumed) OnPause(); else if (iFrom == Started) OnStop(); else OnDestroy(); }
+                if (iState > iFrom) FollowState(LifeState);
                 if (iState == Destroyed && LifeState == Destroyed) break;
             }
         }

@@ -59,7 +59,7 @@ namespace Android.Preferences
             {
                 Type oType = typeof(Preference).Assembly.GetType("Android.Preferences." + e.Name.LocalName) ?? typeof(Preference);
                 Preference p = (Preference)Activator.CreateInstance(oType, oContext);
-                p.Key = (string)e.Attribute(ns + "key");
+                p.Key = Text(e, "key");
                 p.Title = Text(e, "title");
                 p.Summary = Text(e, "summary");
                 p.DefaultValue = Text(e, "defaultValue");
