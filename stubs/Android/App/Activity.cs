@@ -26,6 +26,7 @@ namespace Android.App
         public MenuInflater MenuInflater => new MenuInflater(this);
         internal View ContentView => m_oContent;
         internal IMenu OptionsMenu;
+        internal readonly Binder WindowToken = new Binder();
 
         public void RequestPermissions(string[] permissions, int requestCode) => Device.RequestPermissions(permissions, requestCode, OnRequestPermissionsResult);
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }

@@ -32,13 +32,14 @@ namespace Android.App
         public static IReadOnlyList<Activity> Activities => s_oStack;
         public static Activity Current => s_oStack.LastOrDefault();
         public static List<string> Toasts { get; } = new List<string>();
+        public static bool KeyboardShown { get; internal set; }
 
         // The UI thread is idle once it has had no work for this long and no awaited work is pending.
         public static int QuietMilliseconds { get; set; } = 50;
 
         static void ResetScreen()
         {
-            s_oStack.Clear(); Toasts.Clear(); s_oPreferences.Clear(); Application.Context = null; s_iPending = 0;
+            s_oStack.Clear(); Toasts.Clear(); KeyboardShown = false; s_oPreferences.Clear(); Application.Context = null; s_iPending = 0;
             lock (s_oQueue) s_oQueue.Clear();
         }
 
@@ -166,7 +167,7 @@ namespace Android.App
         static T Shown<T>(int iId) where T : View => IsShown(View<T>(iId)) ? View<T>(iId) : throw new InvalidOperationException(ResourceName(iId) + " is not shown");
 
         public static void Tap(int iId) => Act(() => Shown<View>(iId).PerformClick());
-        public static void Type(int iId, string sText) => Act(() => Shown<TextView>(iId).Text = sText);
+        public static void Type(int iId, string sText) => Act(() => { Shown<TextView>(iId).Text = sText; KeyboardShown = true; });
         public static void ImeGo(int iId) => Act(() => Shown<TextView>(iId).OnEditorAction(ImeAction.Go));
 
         // A list row is clicked; a spinner item is selected.
@@ -253,6 +254,7 @@ namespace Android.App
             if (MenuItems.Count > 0) sb.AppendLine("Menu: " + string.Join(" | ", MenuItems));
             if (Dialog != null) sb.AppendLine($"Dialog: {Dialog.Title} - {Dialog.Message} [{Dialog.ButtonText(DialogButtonType.Positive)}] [{Dialog.ButtonText(DialogButtonType.Negative)}]");
             if (Prompt != null) sb.AppendLine("Permission prompt: " + Prompt.Permission);
+            if (KeyboardShown) sb.AppendLine("(keyboard shown)");
             if (Toasts.Count > 0) sb.AppendLine("Toast: " + Toasts.Last());
             foreach (Intent i in Intents) sb.AppendLine($"Intent: {i.Action} {i.Data}");
             return sb.ToString();

@@ -34,6 +34,7 @@ namespace Android.Content
         public Intent PutExtra(string name, string[] value) { Extras[name] = value; return this; }
         public Intent PutExtra(string name, int value) { Extras[name] = value; return this; }
         public Intent PutExtra(string name, bool value) { Extras[name] = value; return this; }
+        public Intent PutExtra(string name, Android.OS.IParcelable value) { Extras[name] = value; return this; }
 
         public string GetStringExtra(string name) => Extras.TryGetValue(name, out object o) ? o as string : null;
         public int GetIntExtra(string name, int defaultValue) => Extras.TryGetValue(name, out object o) && o is int i ? i : defaultValue;

@@ -1,10 +1,14 @@
-// Stand-in for Android.OS's Bundle, Looper and Handler: work posted to a handler of the main looper runs on the device's UI thread.
+// Stand-in for Android.OS's Bundle, Looper, Handler and IBinder: work posted to a handler of the main looper runs on the device's UI thread; a window's token is a Binder.
 using System;
 using Android.App;
 
 namespace Android.OS
 {
     public class Bundle : Java.Lang.Object { }
+
+    public interface IBinder : Runtime.IJavaObject { }
+
+    public class Binder : Java.Lang.Object, IBinder { }
 
     public class Looper : Java.Lang.Object
     {

@@ -23,6 +23,7 @@ namespace Android.Views
         public bool Enabled { get; set; } = true;
         public Drawable Background { get; set; }
         public ViewGroup Parent { get; internal set; }
+        public Android.OS.IBinder WindowToken => (Context as App.Activity)?.WindowToken;
         public int MeasuredWidth { get; private set; }
         public int MeasuredHeight { get; private set; }
 
