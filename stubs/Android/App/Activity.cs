@@ -99,6 +99,7 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public Views.SoftInput WindowSoftInputMode { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
+        public string Theme { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
