@@ -37,9 +37,10 @@ namespace Android.App
         // The UI thread is idle once it has had no work for this long and no awaited work is pending.
         public static int QuietMilliseconds { get; set; } = 50;
 
+        // Nothing runs and nothing is on the screen, as after the app's process ends.
         static void ResetScreen()
         {
-            s_oStack.Clear(); Toasts.Clear(); KeyboardShown = false; s_oPreferences.Clear(); Application.Context = null; s_iPending = 0;
+            Prompt = null; Dialog = null; s_oStack.Clear(); Toasts.Clear(); KeyboardShown = false; s_oPreferences.Clear(); Application.Context = null; s_iPending = 0;
             lock (s_oQueue) s_oQueue.Clear();
         }
 
@@ -54,6 +55,7 @@ namespace Android.App
         // Installs the app, creates its [Application] class, then launches its [Activity(MainLauncher = true)]; the app's classes share its Resource class's namespace.
         public static Activity Boot(string sAppPath, Type oResource, string sDataFolder = null)
         {
+            ResetScreen();
             Install(sAppPath, oResource, sDataFolder);
             Type[] aTypes = oResource.Assembly.GetTypes().Where(t => (t.Namespace + ".").StartsWith(oResource.Namespace + ".")).ToArray();
             Type oAppType = aTypes.FirstOrDefault(t => t.IsDefined(typeof(ApplicationAttribute), false));

@@ -72,7 +72,7 @@ namespace Android.App
         // A new device: no apps, nothing on the screen.
         public static void Reset()
         {
-            s_oApps.Clear(); s_oApp = null; PackageName = null; Prompt = null; Dialog = null; Intents.Clear();
+            s_oApps.Clear(); s_oApp = null; PackageName = null; Intents.Clear();
             ResetScreen();
         }
 
@@ -83,7 +83,7 @@ namespace Android.App
         {
             string sManifestPath = Directory.Exists(sAppPath) ? Path.Combine(sAppPath, "Properties", "AndroidManifest.xml") : sAppPath;
             LoadResources(Directory.Exists(sAppPath) ? sAppPath : Path.GetDirectoryName(Path.GetDirectoryName(Path.GetFullPath(sAppPath))), oResource);
-            DataFolder = sDataFolder ?? Directory.CreateTempSubdirectory("android-data").FullName;
+            DataFolder = sDataFolder ?? Path.Combine(Path.GetTempPath(), "android-data-" + Guid.NewGuid().ToString("N"));
             s_oPreferences.Clear();
             XElement oManifest = XDocument.Load(sManifestPath).Root;
             XNamespace oAndroid = "http://schemas.android.com/apk/res/android";

@@ -59,8 +59,8 @@ namespace Android.Widget
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public Drawable Drawable { get; private set; }
-        public Bitmap Bitmap { get; private set; }
-        public ScaleType Scale { get; private set; }
+        internal Bitmap Bitmap { get; private set; }
+        internal ScaleType Scale { get; private set; }
 
         public void SetImageDrawable(Drawable drawable) { Drawable = drawable; Bitmap = null; }
         public void SetImageResource(int resId) => SetImageDrawable(Context.Resources.GetDrawable(resId));
