@@ -1,8 +1,10 @@
-// Stand-in for Android.Util.IAttributeSet: a layout element's attributes, handed to the views it builds.
+// Stand-in for Android.Util.IAttributeSet, a layout element's attributes handed to the views it builds, and ComplexUnitType, the units of a size.
 using System.Xml.Linq;
 
 namespace Android.Util
 {
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+
     public interface IAttributeSet : Runtime.IJavaObject { }
 
     internal class XmlAttributeSet : Java.Lang.Object, IAttributeSet
