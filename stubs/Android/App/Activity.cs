@@ -66,13 +66,18 @@ namespace Android.App
         // The device moves the activity one step at a time; its fragments follow it up, and go down before it.
         internal void MoveTo(int iState)
         {
-            while (LifeState != iState)
+            while (LifeState < iState && LifeState != Destroyed)
+            {
+                int iFrom = LifeState++;
+                if (iFrom == Initial) OnCreate(null); else if (iFrom == Created) OnStart(); else OnResume();
+                FollowState(LifeState);
+            }
+            while (LifeState > iState && LifeState > Initial)
             {
                 int iFrom = LifeState;
-                if (iState > iFrom) { LifeState = iFrom + 1; if (iFrom == Initial) OnCreate(null); else if (iFrom == Created) OnStart(); else OnResume(); }
-                else { FollowState(iFrom == Created ? Destroyed : iFrom - 1); LifeState = iFrom == Created ? Destroyed : iFrom - 1; if (iFrom == Resumed) OnPause(); else if (iFrom == Started) OnStop(); else OnDestroy(); }
-                if (iState > iFrom) FollowState(LifeState);
-                if (iState == Destroyed && LifeState == Destroyed) break;
+                LifeState = iFrom == Created ? Destroyed : iFrom - 1;
+                FollowState(LifeState);
+                if (iFrom == Resumed) OnPause(); else if (iFrom == Started) OnStop(); else OnDestroy();
             }
         }
 
