@@ -136,7 +136,9 @@ namespace PaymentServer
         object CancelCardTransaction(JsonNode r)
         {
             Session oSession = SessionOf(S(r["Token"]), false);
-            Sale oSale = Sales.LastOrDefault(x => x.Session == oSession && x.Status == SaleStatus.InProgress)
+            string sStoreCode = S(r["Store"]?["StoreCode"]);
+            uint uPump = r["Store"]?["PumpID"]?.GetValue<uint>() ?? 0;
+            Sale oSale = Sales.LastOrDefault(x => x.Session == oSession && x.Status == SaleStatus.InProgress && x.Store.StoreCode == sStoreCode && x.PumpID == uPump)
                 ?? throw new ServiceError(1101, "No pump activation to cancel.");
             Sales.Remove(oSale);
             return new { DisplayMessage = "Pump " + oSale.PumpID + " at store #" + oSale.Store.StoreCode + " is cancelled." };

@@ -154,6 +154,15 @@ namespace MobilePayment.Tests.Binding
         }
 
         [Fact]
+        public void AfterPermissionGrantedOfABaseActivityRuns()
+        {
+            var oActivity = new DerivedHostActivity();
+            EasyPermissions.RequestPermissions(oActivity, "Camera scans codes", 1, Camera);
+            Device.AnswerPrompt(PromptAnswer.Allow);
+            Assert.Equal(new[] { "granted 1 " + Camera, "after 1" }, oActivity.Calls);
+        }
+
+        [Fact]
         public void AMemberWithNoReplacementThrows()
         {
             Assert.Throws<MissingMethodException>(() => new AppSettingsDialog.Builder(m_oActivity).Build().DescribeContents());
@@ -175,6 +184,8 @@ namespace MobilePayment.Tests.Binding
             public override void OnRequestPermissionsResult(int iRequestCode, string[] aPerms, Permission[] aResults) => EasyPermissions.OnRequestPermissionsResult(iRequestCode, aPerms, aResults.Select(r => (int)r).ToArray(), this);
             [AfterPermissionGranted(Value = 1)] void AfterCameraGranted() => Calls.Add("after 1");
         }
+
+        class DerivedHostActivity : HostActivity { }
 
         class HostFragment : Fragment, IRecordingHost
         {

@@ -81,6 +81,17 @@ namespace MobilePayment.Tests.Core
         }
 
         [Fact]
+        public async Task DestroyReportsWhetherItDroppedTheTable()
+        {
+            var oModel = new SaleDataModel();
+            await oModel.BulkInsert(Sales(("A", 1), ("A", 2)));
+            await oModel.Delete<Sale>(s => s.Store == "A");
+
+            Assert.True(await oModel.Destroy());
+            Assert.False(await oModel.Destroy());
+        }
+
+        [Fact]
         public async Task ConfigurationTableSetsUpdatesAndGetsTypedValues()
         {
             var oConfig = new BaseConfigurationDataModel();

@@ -60,10 +60,11 @@ namespace Java.Easypermissions
             }
         }
 
-        // The receiver's own methods annotated @AfterPermissionGranted with this request code.
+        // The receiver's methods, its base classes' included, annotated @AfterPermissionGranted with this request code.
         static void RunAnnotatedMethods(object oReceiver, int iRequestCode)
         {
-            foreach (MethodInfo m in oReceiver.GetType().GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            for (Type t = oReceiver.GetType(); t != null; t = t.BaseType)
+            foreach (MethodInfo m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 foreach (Attribute a in m.GetCustomAttributes(false))
                     if (a.GetType().GetCustomAttribute<AnnotationAttribute>()?.JavaName == AfterPermissionGranted
                         && (int)a.GetType().GetProperties().First(p => p.GetCustomAttribute<RegisterAttribute>()?.Name == "value").GetValue(a) == iRequestCode)

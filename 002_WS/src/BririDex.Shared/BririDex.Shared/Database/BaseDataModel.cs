@@ -100,7 +100,11 @@ namespace BririDex.Shared.Core.Database
 
             if (oConn != null)
             {
-                int iResult = await this.DropTables(oConn);
+                // sqlite-net answers a drop with the connection's last change count: count the tables that are gone instead
+                string sCountTables = "SELECT count(*) FROM sqlite_master WHERE type = 'table'";
+                int iResult = await oConn.ExecuteScalarAsync<int>(sCountTables);
+                await this.DropTables(oConn);
+                iResult -= await oConn.ExecuteScalarAsync<int>(sCountTables);
                 Logger.Trace("[BaseDataModel:Destroy] iResult=" + iResult);
 
                 bSuccess = (1 == iResult);
