@@ -21,7 +21,6 @@ namespace Android.Graphics
         public sealed class Config : Java.Lang.Object
         {
             public static readonly Config Argb8888 = new Config("ARGB_8888");
-            public static readonly Config Rgb565 = new Config("RGB_565");
 
             readonly string m_sName;
             Config(string sName) { m_sName = sName; }

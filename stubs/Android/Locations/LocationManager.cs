@@ -27,7 +27,6 @@ namespace Android.Locations
         public const string GpsProvider = "gps";
 
         public bool IsProviderEnabled(string provider) => provider == GpsProvider && Device.GpsEnabled;
-        public Location GetLastKnownLocation(string provider) => provider == GpsProvider ? Device.Location : null;
 
         // The device hands each new fix of the provider to the listener until it is removed.
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) { if (provider == GpsProvider) Device.AddLocationListener(listener); }

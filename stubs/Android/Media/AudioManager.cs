@@ -8,9 +8,9 @@ namespace Android.Media
 {
     public enum RingerMode { Silent = 0, Vibrate = 1, Normal = 2 }
 
-    public enum RingtoneType { Ringtone = 1, Notification = 2, Alarm = 4 }
+    public enum RingtoneType { Notification = 2 }
 
-    public enum Stream { Ring = 2, Music = 3, Alarm = 4, Notification = 5 }
+    public enum Stream { Music = 3, Notification = 5 }
 
     public class AudioManager : Java.Lang.Object
     {

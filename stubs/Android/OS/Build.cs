@@ -9,7 +9,6 @@ namespace Android.OS
         public static class VERSION
         {
             public static readonly string Release = "9";
-            public static readonly int SdkInt = 28;
         }
     }
 }

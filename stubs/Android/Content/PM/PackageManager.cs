@@ -1,4 +1,4 @@
-// Stand-in for Android.Content.PM.PackageManager: the installed app's package info, read from its AndroidManifest.xml (label, versionName, versionCode).
+// Stand-in for Android.Content.PM.PackageManager: the installed app's package info, read from its AndroidManifest.xml (label and versionName).
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -14,9 +14,7 @@ namespace Android.Content.PM
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; internal set; }
         public string VersionName { get; internal set; }
-        public int VersionCode { get; internal set; }
         public ApplicationInfo ApplicationInfo { get; internal set; }
     }
 
@@ -35,9 +33,7 @@ namespace Android.Content.PM
             if (oManifest == null || (string)oManifest.Attribute("package") != packageName) throw new NameNotFoundException(packageName);
             return new PackageInfo
             {
-                PackageName = packageName,
                 VersionName = (string)oManifest.Attribute(c_oAndroid + "versionName"),
-                VersionCode = (int?)oManifest.Attribute(c_oAndroid + "versionCode") ?? 0,
                 ApplicationInfo = new ApplicationInfo { PackageName = packageName, Label = (string)oManifest.Element("application")?.Attribute(c_oAndroid + "label") }
             };
         }
