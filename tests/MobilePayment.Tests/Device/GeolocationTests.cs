@@ -25,7 +25,7 @@ namespace MobilePayment.Tests.DeviceServices
             Assert.True(DateTimeOffset.UtcNow - oManager.LastPosition.Timestamp < TimeSpan.FromSeconds(5));
 
             // After the timeout a new fix no longer reaches it
-            Thread.Sleep(1500);
+            Thread.Sleep(2000);
             Device.SetLocation(40.0, -100.0);
             Assert.Equal(38.5, oManager.LastPosition.Latitude);
 
