@@ -167,7 +167,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                         ServiceConfiguration.SessionID = oGetAuthTokenResponse.SessionID;
 
                         oError = oGetAuthTokenResponse.Error;
-                        if ((oError != null) && (oError.ValidatedID == (uint)Error.ValidatedIdEnum.NoErrors))
+                        if ((oError != null) && (oError.ValidatedID == Error.ErrorIDEnum.Success))
                         {
                             bServiceSuccessful = true;
                         }
@@ -233,7 +233,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                         {
                             oError = oGetStoreAddressResponse.Error;
 
-                            if ((oError != null) && (oError.ValidatedID == (uint)Error.ValidatedIdEnum.NoErrors))
+                            if ((oError != null) && (oError.ValidatedID == Error.ErrorIDEnum.Success))
                             {
                                 ServiceConfiguration.MPayStoreLocation = oGetStoreAddressResponse.Store;
                                 bServiceSuccessful = true;

@@ -164,7 +164,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                     if (oGetTransactionResultsResponse != null)
                     {
                         oError = oGetTransactionResultsResponse.Error;
-                        if ((oError != null) && (oError.ValidatedID == ValidatedId.Success))
+                        if ((oError != null) && (oError.ValidatedID == Error.ErrorIDEnum.Success))
                         {
                             bServiceSuccess = true;
                         }

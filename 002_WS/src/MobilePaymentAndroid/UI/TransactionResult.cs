@@ -316,7 +316,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                     oError = oGetTransactionResultResponse.Error;
 
                     // Validate
-                    if (oError != null && oError.ValidatedID == Response.ValidatedIDEnum.OK)
+                    if (oError != null && oError.ValidatedID == Error.ErrorIDEnum.Success)
                     {
                         // Set
                         bServiceSuccess = true;

@@ -198,7 +198,7 @@ namespace VALVALIX.MobilePayment.Android.UI
 
                                 oError = oGetAuthTokenResponse.Error;
 
-                                if (oError != null && oError.ValidatedID == ErrorsValidate.None)
+                                if (oError != null && oError.ValidatedID == Error.ErrorIDEnum.Success)
                                 {
                                     bSuccess = true;
                                 }
@@ -244,7 +244,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                                     }
                                     else
                                     {
-                                        this.ShowErrorAlert (Resources.GetString(Resource.String.custom_login_unsuccessful), ((int)ErrorsValidate.None).ToString());
+                                        this.ShowErrorAlert (Resources.GetString(Resource.String.custom_login_unsuccessful), ((int)Error.ErrorIDEnum.Success).ToString());
                                     }
                                 });
                             }

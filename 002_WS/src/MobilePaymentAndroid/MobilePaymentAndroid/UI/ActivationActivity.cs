@@ -289,7 +289,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                     { 
                         oError = oAutoActivateResponse.Error;
                         if (   oError != null 
-                            && oError.ValidatedID == VALVALIX.MobilePayment.Core.WebServices.Error.ValidatedIDEnum.NoError)
+                            && oError.ValidatedID == VALVALIX.MobilePayment.Core.WebServices.Error.ErrorIDEnum.Success)
                         {
                             bIsActivated = true;
                         }
@@ -302,7 +302,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                     { 
                         if (   oAutoActivateResponse.Error != null 
                             && oAutoActivateResponse.Error.ValidatedID 
-                                != VALVALIX.MobilePayment.Core.WebServices.Error.ValidatedIDEnum.NoError)
+                                != VALVALIX.MobilePayment.Core.WebServices.Error.ErrorIDEnum.Success)
                         {
                             sMessage = oAutoActivateResponse.Error.Message;
                         }

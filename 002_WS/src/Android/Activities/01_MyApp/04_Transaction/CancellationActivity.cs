@@ -128,7 +128,7 @@ namespace VALVALIX.MobilePayment.Android.UI
 
                     if (oError != null)
                     {
-                        if (oError.ValidatedID == Error.eValidatedIDType.NO_ERROR)
+                        if (oError.ValidatedID == Error.ErrorIDEnum.Success)
                         {
                             bSuccess = true;
                         }

@@ -159,7 +159,7 @@ namespace VALVALIX.MobilePayment.Android.UI
 
 					if (error != null)
 					{
-						if (error.ValidatedID == Error.eValidatedIDType.NO_ERROR)
+						if (error.ValidatedID == Error.ErrorIDEnum.Success)
 						{
                             if (!String.IsNullOrWhiteSpace(oGetTransactionReceiptResponse?.TransactionReceipt?.Receipt))
 							{

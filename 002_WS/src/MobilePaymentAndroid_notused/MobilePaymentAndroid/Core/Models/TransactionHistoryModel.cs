@@ -38,7 +38,7 @@ namespace VALVALIX.MobilePayment.Core.Models
                     if (oGetTransactionResultsResponse != null)
                     {
                         oError = oGetTransactionResultsResponse.Error;
-                        if (oError != null && oError.ValidatedID == Error.eValidatedID.Yes)
+                        if (oError != null && oError.ValidatedID == Error.ErrorIDEnum.Success)
                         {
                             bServiceSuccess = true;
                         }

@@ -143,7 +143,7 @@ namespace VALVALIX.MobilePayment.Core.Models
                     if (oGetTransactionResultResponse != null)
                     {
                         oError = oGetTransactionResultResponse.Error;
-                        if (oError != null && oError.ValidatedID == Error.eValidatedID.Yes)
+                        if (oError != null && oError.ValidatedID == Error.ErrorIDEnum.Success)
                         {
                             bServiceSuccess = true;
                         }

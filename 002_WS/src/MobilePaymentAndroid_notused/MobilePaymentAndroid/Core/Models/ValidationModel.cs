@@ -25,7 +25,7 @@ namespace VALVALIX.MobilePayment.Core.Models
                     {
                         ServiceConfiguration.UserID = oValidationStateResponse.UserID;
                         oError = oValidationStateResponse.Error;
-                        if (oError != null && oError.ValidatedID == Error.eValidatedID.Yes)
+                        if (oError != null && oError.ValidatedID == Error.ErrorIDEnum.Success)
                         {
                             bServiceSuccess = true;
                         }
@@ -51,7 +51,7 @@ namespace VALVALIX.MobilePayment.Core.Models
                     {
                         ServiceConfiguration.UserID = oValidationStateByTokenResponse.UserID;
                         oError = oValidationStateByTokenResponse.Error;
-                        if (oError != null && oError.ValidatedID == Error.eValidatedID.Yes)
+                        if (oError != null && oError.ValidatedID == Error.ErrorIDEnum.Success)
                         {
                             bServiceSuccess = true;
                         }
@@ -77,7 +77,7 @@ namespace VALVALIX.MobilePayment.Core.Models
                     if (oVerifyAmountResponse != null)
                     {
                         oError = oVerifyAmountResponse.Error;
-                        if (oError != null && oError.ValidatedID == Error.eValidatedID.Yes)
+                        if (oError != null && oError.ValidatedID == Error.ErrorIDEnum.Success)
                         {
                             bServiceSuccess = true;
                         }
