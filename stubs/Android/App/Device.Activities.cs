@@ -186,6 +186,10 @@ namespace Android.App
             else if (Dialog.Cancelable) Dialog = null;
         });
 
+        // Home: the app leaves the screen, its activity stops; the task comes back to the front when moved there.
+        public static void Home() => Act(() => Current?.MoveTo(Activity.Created));
+        internal static void ToFront() => Current?.MoveTo(Activity.Resumed);
+
         public static void AnswerDialog(DialogButtonType eButton) => Act(() => Dialog.Click(eButton));
 
         public static void EditPreference(string sKey, string sValue) => Act(() => ((PreferenceActivity)Current).FindPreference(sKey).Edit(sValue));

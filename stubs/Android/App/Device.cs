@@ -85,6 +85,7 @@ namespace Android.App
             LoadResources(Directory.Exists(sAppPath) ? sAppPath : Path.GetDirectoryName(Path.GetDirectoryName(Path.GetFullPath(sAppPath))), oResource);
             DataFolder = sDataFolder ?? Path.Combine(Path.GetTempPath(), "android-data-" + Guid.NewGuid().ToString("N"));
             s_oPreferences.Clear();
+            ManifestPath = sManifestPath;
             XElement oManifest = XDocument.Load(sManifestPath).Root;
             XNamespace oAndroid = "http://schemas.android.com/apk/res/android";
             PackageName = (string)oManifest.Attribute("package");

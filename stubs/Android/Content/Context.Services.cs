@@ -21,7 +21,9 @@ namespace Android.Content
         {
             switch (name)
             {
+                case ActivityService: return new Android.App.ActivityManager();
                 case AudioService: return new AudioManager();
+                case InputMethodService: return new Android.Views.InputMethods.InputMethodManager();
                 case LocationService: return new LocationManager();
                 case VibratorService: return new Vibrator();
                 default: return null;

@@ -49,11 +49,11 @@ namespace Android.Views
             oType.GetConstructor(new[] { typeof(Context), typeof(IAttributeSet) }) != null
                 ? (View)Activator.CreateInstance(oType, Context, new XmlAttributeSet(e)) : (View)Activator.CreateInstance(oType, Context);
 
-        // A short tag is a platform view; a dotted one is the app's own class (Xamarin lower-cases its namespace).
+        // A short tag is a platform view, else a layout or a plain view; a dotted one is the app's own class (Xamarin lower-cases its namespace).
         static Type ViewType(string sTag, bool bHasChildren)
         {
             Type oType = sTag.Contains('.') ? FindType(sTag) : typeof(View).Assembly.GetType("Android.Widget." + sTag) ?? typeof(View).Assembly.GetType("Android.Views." + sTag);
-            return oType ?? (bHasChildren ? typeof(ViewGroup) : typeof(View));
+            return oType ?? (bHasChildren || sTag.EndsWith("Layout") || sTag == "ScrollView" ? typeof(ViewGroup) : typeof(View));
         }
 
         static Type FindType(string sName) => AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)

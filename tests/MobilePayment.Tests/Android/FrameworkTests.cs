@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Graphics.Drawables;
@@ -83,6 +85,44 @@ namespace MobilePayment.Tests.Droid
             Assert.True(oManager.ShowGroup(PlatformViewIdType.Content));
             Assert.Equal((true, false), (Device.IsShown(oActivity.FindViewById(Resource.Id.store_code)), Device.IsShown(oStatus)));
             Assert.False(new AppView().Show());
+        }
+
+        [Fact]
+        public void FragmentActivityRunsItsFormFragmentAndCoordinatesItsViews()
+        {
+            DeviceTests.Boot();
+            Device.Current.StartActivity(new Intent(Device.Current, typeof(FormActivity)));
+            Device.RunUntilIdle();
+            FormActivity oForm = (FormActivity)Device.Current;
+            LoginFragment oLogin = (LoginFragment)oForm.SupportFragmentManager.FindFragmentById(Resource.Id.fragment_container);
+            Assert.Equal((1, 1), (oForm.Populated, oLogin.Populated));
+
+            Device.Type(Resource.Id.email, "pat@example.com");
+            Device.ImeGo(Resource.Id.email);
+            Assert.Equal(("pat@example.com", false), (oLogin.Sent, Device.KeyboardShown));
+
+            Assert.Equal(new[] { "Settings", "Refresh" }, Device.MenuItems);
+            Device.ChooseMenuItem("Refresh");
+            Assert.Equal((2, 2), (oForm.Populated, oLogin.Populated));
+
+            oForm.Fail("No store");
+            Assert.Equal("Message: No store\n\nId:42", Device.Dialog.Message);
+            Device.AnswerDialog(DialogButtonType.Positive);
+
+            // The busy view's group disables back through AndroidNavigation; the content's enables it again
+            Thread.Sleep(30);
+            oForm.Show(CoordinatedViewType.Activity);
+            Device.Back();
+            Assert.Same(oForm, Device.Current);
+            oForm.Show(CoordinatedViewType.Content);
+            Device.Back();
+            Assert.IsType<MainActivity>(Device.Current);
+
+            Device.Current.StartActivity(new Intent(Device.Current, typeof(FormActivity)));
+            Device.RunUntilIdle();
+            ((FormActivity)Device.Current).NavigateUp(BaseFragmentActivity.NavigateUpTypeEnum.Home);
+            Device.RunUntilIdle();
+            Assert.Equal(new[] { "MainActivity" }, Device.Activities.Select(a => a.GetType().Name));
         }
 
         [Fact]

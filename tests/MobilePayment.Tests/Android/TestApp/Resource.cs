@@ -21,9 +21,9 @@ namespace MobilePayment.Tests.Droid.App
             public const int email = 0x7f080003; public const int form_group = 0x7f080004; public const int fragment_container = 0x7f080005;
             public const int fuel_spinner = 0x7f080006; public const int go_button = 0x7f080007; public const int grade_spinner = 0x7f080008;
             public const int pen = 0x7f080009; public const int pin = 0x7f08000a; public const int status_text = 0x7f08000b;
-            public const int store_code = 0x7f08000c; public const int store_list = 0x7f08000d;
+            public const int store_code = 0x7f08000c; public const int store_list = 0x7f08000d; public const int action_refresh = 0x7f08000e;
         }
 
-        public class Menu { public const int main_menu = 0x7f0c0000; }
+        public class Menu { public const int form_menu = 0x7f0c0000; public const int main_menu = 0x7f0c0001; }
     }
 }

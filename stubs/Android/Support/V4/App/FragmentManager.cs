@@ -58,7 +58,8 @@ namespace Android.Support.V4.App
             return this;
         }
 
-        ViewGroup Container(int iId) => m_oManager.Parent?.View?.FindViewById<ViewGroup>(iId) ?? m_oManager.Activity.FindViewById<ViewGroup>(iId);
+        ViewGroup Container(int iId) => m_oManager.Parent?.View?.FindViewById<ViewGroup>(iId) ?? m_oManager.Activity.FindViewById<ViewGroup>(iId)
+            ?? throw new InvalidOperationException("No view found for id 0x" + iId.ToString("x") + " for a fragment");
 
         public int Commit() { m_oSteps.ForEach(s => s()); return 0; }
     }
