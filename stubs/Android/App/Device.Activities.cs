@@ -26,7 +26,7 @@ namespace Android.App
         static readonly UiContext s_oContext = new UiContext();
         static readonly Dictionary<string, ISharedPreferences> s_oPreferences = new Dictionary<string, ISharedPreferences>();
         static Thread s_oUiThread;
-        static int s_iPending;
+        static int s_iPending, s_iToastsShown;
 
         public static string DataFolder { get; private set; }
         public static IReadOnlyList<Activity> Activities => s_oStack;
@@ -40,7 +40,7 @@ namespace Android.App
         // Nothing runs and nothing is on the screen, as after the app's process ends.
         static void ResetScreen()
         {
-            Prompt = null; Dialog = null; s_oStack.Clear(); Toasts.Clear(); KeyboardShown = false; s_oPreferences.Clear(); Application.Context = null; s_iPending = 0;
+            Prompt = null; Dialog = null; s_oStack.Clear(); Toasts.Clear(); s_iToastsShown = 0; KeyboardShown = false; s_oPreferences.Clear(); Application.Context = null; s_iPending = 0;
             lock (s_oQueue) s_oQueue.Clear();
         }
 
@@ -110,8 +110,10 @@ namespace Android.App
             public override SynchronizationContext CreateCopy() => this;
         }
 
+        // A person's action; the toasts it brings are the ones the screen shows.
         static void Act(Action oWork)
         {
+            s_iToastsShown = Toasts.Count;
             Post(oWork);
             RunUntilIdle();
         }
@@ -124,6 +126,7 @@ namespace Android.App
         static void Launch(Intent oIntent)
         {
             Activity oPrevious = Current;
+            KeyboardShown = false;
             List<Activity> oCleared = new List<Activity>();
             int iFound = (oIntent.Flags & ActivityFlags.ClearTop) != 0 ? s_oStack.FindLastIndex(a => a.GetType() == oIntent.Component) : -1;
             if (iFound >= 0) { oCleared = s_oStack.Skip(iFound).Reverse().ToList(); s_oStack.RemoveRange(iFound, s_oStack.Count - iFound); }
@@ -144,6 +147,7 @@ namespace Android.App
         internal static void Remove(Activity oActivity)
         {
             bool bTop = Current == oActivity;
+            KeyboardShown &= !bTop;
             s_oStack.Remove(oActivity);
             oActivity.MoveTo(Math.Min(oActivity.LifeState, Activity.Started));
             if (bTop) Current?.MoveTo(Activity.Resumed);
@@ -254,6 +258,7 @@ namespace Android.App
                     int i = 0;
                     foreach (View r in a.Rows()) sb.AppendLine($"  {((a as Spinner)?.SelectedItemPosition == i ? ">" : "-")} [{i++}] {RowText(r)}");
                 }
+                else if (v.Id != 0 && !(v is ViewGroup)) sb.AppendLine(v.GetType().Name + sId);
             }
             foreach (Preference p in (oActivity as PreferenceActivity)?.PreferenceScreen?.All() ?? Enumerable.Empty<Preference>())
                 sb.AppendLine(p is PreferenceGroup ? "-- " + p.Title : $"{p.Title} [{p.Key}]: {p.Summary}");
@@ -261,7 +266,7 @@ namespace Android.App
             if (Dialog != null) sb.AppendLine($"Dialog: {Dialog.Title} - {Dialog.Message} [{Dialog.ButtonText(DialogButtonType.Positive)}] [{Dialog.ButtonText(DialogButtonType.Negative)}]");
             if (Prompt != null) sb.AppendLine("Permission prompt: " + Prompt.Permission);
             if (KeyboardShown) sb.AppendLine("(keyboard shown)");
-            if (Toasts.Count > 0) sb.AppendLine("Toast: " + Toasts.Last());
+            foreach (string sToast in Toasts.Skip(s_iToastsShown)) sb.AppendLine("Toast: " + sToast);
             foreach (Intent i in Intents) sb.AppendLine($"Intent: {i.Action} {i.Data}");
             return sb.ToString();
         }
