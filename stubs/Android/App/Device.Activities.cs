@@ -47,9 +47,12 @@ namespace Android.App
         // A named SharedPreferences file of the installed app, under data/<package>/shared_prefs in the data folder.
         internal static ISharedPreferences Preferences(string sName)
         {
-            if (!s_oPreferences.TryGetValue(sName, out ISharedPreferences oPreferences))
-                s_oPreferences[sName] = oPreferences = new SharedPreferences(Path.Combine(DataFolder, "data", PackageName, "shared_prefs", sName + ".xml"));
-            return oPreferences;
+            lock (s_oPreferences)
+            {
+                if (!s_oPreferences.TryGetValue(sName, out ISharedPreferences oPreferences))
+                    s_oPreferences[sName] = oPreferences = new SharedPreferences(Path.Combine(DataFolder, "data", PackageName, "shared_prefs", sName + ".xml"));
+                return oPreferences;
+            }
         }
 
         // Installs the app, creates its [Application] class, then launches its [Activity(MainLauncher = true)]; the app's classes share its Resource class's namespace.

@@ -53,12 +53,17 @@ namespace Android.Content
                     };
         }
 
-        public IDictionary<string, object> All => new Dictionary<string, object>(m_oValues);
-        public bool Contains(string key) => m_oValues.ContainsKey(key);
+        // Safe from any thread, as Android's store is.
+        public IDictionary<string, object> All { get { lock (m_oValues) return new Dictionary<string, object>(m_oValues); } }
+        public bool Contains(string key) { lock (m_oValues) return m_oValues.ContainsKey(key); }
 
         // A value of another type is a ClassCastException on Android.
-        T Get<T>(string sKey, T oDefault) => !m_oValues.TryGetValue(sKey, out object o) ? oDefault
-            : o is T t ? t : throw new InvalidCastException($"{sKey} holds {o.GetType().Name}, not {typeof(T).Name}");
+        T Get<T>(string sKey, T oDefault)
+        {
+            lock (m_oValues)
+                return !m_oValues.TryGetValue(sKey, out object o) ? oDefault
+                    : o is T t ? t : throw new InvalidCastException($"{sKey} holds {o.GetType().Name}, not {typeof(T).Name}");
+        }
 
         public string GetString(string key, string defValue) => Get(key, defValue);
         public int GetInt(string key, int defValue) => Get(key, defValue);
@@ -71,15 +76,19 @@ namespace Android.Content
         // Writes the changes to the file, then tells the listeners each key that changed.
         void Save(Dictionary<string, object> oChanges)
         {
-            List<string> oChanged = oChanges.Where(c => !Equals(m_oValues.GetValueOrDefault(c.Key), c.Value)).Select(c => c.Key).ToList();
-            foreach (KeyValuePair<string, object> c in oChanges) { if (c.Value == null) m_oValues.Remove(c.Key); else m_oValues[c.Key] = c.Value; }
-            Directory.CreateDirectory(Path.GetDirectoryName(m_sFile));
-            new XDocument(new XElement("map", m_oValues.Select(v => v.Value switch
+            List<string> oChanged;
+            lock (m_oValues)
             {
-                int i => new XElement("int", new XAttribute("name", v.Key), new XAttribute("value", i)),
-                bool b => new XElement("boolean", new XAttribute("name", v.Key), new XAttribute("value", b ? "true" : "false")),
-                _ => new XElement("string", new XAttribute("name", v.Key), v.Value)
-            }))).Save(m_sFile);
+                oChanged = oChanges.Where(c => !Equals(m_oValues.GetValueOrDefault(c.Key), c.Value)).Select(c => c.Key).ToList();
+                foreach (KeyValuePair<string, object> c in oChanges) { if (c.Value == null) m_oValues.Remove(c.Key); else m_oValues[c.Key] = c.Value; }
+                Directory.CreateDirectory(Path.GetDirectoryName(m_sFile));
+                new XDocument(new XElement("map", m_oValues.Select(v => v.Value switch
+                {
+                    int i => new XElement("int", new XAttribute("name", v.Key), new XAttribute("value", i)),
+                    bool b => new XElement("boolean", new XAttribute("name", v.Key), new XAttribute("value", b ? "true" : "false")),
+                    _ => new XElement("string", new XAttribute("name", v.Key), v.Value)
+                }))).Save(m_sFile);
+            }
             foreach (string sKey in oChanged) foreach (var oListener in m_oListeners.ToList()) oListener.OnSharedPreferenceChanged(this, sKey);
         }
 
