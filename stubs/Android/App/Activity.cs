@@ -15,6 +15,7 @@ namespace Android.App
         internal int LifeState = Initial;
         View m_oContent;
         ActionBar m_oActionBar;
+        FragmentManager m_oFragmentManager;
 
         public Intent Intent { get; set; }
         public bool IsFinishing { get; private set; }
@@ -22,6 +23,7 @@ namespace Android.App
         public Application Application => Android.App.Application.Context as Application;
         public string Title { get; set; }
         public ActionBar ActionBar => m_oActionBar ??= new ActionBar(this);
+        public FragmentManager FragmentManager => m_oFragmentManager ??= new FragmentManager(this);
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
         public MenuInflater MenuInflater => new MenuInflater(this);
         internal View ContentView => m_oContent;

@@ -210,7 +210,7 @@ namespace Android.App
             {
                 Menu oMenu = new Menu();
                 bool bShow = oActivity.OnCreateOptionsMenu(oMenu);
-                foreach (Fragment f in (oActivity as FragmentActivity)?.SupportFragmentManager.Fragments.Where(f => f.HasOptionsMenu) ?? Enumerable.Empty<Fragment>())
+                foreach (Support.V4.App.Fragment f in (oActivity as FragmentActivity)?.SupportFragmentManager.Fragments.Where(f => f.HasOptionsMenu) ?? Enumerable.Empty<Support.V4.App.Fragment>())
                     f.OnCreateOptionsMenu(oMenu, oActivity.MenuInflater);
                 oActivity.OptionsMenu = bShow ? oMenu : new Menu();
             }
@@ -265,6 +265,8 @@ namespace Android.App
             }
             foreach (Preference p in (oActivity as PreferenceActivity)?.PreferenceScreen?.All() ?? Enumerable.Empty<Preference>())
                 sb.AppendLine(p is PreferenceGroup ? "-- " + p.Title : $"{p.Title} [{p.Key}]: {p.Summary}");
+            foreach (Gms.Maps.GoogleMap m in oActivity?.FragmentManager.Fragments.OfType<Gms.Maps.MapFragment>().Select(f => f.Map) ?? Enumerable.Empty<Gms.Maps.GoogleMap>())
+                sb.AppendLine($"Map: markers {string.Join(" ", m.Markers.Select(k => k.Position))}, camera {m.CameraPosition?.Target} zoom {m.CameraPosition?.Zoom}");
             if (MenuItems.Count > 0) sb.AppendLine("Menu: " + string.Join(" | ", MenuItems));
             if (Dialog != null) sb.AppendLine($"Dialog: {Dialog.Title} - {Dialog.Message} [{Dialog.ButtonText(DialogButtonType.Positive)}] [{Dialog.ButtonText(DialogButtonType.Negative)}]");
             if (Prompt != null) sb.AppendLine("Permission prompt: " + Prompt.Permission);

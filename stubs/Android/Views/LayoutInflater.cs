@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using Android.App;
 using Android.Content;
 using Android.Support.V4.App;
+using Fragment = Android.Support.V4.App.Fragment;
 using Android.Text;
 using Android.Util;
 using Android.Widget;

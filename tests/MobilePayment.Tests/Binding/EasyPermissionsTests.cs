@@ -7,6 +7,7 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Support.V4.App;
 using Android.Support.V7.App;
+using Fragment = Android.Support.V4.App.Fragment;
 using Pub.Zentemex.Easypermissions;
 using Pub.Zentemex.Easypermissions.Helper;
 using Xunit;

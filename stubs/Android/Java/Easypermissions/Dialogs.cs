@@ -3,6 +3,8 @@ using Android.App;
 using Android.Content;
 using Android.Runtime;
 using Android.Support.V4.App;
+using Fragment = Android.Support.V4.App.Fragment;
+using FragmentManager = Android.Support.V4.App.FragmentManager;
 
 namespace Java.Easypermissions
 {

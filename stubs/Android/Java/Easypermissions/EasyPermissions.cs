@@ -8,6 +8,8 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Runtime;
 using Android.Support.V4.App;
+using Fragment = Android.Support.V4.App.Fragment;
+using FragmentManager = Android.Support.V4.App.FragmentManager;
 using Java.Interop;
 
 namespace Java.Easypermissions

@@ -6,6 +6,8 @@ using Android.App;
 using Android.Content;
 using Android.Runtime;
 using Android.Support.V4.App;
+using Fragment = Android.Support.V4.App.Fragment;
+using FragmentManager = Android.Support.V4.App.FragmentManager;
 using Android.Support.V7.App;
 
 namespace Java.Easypermissions

@@ -96,7 +96,7 @@ namespace Android.Support.V4.App
     {
         FragmentManager m_oSupportFragmentManager;
 
-        public FragmentManager SupportFragmentManager => m_oSupportFragmentManager ??= new FragmentManager(this, null);
+        public FragmentManager SupportFragmentManager => m_oSupportFragmentManager ??= new Android.Support.V4.App.FragmentManager(this, null);
 
         internal override void FollowState(int iState) => m_oSupportFragmentManager?.MoveAll(iState);
     }
