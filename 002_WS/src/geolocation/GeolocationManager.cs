@@ -2,6 +2,7 @@ using System;
 using System.Timers;
 using Android.Content;
 using Android.OS;
+using Android.Widget;
 using Xamarin.Geolocation;
 
 using BririDex.Shared.Core.Diagnostics;

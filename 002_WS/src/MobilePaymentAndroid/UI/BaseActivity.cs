@@ -11,6 +11,7 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using VALVALIX.MobilePayment.Android.UI.ViewManagement;
 using VALVALIX.MobilePayment.Core.UI.ViewManagement;
+using ViewGroup = VALVALIX.MobilePayment.Core.UI.ViewManagement.ViewGroup;
 using VALVALIX.MobilePayment.Core.Utilities;
 using VALVALIX.MobilePayment.Core.WebServices;
 using Pub.Zentemex.Easypermissions;
@@ -405,7 +406,7 @@ namespace VALVALIX.MobilePayment.Android.UI
 
         protected void ShowAlert(string sTitle, string sMessage)
         {
-            Android.Support.V7.App.AlertDialog.Builder oAlertDialog = new Android.Support.V7.App.AlertDialog.Builder(this);
+            global::Android.Support.V7.App.AlertDialog.Builder oAlertDialog = new global::Android.Support.V7.App.AlertDialog.Builder(this);
 
             oAlertDialog.SetTitle(sTitle)
                 .SetMessage(sMessage)
@@ -430,7 +431,7 @@ namespace VALVALIX.MobilePayment.Android.UI
             bool bGeolocationStarted = false;
 
             Logger.Trace("[BaseActivity:StartGeolocation]");
-            string[] permissions = new string[]{Android.Manifest.Permission.AccessFineLocation};
+            string[] permissions = new string[]{global::Android.Manifest.Permission.AccessFineLocation};
             if(EasyPermissions.HasPermissions(this, permissions))
             {
                 Logger.Trace("[BaseActivity:StartGeolocation] Permission Granted");

@@ -64,7 +64,7 @@ namespace VALVALIX.MobilePayment.Android.UI
         {
             Logger.Trace("[ConfirmationActivity:CreateMap]");
             GoogleMapOptions oGoogleMapOptions = new GoogleMapOptions()
-                .InvokeMapType(Android.Gms.Maps.GoogleMap.MapTypeNormal)
+                .InvokeMapType(global::Android.Gms.Maps.GoogleMap.MapTypeNormal)
                 .InvokeZoomControlsEnabled(true)
                 .InvokeCompassEnabled(false);
 

@@ -24,6 +24,7 @@ using VALVALIX.MobilePayment.Android.Utilities;
 using BririDex.Shared.Core.Diagnostics;
 
 using VALVALIX.MobilePayment.Core.UI.ViewManagement;
+using ViewGroup = VALVALIX.MobilePayment.Core.UI.ViewManagement.ViewGroup;
 using VALVALIX.MobilePayment.Core.Models;
 using VALVALIX.MobilePayment.Core.Utilities;
 

@@ -27,7 +27,7 @@ namespace VALVALIX.MobilePayment.Android.UI
             // Add Preference from our Resource XML file. 
             AddPreferencesFromResource(Resource.Xml.settings);
 
-            Android.Preferences.PreferenceManager.SetDefaultValues(this.ApplicationContext, Resource.Xml.settings, false);
+            global::Android.Preferences.PreferenceManager.SetDefaultValues(this.ApplicationContext, Resource.Xml.settings, false);
 
             for (int i = 0; i < PreferenceScreen.PreferenceCount; i++)
             {
@@ -83,11 +83,11 @@ namespace VALVALIX.MobilePayment.Android.UI
                 EditTextPreference editPref = (EditTextPreference)p;
 
                 String value = editPref.Text;
-                Android.Text.InputTypes variation 
-                    = editPref.EditText.InputType & Android.Text.InputTypes.MaskVariation;
-                if (   variation == Android.Text.InputTypes.NumberVariationPassword
-                    || variation == Android.Text.InputTypes.TextVariationPassword
-                    || variation == Android.Text.InputTypes.TextVariationWebPassword)
+                global::Android.Text.InputTypes variation 
+                    = editPref.EditText.InputType & global::Android.Text.InputTypes.MaskVariation;
+                if (   variation == global::Android.Text.InputTypes.NumberVariationPassword
+                    || variation == global::Android.Text.InputTypes.TextVariationPassword
+                    || variation == global::Android.Text.InputTypes.TextVariationWebPassword)
                 {
                     if (value != null)
                     {
