@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Reflection;
 using System.Xml.Linq;
 using Android.Content.Res;
@@ -32,10 +33,31 @@ namespace Android.App
             string sValues = s_sResourcesFolder == null ? null : Path.Combine(s_sResourcesFolder, "values");
             if (sValues != null && Directory.Exists(sValues))
                 foreach (XElement e in Directory.GetFiles(sValues, "*.xml").SelectMany(f => XDocument.Load(f).Root.Elements("string")))
-                    s_oStrings[(string)e.Attribute("name")] = e.Value.Replace("\\'", "'").Replace("\\n", "\n");
+                    s_oStrings[(string)e.Attribute("name")] = AaptText(e.Value);
             if (sValues != null && Directory.Exists(sValues))
                 foreach (XElement e in Directory.GetFiles(sValues, "*.xml").SelectMany(f => XDocument.Load(f).Root.Elements("string-array")))
-                    s_oArrays[(string)e.Attribute("name")] = e.Elements("item").Select(i => ResolveText(i.Value)).ToArray();
+                    s_oArrays[(string)e.Attribute("name")] = e.Elements("item").Select(i => ResolveText(AaptText(i.Value))).ToArray();
+        }
+
+        // A value's text as aapt compiles it: quotes dropped and the white space inside them kept, other runs of white space one space, trimmed, escapes resolved.
+        static string AaptText(string sValue)
+        {
+            StringBuilder oText = new StringBuilder();
+            bool bQuoted = false, bSpace = false;
+            int iKept = 0;
+            for (int i = 0; i < sValue.Length; i++)
+            {
+                char c = sValue[i];
+                if (c == '"') { bQuoted = !bQuoted; continue; }
+                if (!bQuoted && char.IsWhiteSpace(c))
+                {
+                    if (!bSpace && oText.Length > 0) { oText.Append(' '); bSpace = true; }
+                    continue;
+                }
+                if (c == '\\' && i + 1 < sValue.Length) { c = sValue[++i]; c = c == 'n' ? '\n' : c == 't' ? '\t' : c; }
+                oText.Append(c); bSpace = false; iKept = oText.Length;
+            }
+            return oText.ToString(0, iKept);
         }
 
         static void MapResources(Type oResource, string sPrefix)
