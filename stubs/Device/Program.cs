@@ -14,6 +14,8 @@ namespace DeviceConsole
 {
     public static class Program
     {
+        static TextWriter s_oScreen;
+
         const string Help = @"Actions (a view by its id, as the screen shows it after #):
   tap ID | type ID TEXT | go ID (IME Go) | pick ID N (list row or spinner item N)
   menu TITLE | back | ok | cancel | neutral (the dialog's buttons)
@@ -32,7 +34,10 @@ namespace DeviceConsole
             BlockingCollection<string> oLines = new BlockingCollection<string>();
             new Thread(() => { string s; while ((s = Console.ReadLine()) != null) oLines.Add(s); oLines.CompleteAdding(); }) { IsBackground = true }.Start();
 
-            Console.WriteLine("Device: data in " + sDataFolder + "; type help for the actions");
+            // The app's log goes to log.txt in the data folder, as a device keeps its log apart from its screen.
+            s_oScreen = Console.Out;
+            Console.SetOut(new StreamWriter(Path.Combine(sDataFolder, "log.txt"), true) { AutoFlush = true });
+            s_oScreen.WriteLine("Device: data and log.txt in " + sDataFolder + "; type help for the actions");
             Device.Boot(AppContext.BaseDirectory, typeof(Resource), sDataFolder);
             string sShown = Show(null);
             while (!oLines.IsCompleted)
@@ -40,7 +45,7 @@ namespace DeviceConsole
                 if (!oLines.TryTake(out string sLine, 200)) { Device.RunUntilIdle(200); sShown = Show(sShown); continue; }
                 if (sLine.Trim() == "quit") break;
                 try { Do(sLine.Trim()); }
-                catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).Message); }
+                catch (Exception e) { s_oScreen.WriteLine("! " + (e.InnerException ?? e).Message); }
                 sShown = Show(sLine.Trim() == "screen" ? null : sShown);
             }
             Device.RunUntilIdle();
@@ -51,7 +56,7 @@ namespace DeviceConsole
         static string Show(string sShown)
         {
             string sScreen = Device.Screen();
-            if (sScreen != sShown) Console.Write(Environment.NewLine + sScreen + "> ");
+            if (sScreen != sShown) s_oScreen.Write(Environment.NewLine + sScreen + "> ");
             return sScreen;
         }
 
@@ -62,7 +67,7 @@ namespace DeviceConsole
             switch (a.Length == 0 ? "" : a[0])
             {
                 case "": case "screen": break;
-                case "help": Console.WriteLine(Help); break;
+                case "help": s_oScreen.WriteLine(Help); break;
                 case "tap": Device.Tap(Device.IdOf(a[1])); break;
                 case "type": Device.Type(Device.IdOf(a[1]), a.Length > 2 ? a[2] : ""); break;
                 case "go": Device.ImeGo(Device.IdOf(a[1])); break;
@@ -82,7 +87,7 @@ namespace DeviceConsole
                     Stopwatch oWatch = Stopwatch.StartNew();
                     while (oWatch.Elapsed.TotalSeconds < double.Parse(a[1])) { Device.RunUntilIdle(200); Thread.Sleep(50); }
                     break;
-                default: Console.WriteLine("? " + sLine + " (type help)"); break;
+                default: s_oScreen.WriteLine("? " + sLine + " (type help)"); break;
             }
         }
     }

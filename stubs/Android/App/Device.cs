@@ -91,7 +91,11 @@ namespace Android.App
             PackageName = (string)oManifest.Attribute("package");
             if (!s_oApps.TryGetValue(PackageName, out s_oApp)) s_oApps[PackageName] = s_oApp = new App();
             s_oApp.Declared = oManifest.Elements("uses-permission").Select(e => (string)e.Attribute(oAndroid + "name")).ToHashSet();
+            if (File.Exists(GrantsFile)) foreach (string[] a in File.ReadAllLines(GrantsFile).Select(l => l.Split(' '))) s_oApp.Grants[a[0]] = Enum.Parse<Grant>(a[1]);
         }
+
+        // The app's grants last in the data folder, as on a device.
+        static string GrantsFile => Path.Combine(DataFolder, "data", PackageName, "grants.txt");
 
         static Grant? GrantOf(string sPermission) => s_oApp != null && s_oApp.Grants.TryGetValue(sPermission, out Grant g) ? g : null;
 
@@ -110,6 +114,8 @@ namespace Android.App
         {
             if (Prompt == null) throw new InvalidOperationException("No permission prompt is shown");
             s_oApp.Grants[Prompt.Pending.Dequeue()] = eAnswer == PromptAnswer.Allow ? Grant.Granted : eAnswer == PromptAnswer.Deny ? Grant.Denied : Grant.DeniedForever;
+            Directory.CreateDirectory(Path.GetDirectoryName(GrantsFile));
+            File.WriteAllLines(GrantsFile, s_oApp.Grants.Select(g => g.Key + " " + g.Value));
             if (Prompt.Pending.Count == 0) Deliver();
         }
 

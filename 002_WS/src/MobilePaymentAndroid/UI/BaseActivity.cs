@@ -157,6 +157,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                 case (Resource.Id.action_exit):
                 case (Resource.Id.action_cancel):
                 case (Resource.Id.action_home):
+                default:
                     {   // Action are implemented by overrides
                         bCaseHandled = HandleActionBarMenu(item.ItemId);
                     }

@@ -42,7 +42,7 @@ namespace VALVALIX.MobilePayment.Android.UI
         {
             Logger.Trace("[LoginActivity:InitializeForm]");
 
-            SetActivityViews(FindViewById<View>(Resource.Id.main_view), FindViewById<View>(Resource.Id.loadingPanel));
+            SetActivityViews(FindViewById<View>(Resource.Id.loadingPanel), FindViewById<View>(Resource.Id.main_view));
 
             ShowContentView ();
 
