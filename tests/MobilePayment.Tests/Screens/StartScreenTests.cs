@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Threading;
 using Android.App;
 using Android.Widget;
 using BririDex.Shared.Core.DeviceServices;
@@ -38,7 +39,7 @@ namespace MobilePayment.Tests.Screens
         }
     }
 
-    // JOBS.md 1: the application's start and the launcher.
+    // JOBS.md 1 and 13: the application's start, the launcher, and the way back to it.
     public class StartScreenTests : GpsScreenTest
     {
         public StartScreenTests(ScreenServerFixture oServer) : base(oServer)
@@ -94,6 +95,23 @@ namespace MobilePayment.Tests.Screens
 
             Device.Home();
             Assert.False(oApp.IsApplicationVisible());
+        }
+
+        // JOBS.md 13: Done returns to the start, back steps back.
+        [Fact]
+        public void DoneReturnsToTheStartAndBackStepsBack()
+        {
+            Start();
+            LogIn("txtype_inside_button");
+            WaitFor(() => Device.Current is TokenActivity);
+            Device.Tap(Id("token_done_button"));
+            Assert.IsType<TransactionTypeActivity>(Assert.Single(Device.Activities));
+
+            Device.Tap(Id("txtype_outside_button"));
+            Assert.IsType<LoginActivity>(Device.Current);
+            Thread.Sleep(1100);
+            Device.Back();
+            Assert.IsType<TransactionTypeActivity>(Assert.Single(Device.Activities));
         }
     }
 }
