@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using BririDex.Shared.Core.UI.Alert;
+using BririDex.Shared.Droid.App;
+using TinyIoC;
+using TinyMessenger;
+using Xunit;
+
+namespace MobilePayment.Tests.Screens
+{
+    // JOBS.md 29 (dialog half) and 34: the alert manager and the message bus that the started application registers.
+    public class ApplicationServicesTests : AppScreenTest
+    {
+        public ApplicationServicesTests(ScreenServerFixture oServer) : base(oServer)
+        {
+        }
+
+        class PumpReadyMessage : ITinyMessage
+        {
+            public object Sender { get; set; }
+            public uint PumpID { get; set; }
+        }
+
+        [Fact]
+        public void AlertShowsItsDialogPlaysWhenAudibleAndBringsTheAppToTheFront()
+        {
+            Start();
+            IAlertManager<int> oAlerts = TinyIoCContainer.Current.Resolve<IAlertManager<int>>();
+
+            // Refresh shows nothing; the app's screens are not the framework's refreshing screens
+            Assert.True(oAlerts.Refresh());
+            Device.RunUntilIdle();
+            Assert.Null(Device.Dialog);
+
+            // Not audible: the dialog alone, which only its OK button closes
+            oAlerts.Notify("Pump 2", "Your pump is ready.", 0, false);
+            Device.RunUntilIdle();
+            Assert.Equal(("Pump 2", "Your pump is ready.", "OK", false), (Device.Dialog.Title, Device.Dialog.Message, Device.Dialog.ButtonText(DialogButtonType.Positive), Device.Dialog.Cancelable));
+            Device.AnswerDialog(DialogButtonType.Positive);
+            Assert.Empty(Device.Sounds);
+
+            // Audible, with the app in the background: the dialog and the notification sound, and the app back in front; OK stops the sound
+            Device.Home();
+            oAlerts.Notify("Receipt", "Your receipt is ready.", 0);
+            Device.RunUntilIdle();
+            for (int i = 0; i < 50 && Device.Sounds.IsEmpty; i++) Thread.Sleep(100);
+            Assert.Equal(("Receipt", 1), (Device.Dialog.Title, Device.Sounds.Count));
+            Assert.True(((BaseApplication)Application.Context).IsApplicationInForeground());
+            Device.AnswerDialog(DialogButtonType.Positive);
+        }
+
+        [Fact]
+        public void MessageBusDeliversAPublishedMessageToItsSubscriber()
+        {
+            Start();
+            ITinyMessengerHub oHub = TinyIoCContainer.Current.Resolve<ITinyMessengerHub>();
+            List<uint> oReceived = new List<uint>();
+            oHub.Subscribe<PumpReadyMessage>(m => oReceived.Add(m.PumpID));
+
+            oHub.Publish(new PumpReadyMessage { Sender = this, PumpID = 2 });
+            Assert.Equal(new uint[] { 2 }, oReceived);
+        }
+    }
+}
