@@ -1,0 +1,49 @@
+using System.Net.Http;
+using System.Linq;
+using System.Text;
+using Android.App;
+using Android.Views;
+using VALVALIX.MobilePayment.Android.UI;
+using Xunit;
+
+namespace MobilePayment.Tests.Screens
+{
+    public class CancellationScreenTests : PumpScreenTest
+    {
+        public CancellationScreenTests(ScreenServerFixture oServer) : base(oServer)
+        {
+        }
+
+        // From the activation's success view, its menu item: the cancellation's answer.
+        static void CancelActivation()
+        {
+            Device.ChooseMenuItem("Cancel Activation");
+            Assert.IsType<CancellationActivity>(Device.Current);
+            WaitFor(() => Device.IsShown(Device.View<View>(Id("transactionCancellationSuccessGroup"))) || Device.IsShown(Device.View<View>(Id("transactionCancellationFailureGroup"))));
+        }
+
+        [Fact]
+        public void TheMenuCancelsTheActivationAndThePumpCanBeActivatedAgain()
+        {
+            ToActivation("1001", "3");
+            CancelActivation();
+            Assert.Equal("Pump 3 at store #1001 is cancelled.", Text("transactionCancellationSuccessMessage"));
+            Device.Tap(Id("transactionCancellationSuccess"));
+            Assert.IsType<TransactionTypeActivity>(Device.Current);
+
+            ToActivation("1001", "3");
+            Assert.Equal("Pump 3 at store #1001 is activated. You may begin fueling.", Text("activation_success_message_textview"));
+        }
+
+        [Fact]
+        public void APumpThatReportedItsSaleCannotBeCancelled()
+        {
+            ToActivation("1001", "4");
+            using HttpClient oPump = new HttpClient();
+            oPump.PostAsync(m_oServer.Server.Urls.First() + "/pump/dispense", new StringContent("{\"StoreCode\":\"1001\",\"PumpID\":4,\"Gallons\":5}", Encoding.UTF8, "application/json"))
+                .Result.EnsureSuccessStatusCode();
+            CancelActivation();
+            Assert.Equal("The pump activation could not be cancelled.", Text("transactionCancellationFailMessage"));
+        }
+    }
+}
