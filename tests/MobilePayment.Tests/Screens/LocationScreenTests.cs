@@ -74,7 +74,20 @@ namespace MobilePayment.Tests.Screens
         [Fact]
         public void OutsideAStoreAndPumpShowTheStoresAddressAndAMapMarkerOnTheStore()
         {
-            ToConfirmation("1001", "4");
+            Start();
+            LogIn("txtype_outside_button");
+            WaitFor(() => Device.Current is LocationActivity);
+            Assert.Equal("Store and Pump", Text("textView_store_and_pump"));
+            Device.Type(Id("editText_store"), "1009");
+            Device.Type(Id("editText_pump"), "4");
+            Device.ImeGo(Id("editText_pump"));
+            WaitFor(() => Device.Dialog != null);
+            Assert.Contains("Store #1009 is not configured.", Device.Dialog.Message);
+            Device.AnswerDialog(DialogButtonType.Positive);
+
+            Device.Type(Id("editText_store"), "1001");
+            Device.Tap(Id("btn_location_enter"));
+            WaitFor(() => Device.Current is ConfirmationActivity);
             Assert.Equal("Prairie Fuel Elm Street", Text("txt_confirmation_store"));
             Assert.Equal("120 Elm Street", Text("txt_confirmation_address"));
             Assert.Equal("Millbrook, KS  67001", Text("txt_confirmation_address_2"));
