@@ -42,6 +42,7 @@ namespace Android.App
         {
             Prompt = null; Dialog = null; s_oStack.Clear(); Toasts.Clear(); s_iToastsShown = 0; KeyboardShown = false; s_oPreferences.Clear(); Application.Context = null; s_iPending = 0;
             lock (s_oQueue) s_oQueue.Clear();
+            Stopped = null;
         }
 
         // A named SharedPreferences file of the installed app, under data/<package>/shared_prefs in the data folder.
@@ -82,6 +83,21 @@ namespace Android.App
         {
             if (Thread.CurrentThread == s_oUiThread) oWork();
             else Post(oWork);
+        }
+
+        // Why the app stopped, as the device's crash dialog says it; null while it runs.
+        public static string Stopped { get; private set; }
+
+        // Android's check on a view of a window on the screen: touched off the UI thread, it throws CalledFromWrongThreadException, whose
+        // uncaught exception ends the app's process, screens and all. False when the touch is refused so.
+        internal static bool CheckThread(View oView)
+        {
+            View oRoot = oView;
+            while (oRoot.Parent != null) oRoot = oRoot.Parent;
+            if (s_oUiThread == null || Thread.CurrentThread == s_oUiThread || !s_oStack.ToArray().Any(a => a.ContentView == oRoot)) return true;
+            Stopped = "CalledFromWrongThreadException: Only the original thread that created a view hierarchy can touch its views.";
+            Post(() => { s_oStack.Clear(); Dialog = null; });
+            return false;
         }
 
         // The calling thread becomes the UI thread and runs its work until it is idle, or the timeout passes.
@@ -250,6 +266,7 @@ namespace Android.App
             StringBuilder sb = new StringBuilder();
             Activity oActivity = Current;
             sb.AppendLine(oActivity == null ? "(home screen)" : "== " + oActivity.Title);
+            if (Stopped != null) sb.AppendLine("App stopped: " + Stopped);
             foreach (View v in VisibleViews())
             {
                 string sId = v.Id == 0 ? "" : " #" + (ResourceName(v.Id)?.Split('/').Last() ?? v.Id.ToString());

@@ -85,7 +85,10 @@ namespace Android.Widget
         public ListView(Context context) : this(context, null) { }
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-        public IListAdapter Adapter { get; set; }
+        IListAdapter m_oAdapter;
+
+        // A new adapter lays the list out again, which only the UI thread may do once the list is on the screen.
+        public IListAdapter Adapter { get => m_oAdapter; set { if (Device.CheckThread(this)) m_oAdapter = value; } }
         internal override IAdapter RawAdapter => Adapter;
     }
 
@@ -102,7 +105,7 @@ namespace Android.Widget
             get => m_oAdapter;
             set { m_oAdapter = value; SelectedItemPosition = InvalidPosition; SetSelection(0); }
         }
-        internal override IAdapter RawAdapter => m_oAdapter;
+        internal override IAdapter RawAdapter => Adapter;
 
         public int SelectedItemPosition { get; private set; } = InvalidPosition;
         public long SelectedItemId => SelectedItemPosition == InvalidPosition ? InvalidRowId : m_oAdapter.GetItemId(SelectedItemPosition);

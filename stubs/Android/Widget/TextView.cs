@@ -69,7 +69,7 @@ namespace Android.Widget
 
         public void SetImageDrawable(Drawable drawable) { Drawable = drawable; Bitmap = null; }
         public void SetImageResource(int resId) => SetImageDrawable(Context.Resources.GetDrawable(resId));
-        public void SetImageBitmap(Bitmap bm) { Drawable = null; Bitmap = bm; }
+        public void SetImageBitmap(Bitmap bm) { Drawable = new BitmapDrawable(bm); Bitmap = bm; }
         public void SetScaleType(ScaleType scaleType) { Scale = scaleType; }
 
         public sealed class ScaleType : Java.Lang.Object

@@ -179,7 +179,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                         // PROCESS THROUGH RESULTS 
                         ListView oListView = FindViewById<ListView>(Resource.Id.txnhistory_success_list);
                         HistoryListAdapter aoHistory = new HistoryListAdapter(this, aoTransactionResults);
-                        oListView.Adapter = aoHistory;
+                        RunOnUiThread(() => oListView.Adapter = aoHistory);
                         Logger.Trace("[TransactionHistoryActivity:ExecuteService:oGetTransactionResultsResponse] Set Size");
 
                         // SUCCESS OR FAILURE

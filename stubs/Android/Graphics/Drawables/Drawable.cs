@@ -16,6 +16,10 @@ namespace Android.Graphics.Drawables
     public class BitmapDrawable : Drawable
     {
         internal BitmapDrawable(int iWidth, int iHeight, string sName) : base(iWidth, iHeight, sName) { }
+        internal BitmapDrawable(Bitmap oBitmap) : base(oBitmap.Width, oBitmap.Height, null) { Bitmap = oBitmap; }
+
+        // The pixels of a drawable made from a bitmap (ImageView.SetImageBitmap).
+        public Bitmap Bitmap { get; }
     }
 
     public class AnimationDrawable : Drawable

@@ -1,0 +1,121 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Text.Json.Nodes;
+using Android.App;
+using Android.Views;
+using Android.Widget;
+using VALVALIX.MobilePayment.Android.UI;
+using VALVALIX.MobilePayment.Core.WebServices;
+using Xunit;
+
+namespace MobilePayment.Tests.Screens
+{
+    // The screens after a sale: the way there as a person goes, and the pump and the host's other callers as the test plays them.
+    public abstract class TransactionScreenTest : AppScreenTest
+    {
+        protected TransactionScreenTest(ScreenServerFixture oServer) : base(oServer)
+        {
+        }
+
+        protected static string Text(string sId) => Device.View<TextView>(Id(sId)).Text;
+        protected static bool Shown(string sId) => Device.IsShown(Device.View<View>(Id(sId)));
+
+        // Outside: log in, store and pump on Location, Confirmation Yes, then the activation's Continue; the result screen's overall timeout
+        // (minutes) and poll interval (seconds) are set first. bBeforeContinue runs once the pump is activated.
+        protected void ToResult(string sStoreCode, string sPump, string sOverallTimeout, Action oBeforeContinue = null)
+        {
+            Start();
+            Settings().PutString("pref_txresult_overall_timeout", sOverallTimeout).PutString("pref_txresult_poll_interval", "1").Commit();
+            LogIn("txtype_outside_button");
+            WaitFor(() => Device.Current is LocationActivity);
+            Device.Type(Id("editText_store"), sStoreCode);
+            Device.Type(Id("editText_pump"), sPump);
+            Device.Tap(Id("btn_location_enter"));
+            WaitFor(() => Device.Current is ConfirmationActivity);
+            Device.Tap(Id("btn_confirmation_yes"));
+            WaitFor(() => Device.Current is ActivationActivity && Shown("activation_success_button"));
+            oBeforeContinue?.Invoke();
+            Device.Tap(Id("activation_success_button"));
+            Assert.IsType<TransactionResultActivity>(Device.Current);
+        }
+
+        // The pump reports its sale; the server's answer is the sale as recorded.
+        protected JsonNode Dispense(string sStoreCode, int iPump, decimal dGallons) =>
+            Send(m_oServer.Server.Urls.First() + "/pump/dispense", "{\"StoreCode\":\"" + sStoreCode + "\",\"PumpID\":" + iPump + ",\"Gallons\":" + dGallons + "}");
+
+        // A host method called as the app calls it, with the service user.
+        protected JsonNode Call(string sMethod, object oRequest) =>
+            Send(m_oServer.RootUrl + "AuthTypeBasic/" + sMethod, System.Text.Json.JsonSerializer.Serialize(oRequest));
+
+        static JsonNode Send(string sUrl, string sJson)
+        {
+            using HttpClient oClient = new HttpClient();
+            oClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.ASCII.GetBytes("SERVICE_USERNAME:SERVICE_PASSWORD")));
+            HttpResponseMessage oResponse = oClient.PostAsync(sUrl, new StringContent(sJson, Encoding.UTF8, "application/json")).Result;
+            return JsonNode.Parse(oResponse.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
+        }
+    }
+
+    public class TransactionResultScreenTests : TransactionScreenTest
+    {
+        public TransactionResultScreenTests(ScreenServerFixture oServer) : base(oServer)
+        {
+        }
+
+        [Fact]
+        public void PollsWithACountUntilThePumpReportsItsSaleThenShowsTheSale()
+        {
+            ToResult("1001", "1", "1");
+            WaitFor(() => Text("common_progress_bar_status_textview").EndsWith(": 1"));
+            Assert.True(Shown("common_progress_bar_cancel_button"));
+
+            JsonNode oSale = Dispense("1001", 1, 10.5m)["FuelTransactionResult"];
+            WaitFor(() => Shown("txresult_success_group"));
+            Assert.Equal("Amount: $33.59", Text("txresult_success_amount_textview"));
+            Assert.Equal("Unit Price: $3.199/Gallon", Text("txresult_success_unitprice_textview"));
+            Assert.Equal("Quantity: 10.5 Gallon(s)", Text("txresult_success_quantity_textview"));
+            Assert.Equal("Transaction ID: " + oSale["TransactionID"], Text("txresult_success_transactionid_textview"));
+            Assert.Equal("Approval Code: " + oSale["NpcApprovalCode"], Text("txresult_success_approvalcode_textview"));
+            Assert.Equal(new[] { "Settings" }, Device.MenuItems);
+        }
+
+        // The overall timeout ends the polling on a sale still in progress; Retry polls again; a sale the host no longer knows is not found.
+        [Fact]
+        public void TimeoutOrNotFoundShowFailureWhoseMenuOffersRetryAndHistory()
+        {
+            ToResult("1001", "2", "0");
+            WaitFor(() => Shown("txresult_failure_group"));
+            Assert.Equal("The transaction was not found.", Text("txresult_failure_error_textview"));
+            Assert.Equal(new[] { "Retry", "History", "Settings" }, Device.MenuItems);
+            Dispense("1001", 2, 4m);
+            Device.ChooseMenuItem("Retry");
+            WaitFor(() => Shown("txresult_success_group"));
+            Assert.Equal("Amount: $12.80", Text("txresult_success_amount_textview"));
+
+            ToResult("1001", "2", "0", () => Call("CancelCardTransaction", new { ServiceConfiguration.Token, MerchantID = "M-1001", Store = new { StoreCode = "1001", PumpID = 2 } }));
+            WaitFor(() => Shown("txresult_failure_group"));
+            Assert.Equal("Transaction not found.", Text("txresult_failure_error_textview"));
+            Device.ChooseMenuItem("History");
+            Assert.IsType<TransactionHistoryActivity>(Device.Current);
+        }
+
+        [Fact]
+        public void TheCancelButtonStopsThePolling()
+        {
+            ToResult("1001", "3", "1");
+            WaitFor(() => Text("common_progress_bar_status_textview").EndsWith(": 1"));
+            Stopwatch oWatch = Stopwatch.StartNew();
+            Device.Tap(Id("common_progress_bar_cancel_button"));
+            WaitFor(() => Shown("txresult_failure_group"));
+            Assert.True(oWatch.Elapsed.TotalSeconds < 5);
+            string sCount = Text("common_progress_bar_status_textview");
+            System.Threading.Thread.Sleep(1200);
+            Device.RunUntilIdle();
+            Assert.Equal(sCount, Text("common_progress_bar_status_textview"));
+        }
+    }
+}
