@@ -22,7 +22,7 @@ namespace MobilePayment.Tests.Screens
         }
 
         protected static string Text(string sId) => Device.View<TextView>(Id(sId)).Text;
-        protected static bool Shown(string sId) => Device.IsShown(Device.View<View>(Id(sId)));
+        protected static bool Shown(string sId) => Device.Current?.FindViewById(Id(sId)) is View oView && Device.IsShown(oView);
 
         // Outside: log in, store and pump on Location, Confirmation Yes, then the activation's Continue; the result screen's overall timeout
         // (minutes) and poll interval (seconds) are set first. bBeforeContinue runs once the pump is activated.
