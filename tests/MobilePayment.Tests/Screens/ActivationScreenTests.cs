@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MobilePayment.Tests.Screens
 {
-    public class ActivationScreenTests : PumpScreenTest
+    public class ActivationScreenTests : AppScreenTest
     {
         public ActivationScreenTests(ScreenServerFixture oServer) : base(oServer)
         {
@@ -47,7 +47,7 @@ namespace MobilePayment.Tests.Screens
             }
             finally { oHost.Stop(); }
 
-            WaitFor(() => Device.IsShown(Device.View<View>(Id("activation_failure_layout"))));
+            WaitFor(() => Shown("activation_failure_layout"));
             Assert.Equal("The pump could not be activated.", Text("activation_failure_message_textview"));
         }
     }

@@ -1,14 +1,10 @@
-using System.Net.Http;
-using System.Linq;
-using System.Text;
 using Android.App;
-using Android.Views;
 using VALVALIX.MobilePayment.Android.UI;
 using Xunit;
 
 namespace MobilePayment.Tests.Screens
 {
-    public class CancellationScreenTests : PumpScreenTest
+    public class CancellationScreenTests : AppScreenTest
     {
         public CancellationScreenTests(ScreenServerFixture oServer) : base(oServer)
         {
@@ -19,7 +15,7 @@ namespace MobilePayment.Tests.Screens
         {
             Device.ChooseMenuItem("Cancel Activation");
             Assert.IsType<CancellationActivity>(Device.Current);
-            WaitFor(() => Device.IsShown(Device.View<View>(Id("transactionCancellationSuccessGroup"))) || Device.IsShown(Device.View<View>(Id("transactionCancellationFailureGroup"))));
+            WaitFor(() => Shown("transactionCancellationSuccessGroup") || Shown("transactionCancellationFailureGroup"));
         }
 
         [Fact]
@@ -39,9 +35,7 @@ namespace MobilePayment.Tests.Screens
         public void APumpThatReportedItsSaleCannotBeCancelled()
         {
             ToActivation("1001", "4");
-            using HttpClient oPump = new HttpClient();
-            oPump.PostAsync(m_oServer.Server.Urls.First() + "/pump/dispense", new StringContent("{\"StoreCode\":\"1001\",\"PumpID\":4,\"Gallons\":5}", Encoding.UTF8, "application/json"))
-                .Result.EnsureSuccessStatusCode();
+            Dispense("1001", 4, 5m);
             CancelActivation();
             Assert.Equal("The pump activation could not be cancelled.", Text("transactionCancellationFailMessage"));
         }

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace MobilePayment.Tests.Screens
 {
-    public class ConfirmationScreenTests : PumpScreenTest
+    public class ConfirmationScreenTests : AppScreenTest
     {
         public ConfirmationScreenTests(ScreenServerFixture oServer) : base(oServer)
         {

@@ -1,44 +1,12 @@
 using Android.App;
 using Android.Content;
-using Android.Views;
-using Android.Widget;
 using VALVALIX.MobilePayment.Android.UI;
 using VALVALIX.MobilePayment.Core.WebServices;
 using Xunit;
 
 namespace MobilePayment.Tests.Screens
 {
-    // Screen tests that go on past Location with a store and pump (Outside): Confirmation, Activation, Cancellation.
-    public abstract class PumpScreenTest : AppScreenTest
-    {
-        protected PumpScreenTest(ScreenServerFixture oServer) : base(oServer)
-        {
-        }
-
-        protected static string Text(string sId) => Device.View<TextView>(Id(sId)).Text;
-
-        // A new start, Outside, then the store code and pump with IME Go on the pump: the Confirmation screen.
-        protected void ToConfirmation(string sStoreCode, string sPumpID)
-        {
-            Start();
-            LogIn("txtype_outside_button");
-            WaitFor(() => Device.Current is LocationActivity);
-            Device.Type(Id("editText_store"), sStoreCode);
-            Device.Type(Id("editText_pump"), sPumpID);
-            Device.ImeGo(Id("editText_pump"));
-            WaitFor(() => Device.Current is ConfirmationActivity);
-        }
-
-        // Confirmation's Yes, then the activation's answer: the success or failure view.
-        protected void ToActivation(string sStoreCode, string sPumpID)
-        {
-            ToConfirmation(sStoreCode, sPumpID);
-            Device.Tap(Id("btn_confirmation_yes"));
-            WaitFor(() => Device.IsShown(Device.View<View>(Id("activation_success_layout"))) || Device.IsShown(Device.View<View>(Id("activation_failure_layout"))));
-        }
-    }
-
-    public class LocationScreenTests : PumpScreenTest
+    public class LocationScreenTests : AppScreenTest
     {
         public LocationScreenTests(ScreenServerFixture oServer) : base(oServer)
         {
@@ -54,7 +22,7 @@ namespace MobilePayment.Tests.Screens
             LogIn("txtype_inside_button");
             WaitFor(() => Device.Current is LocationActivity);
             Assert.Equal("Store", Text("textView_store_and_pump"));
-            Assert.False(Device.IsShown(Device.View<View>(Id("editText_pump"))));
+            Assert.False(Shown("editText_pump"));
 
             Device.Type(Id("editText_store"), "1009");
             Device.ImeGo(Id("editText_store"));
@@ -62,7 +30,7 @@ namespace MobilePayment.Tests.Screens
             Assert.Contains("Store #1009 is not configured.", Device.Dialog.Message);
             Assert.Contains("Error Code: 9", Device.Dialog.Message);
             Device.AnswerDialog(DialogButtonType.Positive);
-            Assert.True(Device.IsShown(Device.View<View>(Id("editText_store"))));
+            Assert.True(Shown("editText_store"));
 
             Device.Type(Id("editText_store"), "1001");
             Device.Tap(Id("btn_location_enter"));

@@ -3,8 +3,6 @@ using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Preferences;
-using Android.Views;
-using Android.Widget;
 using VALVALIX.MobilePayment.Android.UI;
 using VALVALIX.MobilePayment.Core.WebServices;
 using Xunit;
@@ -18,7 +16,6 @@ namespace MobilePayment.Tests.Screens
         {
         }
 
-        static string Text(string sId) => Device.View<TextView>(Id(sId)).Text;
 
         [Fact]
         public void InsideLoginFromSavedFieldsLocatesTheNearestStoreSavesTheChildMerchantAndOpensToken()
@@ -63,7 +60,7 @@ namespace MobilePayment.Tests.Screens
             Device.Tap(Id("txtype_outside_button"));
             Device.Type(Id("txtEmail"), "pat@example.com");
             Device.Tap(Id("login_button"));
-            Assert.True(Device.IsShown(Device.View<View>(Id("main_view"))));
+            Assert.True(Shown("main_view"));
             Assert.Null(Device.Dialog);
 
             Device.Type(Id("txtPassword"), "9999");
@@ -72,7 +69,7 @@ namespace MobilePayment.Tests.Screens
             Assert.Equal("Error - Transaction Not Completed", Device.Dialog.Title);
             Assert.Equal("Message: Invalid e-mail or PIN.\n\nError Code: 101\n\nIf the problem continues, please contact support.", Device.Dialog.Message);
             Device.AnswerDialog(DialogButtonType.Positive);
-            Assert.True(Device.IsShown(Device.View<View>(Id("main_view"))));
+            Assert.True(Shown("main_view"));
 
             Thread.Sleep(1100);
             Device.Type(Id("txtPassword"), "1234");

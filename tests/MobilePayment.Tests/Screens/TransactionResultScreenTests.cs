@@ -1,13 +1,7 @@
 using System;
 using System.Diagnostics;
-using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
 using System.Text.Json.Nodes;
 using Android.App;
-using Android.Views;
-using Android.Widget;
 using VALVALIX.MobilePayment.Android.UI;
 using VALVALIX.MobilePayment.Core.WebServices;
 using Xunit;
@@ -21,42 +15,15 @@ namespace MobilePayment.Tests.Screens
         {
         }
 
-        protected static string Text(string sId) => Device.View<TextView>(Id(sId)).Text;
-        protected static bool Shown(string sId) => Device.Current?.FindViewById(Id(sId)) is View oView && Device.IsShown(oView);
-
         // Outside: log in, store and pump on Location, Confirmation Yes, then the activation's Continue; the result screen's overall timeout
-        // (minutes) and poll interval (seconds) are set first. bBeforeContinue runs once the pump is activated.
+        // (minutes) and poll interval (seconds) are set before it. oBeforeContinue runs once the pump is activated.
         protected void ToResult(string sStoreCode, string sPump, string sOverallTimeout, Action oBeforeContinue = null)
         {
-            Start();
+            ToActivation(sStoreCode, sPump);
             Settings().PutString("pref_txresult_overall_timeout", sOverallTimeout).PutString("pref_txresult_poll_interval", "1").Commit();
-            LogIn("txtype_outside_button");
-            WaitFor(() => Device.Current is LocationActivity);
-            Device.Type(Id("editText_store"), sStoreCode);
-            Device.Type(Id("editText_pump"), sPump);
-            Device.Tap(Id("btn_location_enter"));
-            WaitFor(() => Device.Current is ConfirmationActivity);
-            Device.Tap(Id("btn_confirmation_yes"));
-            WaitFor(() => Device.Current is ActivationActivity && Shown("activation_success_button"));
             oBeforeContinue?.Invoke();
             Device.Tap(Id("activation_success_button"));
             Assert.IsType<TransactionResultActivity>(Device.Current);
-        }
-
-        // The pump reports its sale; the server's answer is the sale as recorded.
-        protected JsonNode Dispense(string sStoreCode, int iPump, decimal dGallons) =>
-            Send(m_oServer.Server.Urls.First() + "/pump/dispense", "{\"StoreCode\":\"" + sStoreCode + "\",\"PumpID\":" + iPump + ",\"Gallons\":" + dGallons + "}");
-
-        // A host method called as the app calls it, with the service user.
-        protected JsonNode Call(string sMethod, object oRequest) =>
-            Send(m_oServer.RootUrl + "AuthTypeBasic/" + sMethod, System.Text.Json.JsonSerializer.Serialize(oRequest));
-
-        static JsonNode Send(string sUrl, string sJson)
-        {
-            using HttpClient oClient = new HttpClient();
-            oClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.ASCII.GetBytes("SERVICE_USERNAME:SERVICE_PASSWORD")));
-            HttpResponseMessage oResponse = oClient.PostAsync(sUrl, new StringContent(sJson, Encoding.UTF8, "application/json")).Result;
-            return JsonNode.Parse(oResponse.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
         }
     }
 
