@@ -16,7 +16,6 @@ namespace MobilePayment.Tests.Screens
         {
         }
 
-
         [Fact]
         public void InsideLoginFromSavedFieldsLocatesTheNearestStoreSavesTheChildMerchantAndOpensToken()
         {
@@ -32,6 +31,26 @@ namespace MobilePayment.Tests.Screens
             WaitFor(() => Device.Current is TokenActivity);
             Assert.Equal("1002", ServiceConfiguration.StoreCodeGeolocated);
             Assert.Equal("M-1001", PreferenceManager.GetDefaultSharedPreferences(Application.Context).GetString("pref_auth_merchantid", ""));
+        }
+
+        [Fact]
+        public void WhileTheLoginRunsItsPleaseWaitViewShowsAndBackIsDisabled()
+        {
+            // The app's ViewManager with its AndroidView and AndroidNavigation: the busy view hides the form and disables back
+            Start();
+            Device.Tap(Id("txtype_outside_button"));
+            LoginActivity oLogin = (LoginActivity)Device.Current;
+            oLogin.ShowActivityView();
+            Assert.True(Shown("loadingPanel") && !Shown("main_view") && !oLogin.BackButtonEnabled);
+            Thread.Sleep(1100);
+            Device.Back();
+            Assert.Same(oLogin, Device.Current);
+
+            oLogin.ShowContentView();
+            Assert.True(Shown("main_view") && !Shown("loadingPanel") && oLogin.BackButtonEnabled);
+            Thread.Sleep(1100);
+            Device.Back();
+            Assert.IsType<TransactionTypeActivity>(Device.Current);
         }
 
         [Fact]
