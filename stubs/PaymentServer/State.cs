@@ -54,9 +54,7 @@ namespace PaymentServer
     }
 
     // The host's methods. Requests and answers carry the property names of the app's request and response classes.
-    // The V1 classes still to be written are read as: CancelCardTransaction {Token, MerchantID, Store{StoreCode, PumpID}} -> {DisplayMessage};
-    // GetCreditCardValidationState {Email, PIN, MerchantID}, ...ByToken {Token, MerchantID}, VerifyCreditCardValidationAmount {the same + Amount}
-    // -> {UserID, CreditCardValidationState}; every answer has Error {ID, Message} with the ids of Error.ErrorIDEnum.
+    // Every answer has Error {ID, Message} with the ids of Error.ErrorIDEnum.
     public class State
     {
         public string Username, Password;

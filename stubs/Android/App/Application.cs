@@ -20,7 +20,6 @@ namespace Android.App
         public virtual void OnCreate() { }
 
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => m_oCallbacks.Add(callback);
-        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => m_oCallbacks.Remove(callback);
 
         internal void Dispatch(Action<IActivityLifecycleCallbacks> oCall) { foreach (IActivityLifecycleCallbacks c in m_oCallbacks.ToArray()) oCall(c); }
 

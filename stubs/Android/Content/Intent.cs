@@ -28,7 +28,6 @@ namespace Android.Content
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent SetType(string type) { Type = type; return this; }
-        public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
 
         public Intent PutExtra(string name, string value) { Extras[name] = value; return this; }
         public Intent PutExtra(string name, string[] value) { Extras[name] = value; return this; }

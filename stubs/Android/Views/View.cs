@@ -70,7 +70,6 @@ namespace Android.Views
         public View GetChildAt(int index) => index >= 0 && index < m_oChildren.Count ? m_oChildren[index] : null;
         public void AddView(View child) { child.Parent?.RemoveView(child); m_oChildren.Add(child); child.Parent = this; }
         public void RemoveView(View view) { if (m_oChildren.Remove(view)) view.Parent = null; }
-        public void RemoveAllViews() { m_oChildren.ForEach(v => v.Parent = null); m_oChildren.Clear(); }
 
         internal override View FindViewTraversal(int id)
         {

@@ -29,7 +29,6 @@ namespace Android.Widget
         public virtual int GetItemViewType(int position) => 0;
 
         // Adapter views read the rows afresh whenever they are shown.
-        public virtual void NotifyDataSetChanged() { }
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter

@@ -10,15 +10,14 @@ namespace VALVALIX.MobilePayment.Core.Utilities
     /// </summary>
     public class BaseUriParser
     {
-        public Uri Uri { get; protected set; }
         public List<string> Segments { get; protected set; }
         public NameValueCollection Parameters { get; protected set; }
 
         public BaseUriParser(string sUrl)
         {
-            Uri = new Uri(sUrl);
-            Segments = Uri.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToList();
-            Parameters = System.Web.HttpUtility.ParseQueryString(Uri.Query);
+            Uri oUri = new Uri(sUrl);
+            Segments = oUri.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToList();
+            Parameters = System.Web.HttpUtility.ParseQueryString(oUri.Query);
         }
 
         public override string ToString()

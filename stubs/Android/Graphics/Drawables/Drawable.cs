@@ -34,7 +34,6 @@ namespace Android.Graphics.Drawables
 
         public void AddFrame(Drawable frame, int duration) => m_oFrames.Add((frame, duration));
         public Drawable GetFrame(int index) => m_oFrames[index].Item1;
-        public int GetDuration(int i) => m_oFrames[i].Item2;
         public void Start() { IsRunning = m_oFrames.Count > 0; }
         public void Stop() { IsRunning = false; }
     }

@@ -101,8 +101,8 @@ namespace Java.Easypermissions
         internal int RequestCode { get; }
         internal string[] Perms { get; }
         internal string Rationale { get; set; } = "This app needs these permissions to work.";
-        internal string PositiveButton { get; set; } = "OK";
-        internal string NegativeButton { get; set; } = "Cancel";
+        internal string PositiveButton { get; } = "OK";
+        internal string NegativeButton { get; } = "Cancel";
         internal int Theme { get; set; } = -1;
 
         [Register("pub/zentemex/easypermissions/PermissionRequest$Builder")]
@@ -118,12 +118,6 @@ namespace Java.Easypermissions
 
             [Register("setRationale", "(Ljava/lang/String;)Lpub/zentemex/easypermissions/PermissionRequest$Builder;", "")]
             Builder SetRationale(string s) { m_oRequest.Rationale = s; return this; }
-
-            [Register("setPositiveButtonText", "(Ljava/lang/String;)Lpub/zentemex/easypermissions/PermissionRequest$Builder;", "")]
-            Builder SetPositiveButtonText(string s) { m_oRequest.PositiveButton = s; return this; }
-
-            [Register("setNegativeButtonText", "(Ljava/lang/String;)Lpub/zentemex/easypermissions/PermissionRequest$Builder;", "")]
-            Builder SetNegativeButtonText(string s) { m_oRequest.NegativeButton = s; return this; }
 
             [Register("build", "()Lpub/zentemex/easypermissions/PermissionRequest;", "")]
             PermissionRequest Build() => m_oRequest;

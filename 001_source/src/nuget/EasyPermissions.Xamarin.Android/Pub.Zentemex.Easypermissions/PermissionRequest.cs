@@ -99,18 +99,6 @@ namespace Pub.Zentemex.Easypermissions
 				return InvokeStringSetter ("setRationale.(Ljava/lang/String;)Lpub/zentemex/easypermissions/PermissionRequest$Builder;", rationale);
 			}
 
-			[Register ("setPositiveButtonText", "(Ljava/lang/String;)Lpub/zentemex/easypermissions/PermissionRequest$Builder;", "")]
-			public unsafe global::Pub.Zentemex.Easypermissions.PermissionRequest.Builder SetPositiveButtonText (string positiveButtonText)
-			{
-				return InvokeStringSetter ("setPositiveButtonText.(Ljava/lang/String;)Lpub/zentemex/easypermissions/PermissionRequest$Builder;", positiveButtonText);
-			}
-
-			[Register ("setNegativeButtonText", "(Ljava/lang/String;)Lpub/zentemex/easypermissions/PermissionRequest$Builder;", "")]
-			public unsafe global::Pub.Zentemex.Easypermissions.PermissionRequest.Builder SetNegativeButtonText (string negativeButtonText)
-			{
-				return InvokeStringSetter ("setNegativeButtonText.(Ljava/lang/String;)Lpub/zentemex/easypermissions/PermissionRequest$Builder;", negativeButtonText);
-			}
-
 			unsafe global::Pub.Zentemex.Easypermissions.PermissionRequest.Builder InvokeStringSetter (string __id, string text)
 			{
 				IntPtr native_text = JNIEnv.NewString (text);
