@@ -18,7 +18,7 @@ namespace DeviceConsole
 
         const string Help = @"Actions (a view by its id, as the screen shows it after #):
   tap ID | type ID TEXT | go ID (IME Go) | pick ID N (list row or spinner item N)
-  menu TITLE | back | ok | cancel | neutral (the dialog's buttons)
+  menu TITLE | back | ok | cancel (the dialog's buttons)
   allow | deny | never (the permission prompt: allow, deny, deny and don't ask again)
   pref KEY VALUE (edit a preference on the Settings screen) | gps LAT LON | camera FILE.png
   wait SECONDS (let the app work) | screen | help | quit";
@@ -76,7 +76,6 @@ namespace DeviceConsole
                 case "back": Device.Back(); break;
                 case "ok": Device.AnswerDialog(DialogButtonType.Positive); break;
                 case "cancel": Device.AnswerDialog(DialogButtonType.Negative); break;
-                case "neutral": Device.AnswerDialog(DialogButtonType.Neutral); break;
                 case "allow": Device.AnswerPrompt(PromptAnswer.Allow); Device.RunUntilIdle(); break;
                 case "deny": Device.AnswerPrompt(PromptAnswer.Deny); Device.RunUntilIdle(); break;
                 case "never": Device.AnswerPrompt(PromptAnswer.DenyDontAskAgain); Device.RunUntilIdle(); break;

@@ -1,7 +1,6 @@
 // Stand-in for TinyIoC (TinyIoCContainer): registration by instance, factory or type, singleton or multi-instance, named resolution.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace TinyIoC
 {
@@ -77,20 +76,11 @@ namespace TinyIoC
             return Construct(oType);
         }
 
-        private bool CanResolve(Type oType)
-        {
-            lock (m_oRegistrations) { if (m_oRegistrations.ContainsKey((oType, ""))) return true; }
-            return oType.IsClass && !oType.IsAbstract && oType != typeof(string) && !oType.IsPrimitive;
-        }
-
-        // An unregistered concrete class is built with its widest constructor whose parameters resolve
+        // An unregistered concrete class is built with its parameterless constructor
         private object Construct(Type oType)
         {
-            if (oType.IsInterface || oType.IsAbstract || oType == typeof(string) || oType.IsPrimitive) throw new TinyIoCResolutionException(oType);
-            var oCtor = oType.GetConstructors().OrderByDescending(c => c.GetParameters().Length)
-                .FirstOrDefault(c => c.GetParameters().All(p => p.ParameterType != oType && CanResolve(p.ParameterType)));
-            if (oCtor == null) throw new TinyIoCResolutionException(oType);
-            return oCtor.Invoke(oCtor.GetParameters().Select(p => Resolve(p.ParameterType, "")).ToArray());
+            if (oType.IsInterface || oType.IsAbstract || oType.GetConstructor(Type.EmptyTypes) == null) throw new TinyIoCResolutionException(oType);
+            return Activator.CreateInstance(oType);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Android.App
         internal ActivityManager() { }
 
         public IList<RunningTaskInfo> GetRunningTasks(int maxNum) =>
-            Device.Current == null ? new List<RunningTaskInfo>() : new List<RunningTaskInfo> { new RunningTaskInfo(TaskId, new ComponentName(Device.PackageName, Device.Current.GetType().FullName)) }.Take(maxNum).ToList();
+            Device.Current == null ? new List<RunningTaskInfo>() : new List<RunningTaskInfo> { new RunningTaskInfo(TaskId, new ComponentName(Device.PackageName)) }.Take(maxNum).ToList();
 
         // The task's top activity comes back to the screen.
         public void MoveTaskToFront(int taskId, MoveTaskFlags flags) { if (taskId == TaskId) Device.ToFront(); }
@@ -33,9 +33,8 @@ namespace Android.Content
 {
     public class ComponentName : Java.Lang.Object
     {
-        public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
+        public ComponentName(string pkg) { PackageName = pkg; }
 
         public string PackageName { get; }
-        public string ClassName { get; }
     }
 }

@@ -13,7 +13,6 @@ namespace Android.App
         public void SetCancelable(bool flag) { Cancelable = flag; }
 
         public void Show() { Shown = Content(); Shown.Cancelable = Cancelable; Device.Show(Shown); }
-        public void Dismiss() { if (Device.Dialog == Shown && Shown != null) Device.Dialog = null; }
     }
 
     public class AlertDialog : Dialog

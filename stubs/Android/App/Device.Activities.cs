@@ -230,7 +230,7 @@ namespace Android.App
                     f.OnCreateOptionsMenu(oMenu, oActivity.MenuInflater);
                 oActivity.OptionsMenu = bShow ? oMenu : new Menu();
             }
-            return ((Menu)oActivity.OptionsMenu).Items.Where(i => i.Visible).ToList();
+            return ((Menu)oActivity.OptionsMenu).Items;
         }
 
         public static List<string> MenuItems => Menu().Select(i => i.Title).ToList();

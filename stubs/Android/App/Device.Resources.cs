@@ -111,19 +111,12 @@ namespace Android.App
             return XDocument.Load(ResourceFile(sType, sKey.Substring(sType.Length + 1)) ?? throw new Resources.NotFoundException("No file for " + sKey));
         }
 
-        // An image file gives its size (a PNG's header); an <animation-list> gives its frames.
+        // An image file gives its size (a PNG's header); an <animation-list> is an animation.
         internal static Drawable ResourceDrawable(int iId)
         {
             string sName = NameOf(iId, "drawable");
             string sFile = ResourceFile("drawable", sName) ?? throw new Resources.NotFoundException("No file for drawable/" + sName);
-            if (sFile.EndsWith(".xml"))
-            {
-                XElement oRoot = XDocument.Load(sFile).Root;
-                AnimationDrawable oAnimation = new AnimationDrawable(sName) { OneShot = (string)oRoot.Attribute(LayoutInflater.Ns + "oneshot") == "true" };
-                foreach (XElement e in oRoot.Elements("item"))
-                    oAnimation.AddFrame(ResourceDrawable(ResourceId((string)e.Attribute(LayoutInflater.Ns + "drawable"))), (int?)e.Attribute(LayoutInflater.Ns + "duration") ?? 0);
-                return oAnimation;
-            }
+            if (sFile.EndsWith(".xml")) return new AnimationDrawable(sName);
             byte[] aHead = File.ReadAllBytes(sFile).Take(24).ToArray();
             bool bPng = aHead.Length == 24 && aHead[1] == 'P' && aHead[2] == 'N' && aHead[3] == 'G';
             return new BitmapDrawable(bPng ? BigEndian(aHead, 16) : -1, bPng ? BigEndian(aHead, 20) : -1, sName);

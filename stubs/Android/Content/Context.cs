@@ -22,7 +22,7 @@ namespace Android.Content
         public virtual void StartActivity(Intent intent) => Device.StartActivity(intent);
     }
 
-    public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
+    public enum DialogButtonType { Positive = -1, Negative = -2 }
 
     public class DialogClickEventArgs : EventArgs
     {

@@ -19,7 +19,6 @@ namespace Android.OS
 
     public class Handler : Java.Lang.Object
     {
-        public Handler() { }
         public Handler(Looper looper) { }
 
         public bool Post(Action action) { Device.Post(action); return true; }

@@ -139,8 +139,6 @@ namespace Android.Preferences
 
     public class CheckBoxPreference : TwoStatePreference { public CheckBoxPreference(Context context) : base(context) { } }
 
-    public class SwitchPreference : TwoStatePreference { public SwitchPreference(Context context) : base(context) { } }
-
     // A screen of preferences from a preference XML.
     public class PreferenceActivity : ListActivity
     {

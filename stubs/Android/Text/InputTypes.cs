@@ -6,25 +6,21 @@ namespace Android.Text
     [Flags]
     public enum InputTypes
     {
-        Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4, MaskClass = 0xf, MaskVariation = 0xff0,
-        TextVariationUri = 0x10, TextVariationEmailAddress = 0x20, TextVariationPersonName = 0x60, TextVariationPassword = 0x80,
-        TextVariationVisiblePassword = 0x90, TextVariationWebPassword = 0xe0, NumberVariationPassword = 0x10, NumberFlagDecimal = 0x2000
+        Null = 0, ClassText = 1, ClassNumber = 2, MaskVariation = 0xff0,
+        TextVariationEmailAddress = 0x20, TextVariationPassword = 0x80, TextVariationWebPassword = 0xe0, NumberVariationPassword = 0x10
     }
 
     internal static class LayoutValues
     {
-        // "textPassword|textEmailAddress" and the like, as aapt reads the inputType attribute.
+        // The inputType attribute's values that the layouts and preferences use, as aapt reads them.
         internal static InputTypes ParseInputType(string sValue)
         {
             InputTypes eType = InputTypes.Null;
             foreach (string sPart in sValue.Split('|'))
                 eType |= sPart.Trim() switch
                 {
-                    "text" => InputTypes.ClassText, "number" => InputTypes.ClassNumber, "phone" => InputTypes.ClassPhone, "datetime" => InputTypes.ClassDatetime,
-                    "textUri" => InputTypes.ClassText | InputTypes.TextVariationUri, "textEmailAddress" => InputTypes.ClassText | InputTypes.TextVariationEmailAddress,
-                    "textPersonName" => InputTypes.ClassText | InputTypes.TextVariationPersonName, "textPassword" => InputTypes.ClassText | InputTypes.TextVariationPassword,
-                    "textVisiblePassword" => InputTypes.ClassText | InputTypes.TextVariationVisiblePassword, "textWebPassword" => InputTypes.ClassText | InputTypes.TextVariationWebPassword,
-                    "numberPassword" => InputTypes.ClassNumber | InputTypes.NumberVariationPassword, "numberDecimal" => InputTypes.ClassNumber | InputTypes.NumberFlagDecimal,
+                    "number" => InputTypes.ClassNumber, "numberPassword" => InputTypes.ClassNumber | InputTypes.NumberVariationPassword,
+                    "textEmailAddress" => InputTypes.ClassText | InputTypes.TextVariationEmailAddress, "textPassword" => InputTypes.ClassText | InputTypes.TextVariationPassword,
                     _ => InputTypes.Null
                 };
             return eType;

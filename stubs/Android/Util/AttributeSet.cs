@@ -3,7 +3,7 @@ using System.Xml.Linq;
 
 namespace Android.Util
 {
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+    public enum ComplexUnitType { Sp = 2 }
 
     public interface IAttributeSet : Runtime.IJavaObject { }
 

@@ -1,11 +1,9 @@
-// Stand-in for Android.Views.LayoutInflater: builds a view tree from a layout resource (ids, text, hint, visibility, src, background, inputType, imeOptions, includes and fragments).
+// Stand-in for Android.Views.LayoutInflater: builds a view tree from a layout resource (ids, text, hint, visibility, src, background, inputType, imeOptions).
 using System;
 using System.Linq;
 using System.Xml.Linq;
 using Android.App;
 using Android.Content;
-using Android.Support.V4.App;
-using Fragment = Android.Support.V4.App.Fragment;
 using Android.Text;
 using Android.Util;
 using Android.Widget;
@@ -36,13 +34,9 @@ namespace Android.Views
 
         View Build(XElement e)
         {
-            string sTag = e.Name.LocalName;
-            if (sTag == "include") return Build(Device.ResourceXml(Device.ResourceId((string)e.Attribute("layout"))).Root);
-            View oView = sTag == "fragment" ? new ViewGroup(Context) : Create(ViewType(sTag, e.HasElements), e);
+            View oView = Create(ViewType(e.Name.LocalName, e.HasElements), e);
             foreach (XAttribute a in e.Attributes().Where(a => a.Name.Namespace == Ns)) Apply(oView, a.Name.LocalName, a.Value);
             if (oView is ViewGroup oGroup) foreach (XElement oChild in e.Elements()) oGroup.AddView(Build(oChild));
-            if (sTag == "fragment" && Context is FragmentActivity oActivity)
-                oActivity.SupportFragmentManager.AddInto((ViewGroup)oView, (Fragment)Activator.CreateInstance(FindType((string)e.Attribute(Ns + "name") ?? (string)e.Attribute("class"))));
             return oView;
         }
 
@@ -67,7 +61,6 @@ namespace Android.Views
             {
                 case "id": oView.Id = Device.ResourceId(sValue); break;
                 case "visibility": oView.Visibility = Enum.Parse<ViewStates>(sValue, true); break;
-                case "enabled": oView.Enabled = bool.Parse(sValue); break;
                 case "background" when sValue.StartsWith("@drawable/"): oView.Background = Context.Resources.GetDrawable(Device.ResourceId(sValue)); break;
                 case "src" when oView is ImageView oImage: oImage.SetImageResource(Device.ResourceId(sValue)); break;
                 case "text" when oView is TextView oText: oText.Text = Device.ResolveText(sValue); break;

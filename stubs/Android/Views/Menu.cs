@@ -23,22 +23,19 @@ namespace Android.Views
     {
         public int ItemId { get; internal set; }
         internal string Title;
-        internal bool Visible = true;
     }
 
     public class MenuInflater : Java.Lang.Object
     {
         internal MenuInflater(Context oContext) { }
 
-        // Items may stand in groups; a hidden item is not offered.
         public void Inflate(int menuRes, IMenu menu)
         {
-            foreach (XElement e in Device.ResourceXml(menuRes).Descendants("item"))
+            foreach (XElement e in Device.ResourceXml(menuRes).Root.Elements("item"))
                 ((Menu)menu).Items.Add(new MenuItem
                 {
                     ItemId = Device.ResourceId((string)e.Attribute(LayoutInflater.Ns + "id")),
-                    Title = Device.ResolveText((string)e.Attribute(LayoutInflater.Ns + "title") ?? ""),
-                    Visible = (string)e.Attribute(LayoutInflater.Ns + "visible") != "false"
+                    Title = Device.ResolveText((string)e.Attribute(LayoutInflater.Ns + "title") ?? "")
                 });
         }
     }

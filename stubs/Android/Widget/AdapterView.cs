@@ -53,15 +53,12 @@ namespace Android.Widget
         }
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
-        public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 
         public bool PerformItemClick(View view, int position, long id)
         {
             ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id));
             return ItemClick != null;
         }
-
-        protected void OnItemSelected(int iPosition) => ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, iPosition, RawAdapter.GetItemId(iPosition)));
 
         public class ItemClickEventArgs : EventArgs
         {
@@ -71,11 +68,6 @@ namespace Android.Widget
             public View View { get; }
             public int Position { get; }
             public long Id { get; }
-        }
-
-        public class ItemSelectedEventArgs : ItemClickEventArgs
-        {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { }
         }
     }
 
@@ -91,7 +83,7 @@ namespace Android.Widget
         internal override IAdapter RawAdapter => Adapter;
     }
 
-    // A spinner selects its first item once it has an adapter; a changed selection is reported on the UI thread.
+    // A spinner selects its first item once it has an adapter.
     public class Spinner : AdapterView
     {
         ISpinnerAdapter m_oAdapter;
@@ -111,9 +103,8 @@ namespace Android.Widget
 
         public void SetSelection(int position)
         {
-            if (m_oAdapter == null || position < 0 || position >= m_oAdapter.Count || position == SelectedItemPosition) return;
+            if (m_oAdapter == null || position < 0 || position >= m_oAdapter.Count) return;
             SelectedItemPosition = position;
-            Device.Post(() => OnItemSelected(position));
         }
     }
 }

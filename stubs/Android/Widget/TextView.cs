@@ -20,11 +20,9 @@ namespace Android.Widget
         public string Hint { get; set; }
         public InputTypes InputType { get; set; }
         public ImeAction ImeOptions { get; set; }
-        public float TextSize { get; private set; } = 14;
 
-        // In pixels of the device's screen, a medium-density one (160 dpi, text scale 1).
-        public void SetTextSize(ComplexUnitType unit, float size) =>
-            TextSize = size * unit switch { ComplexUnitType.Pt => 160f / 72, ComplexUnitType.In => 160f, ComplexUnitType.Mm => 160f / 25.4f, _ => 1f };
+        // The device draws no text: a size changes nothing on its screen.
+        public void SetTextSize(ComplexUnitType unit, float size) { }
 
         public event EventHandler<EditorActionEventArgs> EditorAction;
 

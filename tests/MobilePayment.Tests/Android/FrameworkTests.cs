@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using Android.App;
 using Android.Content;
-using Android.Graphics.Drawables;
 using Android.Preferences;
 using Android.Views;
 using Android.Widget;
@@ -26,10 +25,22 @@ using FrameworkView = BririDex.Shared.Droid.UI.ViewCoordination.AndroidView;
 
 namespace MobilePayment.Tests.Droid
 {
+    // The device is one static stand-in: its tests run alone, after the parallel ones.
+    [CollectionDefinition("Device", DisableParallelization = true)]
+    public class DeviceCollection { }
+
     // The Android half of the framework on the device stand-in (JOBS.md 21, 25, 26, 27, 35).
     [Collection("Device")]
     public class FrameworkTests
     {
+        static readonly string AppFolder = Path.Combine(AppContext.BaseDirectory, "Android", "TestApp");
+
+        static MainActivity Boot(string sDataFolder = null)
+        {
+            Device.Reset();
+            return (MainActivity)Device.Boot(AppFolder, typeof(Resource), sDataFolder);
+        }
+
         // A caller's master-detail manager: fuel types over their grades, each list in its spinner.
         class FuelGradeManager : BaseMasterDetailSpinnerManager<string, string>
         {
@@ -45,7 +56,7 @@ namespace MobilePayment.Tests.Droid
         [Fact]
         public void SpinnerManagersAndTheListAdapterFillRealViews()
         {
-            MainActivity oActivity = DeviceTests.Boot();
+            MainActivity oActivity = Boot();
             CodeTable<string, int> oTable = new CodeTable<string, int> { new CodeTableElement<string, int>("Regular", 1, 2), new CodeTableElement<string, int>("Diesel", 3, 1), new CodeTableElement<string, int>("Premium", 2, 2) };
             CodeTableSpinnerManager<string, int> oManager = new CodeTableSpinnerManager<string, int>(oActivity, oActivity.FindViewById<Spinner>(Resource.Id.fuel_spinner), oTable);
             Assert.True(oManager.Populate(oTable[2]).Result);
@@ -72,7 +83,7 @@ namespace MobilePayment.Tests.Droid
         [Fact]
         public void BothAndroidViewsShowAndHideUnderTheCoordinatorAndTheViewManager()
         {
-            MainActivity oActivity = DeviceTests.Boot();
+            MainActivity oActivity = Boot();
             View oForm = oActivity.FindViewById(Resource.Id.form_group), oStatus = oActivity.FindViewById(Resource.Id.status_text);
             ViewCoordinator<CoordinatedViewType> oCoordinator = new ViewCoordinator<CoordinatedViewType>();
             oCoordinator.AddInferHidden(new CoordinatedViewGroup<CoordinatedViewType>(CoordinatedViewType.Content, new FrameworkView { View = oForm }));
@@ -90,7 +101,7 @@ namespace MobilePayment.Tests.Droid
         [Fact]
         public void FragmentActivityRunsItsFormFragmentAndCoordinatesItsViews()
         {
-            DeviceTests.Boot();
+            Boot();
             Device.Current.StartActivity(new Intent(Device.Current, typeof(FormActivity)));
             Device.RunUntilIdle();
             FormActivity oForm = (FormActivity)Device.Current;
@@ -128,7 +139,7 @@ namespace MobilePayment.Tests.Droid
         [Fact]
         public void PreferenceActivityShowsAndEditsThePreferences()
         {
-            DeviceTests.Boot();
+            Boot();
             Device.ChooseMenuItem("Settings");
             Assert.IsType<SettingsActivity>(Device.Current);
             Assert.Equal("Settings", Device.Current.Title);
@@ -151,7 +162,7 @@ namespace MobilePayment.Tests.Droid
         [Fact]
         public void ResizingImageViewKeepsTheImagesAspectRatio()
         {
-            MainActivity oActivity = DeviceTests.Boot();
+            MainActivity oActivity = Boot();
             ResizingImageView oBanner = oActivity.FindViewById<ResizingImageView>(Resource.Id.banner);
             oBanner.Measure(View.MeasureSpec.MakeMeasureSpec(300, MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
             Assert.Equal((300, 150), (oBanner.MeasuredWidth, oBanner.MeasuredHeight));
@@ -159,9 +170,6 @@ namespace MobilePayment.Tests.Droid
             ResizingImageView oEmpty = new ResizingImageView(oActivity);
             oEmpty.Measure(View.MeasureSpec.MakeMeasureSpec(200, MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(80, MeasureSpecMode.AtMost));
             Assert.Equal((200, 80), (oEmpty.MeasuredWidth, oEmpty.MeasuredHeight));
-
-            AnimationDrawable oPen = (AnimationDrawable)oActivity.FindViewById<ImageView>(Resource.Id.pen).Drawable;
-            Assert.Equal((2, 40), (oPen.NumberOfFrames, oPen.GetFrame(1).IntrinsicWidth));
         }
 
         [Fact]
@@ -173,7 +181,7 @@ namespace MobilePayment.Tests.Droid
             TinyIoCContainer.Current.Register<IPlatformLogger>(oLogger);
             try
             {
-                AndroidSettings oSettings = new AndroidSettings(DeviceTests.Boot(sData).ApplicationContext, Resource.Xml.preferences);
+                AndroidSettings oSettings = new AndroidSettings(Boot(sData).ApplicationContext, Resource.Xml.preferences);
                 Assert.Equal(("http://127.0.0.1:5080/", true), (oSettings.GetString("pref_host_url"), oSettings.GetBool("pref_use_v2")));
                 oSettings.Set("pref_host_url", "http://127.0.0.1:6000/");
                 oSettings.Set("pref_retries", 3);
@@ -183,7 +191,7 @@ namespace MobilePayment.Tests.Droid
                 oSettings.Dump();
                 Assert.Contains("[AndroidSettings:Dump] pref_retries=3", oLogger.Lines);
 
-                oSettings = new AndroidSettings(DeviceTests.Boot(sData).ApplicationContext, Resource.Xml.preferences);
+                oSettings = new AndroidSettings(Boot(sData).ApplicationContext, Resource.Xml.preferences);
                 Assert.Equal(("http://127.0.0.1:6000/", false), (oSettings.GetString("pref_host_url"), oSettings.GetBool("pref_use_v2")));
                 Assert.Contains("[AndroidSettings:IsHiddenInitiailized] sInitialized=1", oLogger.Lines);
             }

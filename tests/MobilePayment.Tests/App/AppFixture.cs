@@ -17,13 +17,13 @@ namespace MobilePayment.Tests.App
         public const string Collection = "ServiceConfiguration, container and PaymentServer";
 
         // As the app's settings would: UseV2 off, the Host URL to the server, the service user, and the merchant
-        public static void PointAt(PaymentServerFixture oServer, string sMerchantID = "M-1001")
+        public static void PointAt(PaymentServerFixture oServer)
         {
             Reset();
             ServiceConfiguration.RootUrl = oServer.RootUrl;
             ServiceConfiguration.Username = PaymentServerFixture.Username;
             ServiceConfiguration.Password = PaymentServerFixture.Password;
-            ServiceConfiguration.MerchantID = sMerchantID;
+            ServiceConfiguration.MerchantID = "M-1001";
         }
 
         // Back to the values ServiceConfiguration starts with

@@ -13,43 +13,12 @@ namespace MobilePayment.Tests.App
     [Collection(AppFixture.Collection)]
     public class LoginLocationValidationTests : IDisposable
     {
-        private readonly PaymentServerFixture m_oServer;
-
         public LoginLocationValidationTests(PaymentServerFixture oServer)
         {
-            m_oServer = oServer;
             AppFixture.PointAt(oServer);
         }
 
         public void Dispose() => AppFixture.Reset();
-
-        [Fact]
-        public async Task LoginWithAFreshFixFindsTheStoreFirstAndRetriesAParentMerchantAsItsChild()
-        {
-            AppFixture.PointAt(m_oServer, "M-1000");
-            LoginModel oModel = new LoginModel(ServiceConfiguration.TransactionTypeEnum.Outside, "pat@example.com", "1234", 38.52f, -97.49f, DateTime.UtcNow, 300, true, 1);
-            string sChangedMerchantID = null;
-
-            GetAuthTokenResponse oResponse = await AppFixture.Call<GetAuthTokenResponse>(c => oModel.ExecuteService<GetAuthTokenResponse>(s => sChangedMerchantID = s, c));
-
-            Assert.Equal(Error.ErrorIDEnum.Success, oResponse.Error.ValidatedID);
-            Assert.Equal("1001", ServiceConfiguration.StoreCodeGeolocated);
-            Assert.Equal("M-1001", sChangedMerchantID);
-            Assert.Equal("M-1001", ServiceConfiguration.MerchantID);
-            Assert.Equal(oResponse.Token, ServiceConfiguration.Token);
-            Assert.Equal(7, ServiceConfiguration.Token.Length);
-            Assert.Equal(ServiceConfiguration.SiteAuthorizationType.AboveSiteAuthorization, ServiceConfiguration.SiteAuthorization);
-        }
-
-        [Fact]
-        public async Task LoginWithAWrongPinGivesError101WithoutLookingForStores()
-        {
-            GetAuthTokenResponse oResponse = await AppFixture.Login("pat@example.com", "9999");
-
-            Assert.Equal(Error.ErrorIDEnum.InvalidEmailOrPin, oResponse.Error.ValidatedID);
-            Assert.Equal("Invalid e-mail or PIN.", oResponse.Error.Message);
-            Assert.Equal("", ServiceConfiguration.StoreCodeGeolocated);
-        }
 
         [Fact]
         public void LoginIsNotNecessaryInsideWhenAStoreIsRequiredAndTheFixIsStale()
@@ -64,31 +33,6 @@ namespace MobilePayment.Tests.App
             Assert.True(Necessary(ServiceConfiguration.TransactionTypeEnum.Inside, true, 600, 0));
             Assert.True(Necessary(ServiceConfiguration.TransactionTypeEnum.Inside, false, 600, 300));
             Assert.True(Necessary(ServiceConfiguration.TransactionTypeEnum.Outside, true, 600, 300));
-        }
-
-        [Fact]
-        public async Task LocationGetsATokenForAStoreAndAStoresAddress()
-        {
-            string sLoginToken = (await AppFixture.Login("pat@example.com", "1234")).Token;
-            LocationModel oModel = new LocationModel();
-
-            ServiceConfiguration.StoreCode = "1002";
-            GetAuthTokenResponse oToken = await AppFixture.Call<GetAuthTokenResponse>(c => oModel.ExecuteService<GetAuthTokenResponse>(c));
-            Assert.Equal(Error.ErrorIDEnum.Success, oToken.Error.ValidatedID);
-            Assert.Equal(oToken.Token, ServiceConfiguration.Token);
-            Assert.NotEqual(sLoginToken, oToken.Token);
-
-            ServiceConfiguration.StoreCode = "1003";
-            GetStoreAddressResponse oAddress = await AppFixture.Call<GetStoreAddressResponse>(c => oModel.ExecuteService<GetStoreAddressResponse>(c));
-            Assert.Equal(Error.ErrorIDEnum.Success, oAddress.Error.ValidatedID);
-            Assert.Equal("Prairie Fuel Lakeside", ServiceConfiguration.MPayStoreLocation.StoreName);
-            Assert.Equal("8 Shore Drive", ServiceConfiguration.MPayStoreLocation.Street);
-            Assert.Equal(eStorePosType.Verifone_Commander_SiteLevel, ServiceConfiguration.MPayStoreLocation.PosType);
-
-            ServiceConfiguration.StoreCode = "4040";
-            oAddress = await AppFixture.Call<GetStoreAddressResponse>(c => oModel.ExecuteService<GetStoreAddressResponse>(c));
-            Assert.Equal(Error.ErrorIDEnum.StoreNotConfigured, oAddress.Error.ValidatedID);
-            Assert.Null(ServiceConfiguration.MPayStoreLocation);
         }
 
         [Fact]

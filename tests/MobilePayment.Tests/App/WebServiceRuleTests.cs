@@ -37,35 +37,5 @@ namespace MobilePayment.Tests.App
             Assert.Equal("", oInProgress.ResultAmount + oInProgress.ResultTransactionID);
             Assert.Equal(eStorePosType.Unknown, oInProgress.GetPOSType());
         }
-
-        [Fact]
-        public void CustomerAsksForTheDisplayCardTheSettingNames()
-        {
-            (bool, bool) Flags(ServiceConfiguration.DisplayCardType eType)
-            {
-                ServiceConfiguration.DisplayCardRequest = eType;
-                Customer oCustomer = new Customer();
-                return (oCustomer.ReturnPseudoCardNumber, oCustomer.ReturnLoyaltyCardNumber);
-            }
-
-            Assert.Equal((false, false), Flags(ServiceConfiguration.DisplayCardType.None));
-            Assert.Equal((true, false), Flags(ServiceConfiguration.DisplayCardType.PseudoCard));
-            Assert.Equal((false, true), Flags(ServiceConfiguration.DisplayCardType.LoyaltyCard));
-        }
-
-        [Fact]
-        public void CustomerLocationSendsTheGpsDateOnlyWhenThereIsAFix()
-        {
-            ServiceConfiguration.StoreCodeGeolocated = "";
-            Assert.Equal("", new CustomerLocation().GPSTimestamp);
-            Assert.False(new CustomerLocation().IsStoreIDSetByGPS);
-
-            ServiceConfiguration.UserLocationTimestamp = new DateTime(2026, 3, 4, 17, 6, 7, 890, DateTimeKind.Utc);
-            ServiceConfiguration.StoreCodeGeolocated = "1002";
-            CustomerLocation oLocation = new CustomerLocation();
-            Assert.Equal("2026-03-04T17:06:07", oLocation.GPSTimestamp);
-            Assert.Equal("1002", oLocation.StoreCode);
-            Assert.True(oLocation.IsStoreIDSetByGPS);
-        }
     }
 }

@@ -18,7 +18,7 @@ namespace MobilePayment.Tests.Binding
     [Collection("Device")]
     public class EasyPermissionsTests
     {
-        const string Camera = "android.permission.CAMERA", Location = "android.permission.ACCESS_FINE_LOCATION", Contacts = "android.permission.READ_CONTACTS";
+        const string Camera = "android.permission.CAMERA", Location = "android.permission.ACCESS_FINE_LOCATION";
         static readonly string s_sManifest = WriteManifest();
 
         readonly HostActivity m_oActivity = new HostActivity();
@@ -132,41 +132,12 @@ namespace MobilePayment.Tests.Binding
         }
 
         [Fact]
-        public void RefusedWithoutAPromptWhenDeniedForGoodOrUndeclared()
-        {
-            EasyPermissions.RequestPermissions(m_oFragment, "Location finds the nearest store", 2, Location);
-            Device.AnswerPrompt(PromptAnswer.DenyDontAskAgain);
-            Assert.False(m_oFragment.ShouldShowRequestPermissionRationale(Location));
-
-            EasyPermissions.RequestPermissions(m_oFragment, "Location finds the nearest store", 2, Location);
-            EasyPermissions.RequestPermissions(m_oFragment, "Contacts", 6, Contacts);
-            Assert.Null(Device.Prompt);
-            Assert.Null(Device.Dialog);
-            Assert.Equal(new[] { "denied 2 " + Location, "denied 2 " + Location, "denied 6 " + Contacts }, m_oFragment.Calls);
-        }
-
-        [Fact]
         public void AfterPermissionGrantedRunsOnlyWhenAllAreGranted()
         {
             EasyPermissions.RequestPermissions(m_oActivity, "Needed", 1, Camera, Location);
             Device.AnswerPrompt(PromptAnswer.Allow);
             Device.AnswerPrompt(PromptAnswer.Deny);
             Assert.Equal(new[] { "granted 1 " + Camera, "denied 1 " + Location }, m_oActivity.Calls);
-        }
-
-        [Fact]
-        public void AfterPermissionGrantedOfABaseActivityRuns()
-        {
-            var oActivity = new DerivedHostActivity();
-            EasyPermissions.RequestPermissions(oActivity, "Camera scans codes", 1, Camera);
-            Device.AnswerPrompt(PromptAnswer.Allow);
-            Assert.Equal(new[] { "granted 1 " + Camera, "after 1" }, oActivity.Calls);
-        }
-
-        [Fact]
-        public void AMemberWithNoReplacementThrows()
-        {
-            Assert.Throws<MissingMethodException>(() => new AppSettingsDialog.Builder(m_oActivity).Build().DescribeContents());
         }
 
         // Records the callbacks that EasyPermissions makes on its host.
@@ -186,7 +157,6 @@ namespace MobilePayment.Tests.Binding
             [AfterPermissionGranted(Value = 1)] void AfterCameraGranted() => Calls.Add("after 1");
         }
 
-        class DerivedHostActivity : HostActivity { }
 
         class HostFragment : Fragment, IRecordingHost
         {

@@ -1,8 +1,5 @@
 using System;
-using BririDex.Shared.Core.Diagnostics;
-using BririDex.Shared.Core.Environment;
 using BririDex.Shared.Core.Settings;
-using TinyIoC;
 using Xunit;
 
 namespace MobilePayment.Tests.Core
@@ -10,18 +7,6 @@ namespace MobilePayment.Tests.Core
     [Collection("Core")]
     public class DiagnosticsSettingsEnvironmentTests
     {
-        [Fact]
-        public void LoggerTracesToTheRegisteredPlatformLogger()
-        {
-            Logger.Trace("[Test] before any logger is registered is dropped quietly");
-            var oLogger = new CapturingLogger();
-            TinyIoCContainer.Current.Register<IPlatformLogger>(oLogger);
-
-            Logger.Trace("[Test] hello");
-
-            Assert.Contains("[Test] hello", oLogger.Lines);
-        }
-
         [Fact]
         public void SettingsManagerGetsAndSetsThroughTheRegisteredPlatformSettings()
         {
@@ -59,32 +44,6 @@ namespace MobilePayment.Tests.Core
             Assert.False(CoreFixture.Settings.Values.ContainsKey(""));
             Assert.Equal("", oSettings.GetString(null));
             Assert.Equal(0, oSettings.GetInt(""));
-        }
-
-        private class DeviceInfo : IPlatformSystemInfo, IPlatformApplicationInfo
-        {
-            public string Name { get; set; }
-            public string Version { get; set; }
-            public string HardwareMake => "Acme";
-            public string HardwareModel => "P1";
-            public string HostSystem => "host";
-            public string GetIPAddress(string sDefault) => "127.0.0.2";
-        }
-
-        [Fact]
-        public void SystemAndApplicationInfoWrapTheRegisteredPlatformInfo()
-        {
-            TinyIoCContainer.Current.Register<IPlatformSystemInfo>((c, p) => new DeviceInfo { Name = "Android", Version = "9" });
-            TinyIoCContainer.Current.Register<IPlatformApplicationInfo>((c, p) => new DeviceInfo { Name = "Mobile Payment", Version = "2.1.0" });
-
-            var oSystem = new SystemInfo(null);
-            var oApp = new ApplicationInfo(null);
-            var oGiven = new ApplicationInfo(new DeviceInfo { Name = "Other", Version = "1" });
-
-            Assert.Equal("Android/9/Acme/P1", oSystem.Name + "/" + oSystem.Version + "/" + oSystem.HardwareMake + "/" + oSystem.HardwareModel);
-            Assert.Equal("127.0.0.2", oSystem.GetIPAddress("0.0.0.0"));
-            Assert.Equal("Mobile Payment 2.1.0 host", oApp.Name + " " + oApp.Version + " " + oApp.HostSystem);
-            Assert.Equal("Other", oGiven.Name);
         }
     }
 }

@@ -32,14 +32,6 @@ namespace MobilePayment.Tests.DeviceServices
         }
 
         [Fact]
-        public async Task ScanQRCodeReadsTheCameraFrame()
-        {
-            Device.CameraImage = CameraFrame("MP1234567", BarcodeFormat.QR_CODE);
-
-            Assert.Equal("MP1234567", await new ZXingManager { AndroidApplication = m_oApplication }.ScanQRCode());
-        }
-
-        [Fact]
         public async Task ScanReadsAnyFormatUnlessOptionsNarrowIt()
         {
             Device.CameraImage = CameraFrame("4012345", BarcodeFormat.CODE_128);

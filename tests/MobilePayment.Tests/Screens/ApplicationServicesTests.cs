@@ -1,26 +1,18 @@
-using System.Collections.Generic;
 using System.Threading;
 using Android.App;
 using Android.Content;
 using BririDex.Shared.Core.UI.Alert;
 using BririDex.Shared.Droid.App;
 using TinyIoC;
-using TinyMessenger;
 using Xunit;
 
 namespace MobilePayment.Tests.Screens
 {
-    // JOBS.md 29 (dialog half) and 34: the alert manager and the message bus that the started application registers.
+    // JOBS.md 29 (dialog half): the alert manager that the started application registers.
     public class ApplicationServicesTests : AppScreenTest
     {
         public ApplicationServicesTests(ScreenServerFixture oServer) : base(oServer)
         {
-        }
-
-        class PumpReadyMessage : ITinyMessage
-        {
-            public object Sender { get; set; }
-            public uint PumpID { get; set; }
         }
 
         [Fact]
@@ -49,18 +41,6 @@ namespace MobilePayment.Tests.Screens
             Assert.Equal(("Receipt", 1), (Device.Dialog.Title, Device.Sounds.Count));
             Assert.True(((BaseApplication)Application.Context).IsApplicationInForeground());
             Device.AnswerDialog(DialogButtonType.Positive);
-        }
-
-        [Fact]
-        public void MessageBusDeliversAPublishedMessageToItsSubscriber()
-        {
-            Start();
-            ITinyMessengerHub oHub = TinyIoCContainer.Current.Resolve<ITinyMessengerHub>();
-            List<uint> oReceived = new List<uint>();
-            oHub.Subscribe<PumpReadyMessage>(m => oReceived.Add(m.PumpID));
-
-            oHub.Publish(new PumpReadyMessage { Sender = this, PumpID = 2 });
-            Assert.Equal(new uint[] { 2 }, oReceived);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace MobilePayment.Tests.Screens
         }
     }
 
-    // JOBS.md 1 and 13: the application's start, the launcher, and the way back to it.
+    // JOBS.md 1, 13 and 34: the application's start, the launcher, and the way back to it.
     public class StartScreenTests : GpsScreenTest
     {
         public StartScreenTests(ScreenServerFixture oServer) : base(oServer)

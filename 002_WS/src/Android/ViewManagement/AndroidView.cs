@@ -59,7 +59,12 @@ namespace VALVALIX.MobilePayment.Android.UI.ViewManagement
         /// </summary>
         public bool SamePlatformView(IPlatformView oView)
         {
-            return (oView is AndroidView) && (this.View == ((AndroidView)oView).View);
+            bool bReturn = false;
+            if (oView is AndroidView)
+            {
+                bReturn = (this.View == ((AndroidView)oView).View);
+            }
+            return bReturn;
         }
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for Android.Graphics.Drawables' Drawable, BitmapDrawable and AnimationDrawable: an image's intrinsic size, and the frames of an <animation-list>.
-using System.Collections.Generic;
+// Stand-in for Android.Graphics.Drawables' Drawable, BitmapDrawable and AnimationDrawable: an image's intrinsic size; an <animation-list> starts and stops.
 
 namespace Android.Graphics.Drawables
 {
@@ -22,19 +21,12 @@ namespace Android.Graphics.Drawables
         public Bitmap Bitmap { get; }
     }
 
+    // The device draws no frames: the animation only starts and stops.
     public class AnimationDrawable : Drawable
     {
-        readonly List<(Drawable, int)> m_oFrames = new List<(Drawable, int)>();
-
         internal AnimationDrawable(string sName) : base(-1, -1, sName) { }
 
-        public bool IsRunning { get; private set; }
-        public bool OneShot { get; set; }
-        public int NumberOfFrames => m_oFrames.Count;
-
-        public void AddFrame(Drawable frame, int duration) => m_oFrames.Add((frame, duration));
-        public Drawable GetFrame(int index) => m_oFrames[index].Item1;
-        public void Start() { IsRunning = m_oFrames.Count > 0; }
-        public void Stop() { IsRunning = false; }
+        public void Start() { }
+        public void Stop() { }
     }
 }

@@ -75,8 +75,6 @@ namespace Android.Support.V4.App
 
     public class DialogFragment : Fragment
     {
-        Dialog m_oDialog;
-
         public DialogFragment() { }
         protected DialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
@@ -86,10 +84,8 @@ namespace Android.Support.V4.App
         public void Show(FragmentManager manager, string tag)
         {
             manager.BeginTransaction().Add(this, tag).Commit();
-            (m_oDialog = OnCreateDialog(null))?.Show();
+            OnCreateDialog(null)?.Show();
         }
-
-        public void Dismiss() { m_oDialog?.Dismiss(); }
     }
 
     public class FragmentActivity : Activity, ActivityCompat.IOnRequestPermissionsResultCallback

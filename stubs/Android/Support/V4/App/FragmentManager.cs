@@ -18,7 +18,6 @@ namespace Android.Support.V4.App
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
         public Fragment FindFragmentById(int id) => Fragments.LastOrDefault(f => f.Id == id);
-        public Fragment FindFragmentByTag(string tag) => Fragments.LastOrDefault(f => f.Tag == tag);
 
         internal void Add(Fragment oFragment, string sTag) => AddInto(null, oFragment, sTag);
 
@@ -29,12 +28,6 @@ namespace Android.Support.V4.App
             oFragment.Container = oContainer; oFragment.Id = oContainer?.Id ?? 0;
             Fragments.Add(oFragment);
             oFragment.MoveTo(Math.Max(Activity?.LifeState ?? 0, 0));
-        }
-
-        internal void Remove(Fragment oFragment)
-        {
-            oFragment.MoveTo(Android.App.Activity.Initial);
-            Fragments.Remove(oFragment);
         }
 
         internal void MoveAll(int iState) => Fragments.ToList().ForEach(f => f.MoveTo(Math.Max(iState, 0)));
@@ -49,14 +42,6 @@ namespace Android.Support.V4.App
 
         public FragmentTransaction Add(Fragment fragment, string tag) { m_oSteps.Add(() => m_oManager.Add(fragment, tag)); return this; }
         public FragmentTransaction Add(int containerViewId, Fragment fragment) { m_oSteps.Add(() => m_oManager.AddInto(Container(containerViewId), fragment)); return this; }
-        public FragmentTransaction Remove(Fragment fragment) { m_oSteps.Add(() => m_oManager.Remove(fragment)); return this; }
-
-        // Replace removes the fragments of that container first.
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment)
-        {
-            m_oSteps.Add(() => { m_oManager.Fragments.Where(f => f.Id == containerViewId).ToList().ForEach(m_oManager.Remove); m_oManager.AddInto(Container(containerViewId), fragment); });
-            return this;
-        }
 
         ViewGroup Container(int iId) => m_oManager.Parent?.View?.FindViewById<ViewGroup>(iId) ?? m_oManager.Activity.FindViewById<ViewGroup>(iId)
             ?? throw new InvalidOperationException("No view found for id 0x" + iId.ToString("x") + " for a fragment");
