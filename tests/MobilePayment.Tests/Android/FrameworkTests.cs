@@ -115,6 +115,8 @@ namespace MobilePayment.Tests.Droid
             Assert.Equal(new[] { "Settings", "Refresh" }, Device.MenuItems);
             Device.ChooseMenuItem("Refresh");
             Assert.Equal((2, 2), (oForm.Populated, oLogin.Populated));
+            Device.ChooseMenuItem("Settings");
+            Assert.Equal(Resource.Id.action_settings, oForm.MenuItemHandled);
 
             oForm.Fail("No store");
             Assert.Equal("Message: No store\n\nId:42", Device.Dialog.Message);

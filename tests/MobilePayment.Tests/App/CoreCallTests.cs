@@ -147,6 +147,11 @@ namespace MobilePayment.Tests.App
             Assert.Equal(RegistrationModel.NavigationAction.Continue, oModel.HandleNavigation("https://cards.example/Result?ID=TK-88&ReasonCode=1", true));
             Assert.Equal(RegistrationModel.NavigationAction.Complete, oModel.HandleNavigation("https://enroll.example/Account/Complete", true));
 
+            // A result page without a reason code goes on, so that the person reads its message
+            oModel.ResetStateMachine();
+            Assert.Equal(RegistrationModel.NavigationAction.Continue, oModel.HandleNavigation("https://cards.example/pay/HostedPage/card/TK-90?user=77", true));
+            Assert.Equal(RegistrationModel.NavigationAction.Continue, oModel.HandleNavigation("https://cards.example/Result?ID=TK-90", true));
+
             oModel.ResetStateMachine();
             Assert.Equal(RegistrationModel.NavigationAction.Restart, oModel.HandleNavigation("https://cards.example/pay/HostedPage/card/TK-88", true));
             oModel.ResetStateMachine();

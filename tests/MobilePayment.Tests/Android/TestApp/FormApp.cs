@@ -15,7 +15,7 @@ namespace MobilePayment.Tests.Droid.App
     [Activity(Label = "Form")]
     public class FormActivity : BaseFragmentActivity
     {
-        public int Populated;
+        public int Populated, MenuItemHandled;
 
         public override void UfInitializeScreen(Bundle oBundle)
         {
@@ -31,6 +31,13 @@ namespace MobilePayment.Tests.Droid.App
         public override async Task UfPopulateScreen() { Populated++; }
 
         protected override int ShowActionBarMenu() => Resource.Menu.main_menu;
+
+        protected override bool HandleActionBarMenu(int iItemId)
+        {
+            if (iItemId != Resource.Id.action_settings) return false;
+            MenuItemHandled = iItemId;
+            return true;
+        }
 
         public void Show(CoordinatedViewType eGroup) => m_oViewCoordinator.ShowGroup(eGroup);
         public void Fail(string sMessage) => ShowErrorAlert(sMessage, "42");

@@ -200,7 +200,7 @@ namespace BririDex.Shared.Droid.UI
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            bool bHandled = false;
+            bool bHandled = HandleActionBarMenu(item.ItemId);
 
             if (!bHandled)
             {
