@@ -107,6 +107,8 @@ namespace VALVALIX.MobilePayment.Core.Geolocation
         {
             bool bStarted = false;
 
+            m_iGPSTimeout = iTimeoutInSeconds;
+
             if (m_oGeoLocator == null)
             {
                 Logger.Trace("[GeolocationManager:StartListening] Instantiate");
@@ -229,6 +231,7 @@ namespace VALVALIX.MobilePayment.Core.Geolocation
             if (m_oTimer != null)
             {
                 m_oTimer.Stop();
+                m_oTimer.Dispose();
             }
         }
 
@@ -236,7 +239,7 @@ namespace VALVALIX.MobilePayment.Core.Geolocation
         {
             Logger.Trace("[GeolocationManager:OnTimedEvent] Expired=" + e.SignalTime);
 
-            if(m_oGeoLocator != null)
+            if(m_oGeoLocator != null && source == m_oTimer)
             {
                 Logger.Trace("[GeolocationManager:OnTimedEvent] Stop listening");
 

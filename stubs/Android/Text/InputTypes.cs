@@ -6,7 +6,7 @@ namespace Android.Text
     [Flags]
     public enum InputTypes
     {
-        Null = 0, ClassText = 1, ClassNumber = 2, MaskVariation = 0xff0,
+        Null = 0, ClassText = 1, ClassNumber = 2, MaskClass = 0xf, MaskVariation = 0xff0, TextVariationUri = 0x10,
         TextVariationEmailAddress = 0x20, TextVariationPassword = 0x80, TextVariationWebPassword = 0xe0, NumberVariationPassword = 0x10
     }
 
@@ -20,7 +20,7 @@ namespace Android.Text
                 eType |= sPart.Trim() switch
                 {
                     "number" => InputTypes.ClassNumber, "numberPassword" => InputTypes.ClassNumber | InputTypes.NumberVariationPassword,
-                    "textEmailAddress" => InputTypes.ClassText | InputTypes.TextVariationEmailAddress, "textPassword" => InputTypes.ClassText | InputTypes.TextVariationPassword,
+                    "textEmailAddress" => InputTypes.ClassText | InputTypes.TextVariationEmailAddress, "textUri" => InputTypes.ClassText | InputTypes.TextVariationUri, "textPassword" => InputTypes.ClassText | InputTypes.TextVariationPassword,
                     _ => InputTypes.Null
                 };
             return eType;

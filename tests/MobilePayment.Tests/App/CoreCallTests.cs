@@ -110,6 +110,7 @@ namespace MobilePayment.Tests.App
             string sToken = await PaySetup(m_oServer.RootUrl);
             ServiceConfiguration.AppEventEnabled = true;
             await new PayModel().PayAndVerify(3.00m, 3.00m, 0m, sToken, DateTime.Now);
+            await new StoreModel().ExecuteFindStores(38.5f, -97.5f, 10f);
             AppEventModel oModel = new AppEventModel();
             await oModel.AddResultScreenEvent("TransactionResult", "Failure", "Transaction not found.");
 
@@ -117,10 +118,14 @@ namespace MobilePayment.Tests.App
             AppEvent oPay = oEvents.Single(e => e.Summary == "PayByToken");
             Assert.Equal(AppEventType.WebService, oPay.Type);
             Assert.Equal("Status Code = OK", oPay.Detail);
-            Assert.Contains("\"Token\":\"***" + sToken.Substring(3) + "\"", oPay.Parameter1);
+            Assert.Contains("\"Token\":\"*******\"", oPay.Parameter1);
             Assert.Contains("\"MerchantID\":\"******\"", oPay.Parameter1);
             Assert.StartsWith("Response = {", oPay.Parameter2);
             Assert.Contains(oEvents, e => e.Summary == "GetTransactionResultByToken");
+            // Every merchant of an answer is masked too
+            string sStores = oEvents.Single(e => e.Summary == "FindStores").Parameter2;
+            Assert.Contains("\"MerchantID\":\"******\"", sStores);
+            Assert.DoesNotContain("M-1", sStores);
             Assert.Equal("Message = Transaction not found.", oEvents.Single(e => e.Type == AppEventType.ResultScreen).Parameter1);
 
             // Up to the upper threshold at once, then one event more through the log

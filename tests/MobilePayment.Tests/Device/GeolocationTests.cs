@@ -29,10 +29,15 @@ namespace MobilePayment.Tests.DeviceServices
             Device.SetLocation(40.0, -100.0);
             Assert.Equal(38.5, oManager.LastPosition.Latitude);
 
+            // Started again with the same timeout
+            oManager.StartListening();
+            Device.SetLocation(40.0, -100.0);
+            Assert.Equal(40.0, oManager.LastPosition.Latitude);
+
             // No timeout: it does not listen
             Assert.False(oManager.StartListening(0));
-            Device.SetLocation(40.0, -100.0);
-            Assert.Equal(38.5, oManager.LastPosition.Latitude);
+            Device.SetLocation(41.0, -100.0);
+            Assert.Equal(40.0, oManager.LastPosition.Latitude);
         }
 
         [Fact]

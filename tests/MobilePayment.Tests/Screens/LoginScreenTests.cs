@@ -24,7 +24,10 @@ namespace MobilePayment.Tests.Screens
                 .PutBoolean("pref_gps_store_location", true).PutBoolean("pref_login_gps_popup", true).Commit();
             Device.SetLocation(38.56, -97.42);
             Device.Tap(Id("txtype_inside_button"));
-            Assert.Equal(("pat@example.com", "1234"), (Text("txtEmail"), Text("txtPassword")));
+            // The e-mail is filled in; a PIN kept in the preferences before is removed, and typed
+            Assert.Equal(("pat@example.com", ""), (Text("txtEmail"), Text("txtPassword")));
+            Assert.False(PreferenceManager.GetDefaultSharedPreferences(Application.Context).Contains("pref_auth_pin"));
+            Device.Type(Id("txtPassword"), "1234");
 
             Device.ImeGo(Id("txtPassword"));
             Assert.StartsWith("Location: YES\nPos=38.56000,-97.42000", Device.Toasts.Single());

@@ -45,7 +45,7 @@ namespace MobilePayment.Tests.Screens
             Assert.IsType<TransactionHistoryActivity>(Device.Current);
         }
 
-        // The host no longer knows the session (it was started again) nor the customer: the failure view shows its message.
+        // The host no longer knows the session (it was started again) nor the customer: the failure view shows its message. A host that is gone gives the failure view too.
         [Fact]
         public void AServiceErrorShowsTheFailureView()
         {
@@ -68,6 +68,15 @@ namespace MobilePayment.Tests.Screens
             Assert.Equal("Invalid token.", Text("txnhistory_failure_error_textview"));
             Device.Tap(Id("txnhistory_failure_done_button"));
             Assert.IsType<TransactionTypeActivity>(Device.Current);
+
+            // The host gone (the other one, stopped): no answer, the failure view
+            LogIn("txtype_inside_button");
+            WaitFor(() => Device.Current is TokenActivity);
+            Device.ChooseMenuItem("Settings");
+            Device.EditPreference("pref_webservice_root_url", oOther.Urls.First() + "/MPayAutoActivate/AuthService/");
+            Device.Back();
+            Device.ChooseMenuItem("History");
+            WaitFor(() => Shown("txnhistory_failure_view"));
         }
     }
 }

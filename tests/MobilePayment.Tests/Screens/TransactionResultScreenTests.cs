@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Text.Json.Nodes;
 using Android.App;
 using VALVALIX.MobilePayment.Android.UI;
@@ -50,7 +51,8 @@ namespace MobilePayment.Tests.Screens
             Assert.Equal(new[] { "Settings" }, Device.MenuItems);
         }
 
-        // The overall timeout ends the polling on a sale still in progress; Retry polls again; a sale the host no longer knows is not found.
+        // The overall timeout ends the polling on a sale still in progress; Retry polls again; a sale the host no longer knows is not found;
+        // a host that does not answer.
         [Fact]
         public void TimeoutOrNotFoundShowFailureWhoseMenuOffersRetryAndHistory()
         {
@@ -68,6 +70,11 @@ namespace MobilePayment.Tests.Screens
             Assert.Equal("Transaction not found.", Text("txresult_failure_error_textview"));
             Device.ChooseMenuItem("History");
             Assert.IsType<TransactionHistoryActivity>(Device.Current);
+
+            var oGone = PaymentServer.Program.Start("--port", "0");
+            oGone.StopAsync().Wait();
+            ToResult("1001", "2", "0", () => Settings().PutString("pref_webservice_root_url", oGone.Urls.First() + "/MPayAutoActivate/AuthService/").Commit());
+            WaitFor(() => Shown("txresult_failure_group"));
         }
 
         [Fact]

@@ -763,121 +763,118 @@ namespace VALVALIX.MobilePayment.Android
 			public const int pref_title_password = 2131034182;
 
 			// aapt resource value: 0x7F050047
-			public const int pref_title_pin = 2131034183;
+			public const int pref_title_poll_interval = 2131034183;
 
 			// aapt resource value: 0x7F050048
-			public const int pref_title_poll_interval = 2131034184;
+			public const int pref_title_pump_id = 2131034184;
 
 			// aapt resource value: 0x7F050049
-			public const int pref_title_pump_id = 2131034185;
+			public const int pref_title_store_code = 2131034185;
 
 			// aapt resource value: 0x7F05004A
-			public const int pref_title_store_code = 2131034186;
+			public const int pref_title_terminal_id = 2131034186;
 
 			// aapt resource value: 0x7F05004B
-			public const int pref_title_terminal_id = 2131034187;
+			public const int pref_title_use_v2 = 2131034187;
 
 			// aapt resource value: 0x7F05004C
-			public const int pref_title_use_v2 = 2131034188;
+			public const int pref_title_username = 2131034188;
 
 			// aapt resource value: 0x7F05004D
-			public const int pref_title_username = 2131034189;
+			public const int preference = 2131034189;
 
 			// aapt resource value: 0x7F05004E
-			public const int preference = 2131034190;
+			public const int preferences_key_OVERALL_TIMEOUT_30_20150119_VAIBHAV = 2131034190;
 
 			// aapt resource value: 0x7F05004F
-			public const int preferences_key_OVERALL_TIMEOUT_30_20150119_VAIBHAV = 2131034191;
+			public const int preferences_key_POLL_INTERVAL_20_20150119_VAIBHAV = 2131034191;
 
 			// aapt resource value: 0x7F050050
-			public const int preferences_key_POLL_INTERVAL_20_20150119_VAIBHAV = 2131034192;
+			public const int receipt_loading = 2131034192;
 
 			// aapt resource value: 0x7F050051
-			public const int receipt_loading = 2131034193;
+			public const int receipt_not_available = 2131034193;
 
 			// aapt resource value: 0x7F050052
-			public const int receipt_not_available = 2131034194;
+			public const int token_activity_title = 2131034194;
 
 			// aapt resource value: 0x7F050053
-			public const int token_activity_title = 2131034195;
+			public const int token_label = 2131034195;
 
 			// aapt resource value: 0x7F050054
-			public const int token_label = 2131034196;
+			public const int transactionReceiptTitle = 2131034196;
 
 			// aapt resource value: 0x7F050055
-			public const int transactionReceiptTitle = 2131034197;
+			public const int txnhistory_activity_title = 2131034197;
 
 			// aapt resource value: 0x7F050056
-			public const int txnhistory_activity_title = 2131034198;
+			public const int txnhistory_failure_label = 2131034198;
 
 			// aapt resource value: 0x7F050057
-			public const int txnhistory_failure_label = 2131034199;
+			public const int txnhistory_loading = 2131034199;
 
 			// aapt resource value: 0x7F050058
-			public const int txnhistory_loading = 2131034200;
+			public const int txresult_actionbar_title = 2131034200;
 
 			// aapt resource value: 0x7F050059
-			public const int txresult_actionbar_title = 2131034201;
+			public const int txresult_amount = 2131034201;
 
 			// aapt resource value: 0x7F05005A
-			public const int txresult_amount = 2131034202;
+			public const int txresult_approval_code_inside = 2131034202;
 
 			// aapt resource value: 0x7F05005B
-			public const int txresult_approval_code_inside = 2131034203;
+			public const int txresult_failure_message = 2131034203;
 
 			// aapt resource value: 0x7F05005C
-			public const int txresult_failure_message = 2131034204;
+			public const int txresult_progress_bar_header = 2131034204;
 
 			// aapt resource value: 0x7F05005D
-			public const int txresult_progress_bar_header = 2131034205;
+			public const int txresult_quantity = 2131034205;
 
 			// aapt resource value: 0x7F05005E
-			public const int txresult_quantity = 2131034206;
+			public const int txresult_success_label = 2131034206;
 
 			// aapt resource value: 0x7F05005F
-			public const int txresult_success_label = 2131034207;
+			public const int txresult_trans_id = 2131034207;
 
 			// aapt resource value: 0x7F050060
-			public const int txresult_trans_id = 2131034208;
+			public const int txresult_unit_price = 2131034208;
 
 			// aapt resource value: 0x7F050061
-			public const int txresult_unit_price = 2131034209;
+			public const int txt_contact_support = 2131034209;
 
 			// aapt resource value: 0x7F050062
-			public const int txt_contact_support = 2131034210;
+			public const int txt_error_code = 2131034210;
 
 			// aapt resource value: 0x7F050063
-			public const int txt_error_code = 2131034211;
+			public const int txt_error_message = 2131034211;
 
 			// aapt resource value: 0x7F050064
-			public const int txt_error_message = 2131034212;
+			public const int txt_error_title = 2131034212;
 
 			// aapt resource value: 0x7F050065
-			public const int txt_error_title = 2131034213;
+			public const int txt_mpay_title = 2131034213;
 
 			// aapt resource value: 0x7F050066
-			public const int txt_mpay_title = 2131034214;
+			public const int txt_no_service_response = 2131034214;
 
 			// aapt resource value: 0x7F050067
-			public const int txt_no_service_response = 2131034215;
+			public const int txt_please_wait = 2131034215;
 
 			// aapt resource value: 0x7F050068
-			public const int txt_please_wait = 2131034216;
+			public const int txt_transaction_not_completed = 2131034216;
 
 			// aapt resource value: 0x7F050069
-			public const int txt_transaction_not_completed = 2131034217;
+			public const int txtype_actionbar_title = 2131034217;
 
 			// aapt resource value: 0x7F05006A
-			public const int txtype_actionbar_title = 2131034218;
+			public const int txtype_inside = 2131034218;
 
 			// aapt resource value: 0x7F05006B
-			public const int txtype_inside = 2131034219;
+			public const int txtype_outside = 2131034219;
 
 			// aapt resource value: 0x7F05006C
-			public const int txtype_outside = 2131034220;
-
-			// aapt resource value: 0x7F05006D
-			public const int txtype_prompt = 2131034221;
+			public const int txtype_prompt = 2131034220;
 
 			private String()
 			{

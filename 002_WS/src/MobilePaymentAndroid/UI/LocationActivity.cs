@@ -199,6 +199,8 @@ namespace VALVALIX.MobilePayment.Android.UI
                         });
                     }
                 });
+
+                bServiceExecuted = true;
             }
 
             return bServiceExecuted;

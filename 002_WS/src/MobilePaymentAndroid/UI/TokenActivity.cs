@@ -188,7 +188,7 @@ namespace VALVALIX.MobilePayment.Android.UI
             Logger.Trace("[TokenActivity:SetBarcode] eBarcodeFormat=" + eBarcodeFormat);
 
             ImageView barcodeView = FindViewById<ImageView>(Resource.Id.token_image);
-            if (barcodeView != null)
+            if (barcodeView != null && sBarcodeValue.Length > 0)
             {
                 barcodeView.SetScaleType(ImageView.ScaleType.FitCenter);
                 barcodeView.SetImageBitmap(GenerateBarcode(sBarcodeValue, eBarcodeFormat));

@@ -209,6 +209,11 @@ namespace VALVALIX.MobilePayment.Android.UI
                             });
                         }
                     }
+                    else
+                    {
+                        // NO RESPONSE: FAILURE
+                        RunOnUiThread(() => m_oViewManager.ShowGroup(PlatformViewIdType.Failure));
+                    }
                 }
             );
 

@@ -439,6 +439,11 @@ namespace VALVALIX.MobilePayment.Android.UI
                         });
                     }
                 }
+                else
+                {
+                    // No response: Display the Failure
+                    RunOnUiThread(() => m_oViewManager.ShowGroup(PlatformViewIdType.Failure));
+                }
             });
 
             // Return

@@ -45,6 +45,8 @@ namespace VALVALIX.MobilePayment.Core.ModelsV2
             catch (Exception exE)
             {
                 Logger.Trace("[StoreModel:ExecuteFindStores] EXCEPTION E=" + exE);
+                oResult.ErrorCode = -10;
+                oResult.ErrorMessage = exE.Message;
             }
 
             Logger.Trace("[StoreModel:ExecuteFindStores] oResult=" + oResult);

@@ -65,7 +65,8 @@ namespace VALVALIX.MobilePayment.Android.UI
             Logger.Trace("[LoginActivity:PopulateForm]");
 
             FindViewById<EditText>(Resource.Id.txtEmail).Text    = m_oPreferences.GetString(this.Resources.GetString(Resource.String.pref_auth_email), "");
-            FindViewById<EditText>(Resource.Id.txtPassword).Text = m_oPreferences.GetString(this.Resources.GetString(Resource.String.pref_auth_password), "");
+            // The PIN is not kept in the preferences: remove one saved there before, the person types it
+            m_oPreferences.Edit().Remove(this.Resources.GetString(Resource.String.pref_auth_password)).Commit();
 
             this.StartGeolocation();
         }
@@ -244,7 +245,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                                     }
                                     else
                                     {
-                                        this.ShowErrorAlert (Resources.GetString(Resource.String.custom_login_unsuccessful), ((int)Error.ErrorIDEnum.Success).ToString());
+                                        this.ShowErrorAlert (Resources.GetString(Resource.String.custom_login_unsuccessful), ((int)Error.ErrorIDEnum.Unknown).ToString());
                                     }
                                 });
                             }

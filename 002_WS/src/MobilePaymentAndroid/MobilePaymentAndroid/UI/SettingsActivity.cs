@@ -85,7 +85,8 @@ namespace VALVALIX.MobilePayment.Android.UI
                 String value = editPref.Text;
                 global::Android.Text.InputTypes variation 
                     = editPref.EditText.InputType & global::Android.Text.InputTypes.MaskVariation;
-                if (   variation == global::Android.Text.InputTypes.NumberVariationPassword
+                if (   (variation == global::Android.Text.InputTypes.NumberVariationPassword
+                        && (editPref.EditText.InputType & global::Android.Text.InputTypes.MaskClass) == global::Android.Text.InputTypes.ClassNumber)
                     || variation == global::Android.Text.InputTypes.TextVariationPassword
                     || variation == global::Android.Text.InputTypes.TextVariationWebPassword)
                 {

@@ -48,6 +48,7 @@ namespace VALVALIX.MobilePayment.Core.Models
                     oCallback(oGetTransactionResultsResponse);
                 }
             );
+            bExecutingService = true;
 
 			return (bExecutingService);
 		}

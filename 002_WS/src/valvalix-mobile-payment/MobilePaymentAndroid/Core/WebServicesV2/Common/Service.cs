@@ -29,13 +29,13 @@ namespace VALVALIX.MobilePayment.Core.WebServicesV2.Common
                 string sRequestType = StringUtilities.ForceString(sMethodUrl);
                 string sResponseCode = "Status Code = " + (oHttpResponseMessage != null ? StringUtilities.ForceString(oHttpResponseMessage.StatusCode) : "NULL");
                 Core.ModelsV2.AppEvents.AppEventModel oModel = new Core.ModelsV2.AppEvents.AppEventModel();
-                await oModel.AddWebServiceEvent(sRequestType, sResponseCode, MaskJson(sJsonRequest), sJsonResponse, oException);
+                await oModel.AddWebServiceEvent(sRequestType, sResponseCode, MaskJson(sJsonRequest), MaskJson(sJsonResponse), oException);
             }
         }
 
         protected string MaskJson(string sJson)
         {
-            string sReturn = MaskJsonStringValue(sJson, "Token", 3);
+            string sReturn = MaskJsonStringValue(sJson, "Token");
 
             sReturn = MaskJsonStringValue(sReturn, "MerchantID");
 
@@ -55,7 +55,7 @@ namespace VALVALIX.MobilePayment.Core.WebServicesV2.Common
 
                         Logger.Trace("[Service:MaskJsonStringValue] iFieldLoc=" + iFieldLoc);
 
-                        if (iFieldLoc > 0)
+                        while (iFieldLoc > 0)
                         {
                             int iValueStart = sJson.IndexOf("\"", iFieldLoc + sSearchString.Length);
                             int iValueEnd = sJson.IndexOf("\"", iValueStart + 1);
@@ -72,6 +72,7 @@ namespace VALVALIX.MobilePayment.Core.WebServicesV2.Common
                             oBuilder.Insert(iValueStart + 1, new string('*', iValueLength));
 
                             sJson = oBuilder.ToString();
+                            iFieldLoc = sJson.IndexOf(sSearchString, iValueEnd);
                         }
                     }
                 }
