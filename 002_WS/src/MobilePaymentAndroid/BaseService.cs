@@ -243,7 +243,7 @@ namespace BririDex.Shared.Core.WebServices
 		protected virtual async Task<StringContent> SetRequestPostContent(string sRequestJSON)
 		{
 			// Default (usually)...
-			return new StringContent(sRequestJSON, Encoding.UTF8, "application/json");
+			return new StringContent(sRequestJSON ?? "", Encoding.UTF8, "application/json");
 		}
 
 		protected virtual async Task<JsonSerializerSettings> SetRequestJsonSerializationSettings()

@@ -108,7 +108,7 @@ namespace BririDex.Shared.Core.UI.ViewCoordination
 		{
 			bool bSuccess = false;
 
-			if ( (UpdateVisibility(ShowViews, true)) && (UpdateVisibility(HideViews, false)) )
+			if ( (UpdateVisibility(ShowViews, true)) & (UpdateVisibility(HideViews, false)) )
 			{
 				bSuccess = true;
 			}

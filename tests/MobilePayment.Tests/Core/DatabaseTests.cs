@@ -32,6 +32,12 @@ namespace MobilePayment.Tests.Core
         }
     }
 
+    // A model whose table cannot be made
+    public class NoTableSaleDataModel : SaleDataModel
+    {
+        protected override Task<CreateTablesResult> CreateTables(SQLiteAsyncConnection oConn) => throw new InvalidOperationException("no table");
+    }
+
     [Collection("Core")]
     public class DatabaseTests
     {
@@ -56,6 +62,10 @@ namespace MobilePayment.Tests.Core
             Assert.Equal(3, await oModel.QueryCount<Sale>());
             Assert.Equal(2, await oModel.QueryCount<Sale>(s => s.Store == "A"));
             Assert.True(System.IO.File.Exists(TinyIoC.TinyIoCContainer.Current.Resolve<DatabaseManager>().FileName));
+
+            // Without its table a model writes nothing, and says so
+            Assert.False(await new NoTableSaleDataModel().Insert(new Sale { Store = "D", Gallons = 1 }));
+            Assert.False(await new NoTableSaleDataModel().Update<Sale>(s => s.Store == "B", s => s.Gallons = 0));
         }
 
         [Fact]

@@ -45,7 +45,7 @@ namespace MobilePayment.Tests.Core
 
             public TestMigrator(string sFailing = null)
             {
-                foreach (string sVersion in new[] { "1.0", "1.1", "2.0" })
+                foreach (string sVersion in new[] { "1.0", "1.1", "1.10", "2.0" })
                 {
                     AppVersions.Add(new MigrationVersion(sVersion, () => { Ran.Add(sVersion); return sVersion != sFailing; }));
                 }
@@ -63,11 +63,12 @@ namespace MobilePayment.Tests.Core
         public void MigratorRunsEachLaterVersionOnceAndStoresTheThreePartVersion()
         {
             Assert.Equal("2.0.1 ran ", Run("", "2.0.1.77", new TestMigrator()));
-            Assert.Equal("2.0.1 ran 1.1,2.0", Run("1.0.5", "2.0.1.77", new TestMigrator()));
+            Assert.Equal("2.0.1 ran 1.1,1.10,2.0", Run("1.0.5", "2.0.1.77", new TestMigrator()));
+            Assert.Equal("2.0.1 ran 2.0", Run("1.10.2", "2.0.1", new TestMigrator()));
             Assert.Equal("2.0.1 ran ", Run("2.0.1", "2.0.1.80", new TestMigrator()));
-            Assert.Equal("2.0.1 ran 1.0,1.1,2.0", Run("0.9.0", "2.0.1", new TestMigrator()));
+            Assert.Equal("2.0.1 ran 1.0,1.1,1.10,2.0", Run("0.9.0", "2.0.1", new TestMigrator()));
             Assert.Equal("2.0.1 ran ", Run("2.0.0", "2.0.1", new TestMigrator()));
-            Assert.Equal("1.0.5 ran 1.1,2.0", Run("1.0.5", "2.0.1", new TestMigrator("1.1"), false));
+            Assert.Equal("1.0.5 ran 1.1,1.10,2.0", Run("1.0.5", "2.0.1", new TestMigrator("1.1"), false));
         }
     }
 }

@@ -497,7 +497,7 @@ namespace BririDex.Shared.Core.Database
                     });
                 }
 
-                bSuccess = (iInsertActualCount == iInsertExpectedCount);
+                bSuccess = this.DataModelInitiailized && (iInsertActualCount == iInsertExpectedCount);
             } // try
             catch (Exception e)
             {
@@ -582,7 +582,7 @@ namespace BririDex.Shared.Core.Database
                     }
                 }
 
-                bSuccess = (iUpdateActualCount == iUpdateExpectedCount);
+                bSuccess = (iUpdateExpectedCount > 0) && (iUpdateActualCount == iUpdateExpectedCount);
             } // try
             catch (Exception e)
             {
@@ -693,6 +693,7 @@ namespace BririDex.Shared.Core.Database
             catch (Exception e)
             {
                 Logger.Trace("[BaseDataModel:DeleteWithinTransaction] EXCEPTION E=" + e);
+                throw; // roll the transaction back
             }
 
             Logger.Trace("[BaseDataModel:DeleteWithinTransaction] iDeleteExpectedCount=" + iDeleteExpectedCount);

@@ -381,7 +381,7 @@ namespace BririDex.Shared.Droid.UI
 
             Logger.Trace("[BaseFragmentActivity:RefreshFragments] bSuccess=" + bSuccess);
 
-            return true;
+            return bSuccess;
         }
 
         #endregion

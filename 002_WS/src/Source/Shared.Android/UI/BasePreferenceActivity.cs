@@ -101,9 +101,9 @@ namespace BririDex.Shared.Droid.UI
             // We should look shallow into these containers until we have something that
             // contains values.
 
-            if (p is PreferenceCategory)
+            if (p is PreferenceGroup)
             {
-                PreferenceCategory pCat = (PreferenceCategory) p;
+                PreferenceGroup pCat = (PreferenceGroup) p;
                 for (int i = 0; i < pCat.PreferenceCount; ++i)
                     initSummary(pCat.GetPreference(i));                
             }
@@ -138,7 +138,7 @@ namespace BririDex.Shared.Droid.UI
 
                 var inputtype = editTextPref.EditText.InputType & InputTypes.MaskVariation;
  
-                if ((inputtype == InputTypes.NumberVariationPassword) || (inputtype == InputTypes.TextVariationPassword) || (inputtype == InputTypes.TextVariationWebPassword))
+                if ((inputtype == InputTypes.NumberVariationPassword && (editTextPref.EditText.InputType & InputTypes.MaskClass) == InputTypes.ClassNumber) || (inputtype == InputTypes.TextVariationPassword) || (inputtype == InputTypes.TextVariationWebPassword))
                 {
                     if (sValue != null)
                     {                       

@@ -161,7 +161,7 @@ namespace BririDex.Shared.Droid.UI.Alert
 				{
 					//Get the current activity
 					Logger.Trace("[AndroidAlertManager:BringAppToForeground] oContext.PackageName=" + oContext.PackageName);
-					ActivityManager.RunningTaskInfo oMyTask = myTasks.SingleOrDefault( match => match.TopActivity.PackageName.Equals(oContext.PackageName));
+					ActivityManager.RunningTaskInfo oMyTask = myTasks.FirstOrDefault( match => match.TopActivity.PackageName.Equals(oContext.PackageName));
 					//MOVE IT - http://developer.android.com/reference/android/app/ActivityManager.RunningTaskInfo.html
 
 					//Move to the front

@@ -69,11 +69,11 @@ namespace BririDex.Shared.Droid.UI.Alert
 				//Play the default notification.
 				if (bVibrate)
 				{
-					this.Vibrate(1000);
+					bSuccess = this.Vibrate(1000);
 				}
 				if (bSound)
 				{
-					this.Audible();
+					bSuccess = this.Audible();
 				}
 			}
 			catch(Exception e)
@@ -104,11 +104,12 @@ namespace BririDex.Shared.Droid.UI.Alert
 		{
 			bool bSuccess = false;
 			Logger.Trace("[AndroidAudibleAlertTask:Audible] Play");
+			MediaPlayer oMediaPlayer = null;
 			try
 			{
 				//Play the audio notification
 				Android.Net.Uri oSoundUri = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
-				MediaPlayer oMediaPlayer = new MediaPlayer();
+				oMediaPlayer = new MediaPlayer();
 				oMediaPlayer.SetDataSource(Application.Context, oSoundUri);
 				oMediaPlayer.SetAudioStreamType(Stream.Notification);
 				oMediaPlayer.Prepare();
@@ -118,10 +119,12 @@ namespace BririDex.Shared.Droid.UI.Alert
 					Logger.Trace("[AndroidAudibleAlertTask:Audible:Completion] Released");
 				};
 				oMediaPlayer.Start();
+				bSuccess = true;
 			}
 			catch (Exception e)
 			{
 				Logger.Trace("[AndroidAudibleAlertTask:Audible] EXCEPTION E=" + e);
+				oMediaPlayer?.Release();
 			}
 			Logger.Trace("[AndroidAudibleAlertTask:Audible] bSuccess=" + bSuccess);
 			return bSuccess;

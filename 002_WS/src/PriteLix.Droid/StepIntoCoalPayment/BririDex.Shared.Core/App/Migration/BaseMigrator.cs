@@ -77,7 +77,7 @@ namespace BririDex.Shared.Core.App.Migration
             Logger.Trace("[BaseMigrator:IndexOfMatchingDataVersion] sDataVersion=" + sDataVersion.ForceString());
             if (sDataVersion != null && sDataVersion.Length > 0 && AppVersions != null)
             {
-                iIndex = AppVersions.FindIndex(oAppVersion => { return sDataVersion.StartsWith(oAppVersion.Version); });
+                iIndex = AppVersions.FindIndex(oAppVersion => { return sDataVersion.Equals(oAppVersion.Version) || sDataVersion.StartsWith(oAppVersion.Version + BUILD_DELIMITER); });
             }
 
             Logger.Trace("[BaseMigrator:IndexOfMatchingDataVersion] iIndex=" + iIndex);
