@@ -2,28 +2,6 @@ using System;
 using Android.Runtime;
 
 
-namespace Java.Interop {
-
-	class __TypeRegistrations {
-
-		public static void RegisterPackages ()
-		{
-			TypeManager.RegisterPackages (
-					new string[] {
-					},
-					new Converter <string, Type> [] {
-					}
-			);
-		}
-
-		static Type Lookup (string[] mappings, string javaType)
-		{
-			var t = TypeManager.LookupTypeMapping (mappings, javaType);
-			return t == null ? null : Type.GetType (t);
-		}
-	}
-}
-
 namespace Pub.Zentemex.Easypermissions {
 
 	[global::Android.Runtime.RegisterAttribute ("pub/zentemex/easypermissions/AfterPermissionGranted", "", "Pub.Zentemex.Easypermissions.IAfterPermissionGrantedInvoker")]
