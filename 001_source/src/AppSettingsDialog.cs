@@ -36,7 +36,7 @@ namespace Pub.Zentemex.Easypermissions
 		static Delegate GetDescribeContentsHandler ()
 		{
 			if (cb_describeContents == null)
-				cb_describeContents = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, int> (n_DescribeContents));
+				cb_describeContents = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, int> (n_DescribeContents));
 			return cb_describeContents;
 		}
 
@@ -56,7 +56,7 @@ namespace Pub.Zentemex.Easypermissions
 		static Delegate GetShowHandler ()
 		{
 			if (cb_show == null)
-				cb_show = JNINativeWrapper.CreateDelegate ((Delegate) new Action<IntPtr, IntPtr> (n_Show));
+				cb_show = JNINativeWrapper.CreateDelegate (new Action<IntPtr, IntPtr> (n_Show));
 			return cb_show;
 		}
 
@@ -76,7 +76,7 @@ namespace Pub.Zentemex.Easypermissions
 		static Delegate GetWriteToParcel_Landroid_os_Parcel_IHandler ()
 		{
 			if (cb_writeToParcel_Landroid_os_Parcel_I == null)
-				cb_writeToParcel_Landroid_os_Parcel_I = JNINativeWrapper.CreateDelegate ((Delegate) new Action<IntPtr, IntPtr, IntPtr, int> (n_WriteToParcel_Landroid_os_Parcel_I));
+				cb_writeToParcel_Landroid_os_Parcel_I = JNINativeWrapper.CreateDelegate (new Action<IntPtr, IntPtr, IntPtr, int> (n_WriteToParcel_Landroid_os_Parcel_I));
 			return cb_writeToParcel_Landroid_os_Parcel_I;
 		}
 
@@ -85,7 +85,7 @@ namespace Pub.Zentemex.Easypermissions
 		{
 			const string __id = "writeToParcel.(Landroid/os/Parcel;I)V";
 			JniArgumentValue* __args = stackalloc JniArgumentValue [2];
-			__args [0] = new JniArgumentValue ((dest == null) ? IntPtr.Zero : ((global::Java.Lang.Object) dest).Handle);
+			__args [0] = new JniArgumentValue ((dest == null) ? IntPtr.Zero : dest.Handle);
 			__args [1] = new JniArgumentValue ((int) flags);
 			_members.InstanceMethods.InvokeVirtualVoidMethod (__id, this, __args);
 		}
@@ -138,7 +138,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetBuildHandler ()
 			{
 				if (cb_build == null)
-					cb_build = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, IntPtr> (n_Build));
+					cb_build = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, IntPtr> (n_Build));
 				return cb_build;
 			}
 
@@ -160,7 +160,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetNegativeButton_IHandler ()
 			{
 				if (cb_setNegativeButton_I == null)
-					cb_setNegativeButton_I = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, int, IntPtr> (n_SetNegativeButton_I));
+					cb_setNegativeButton_I = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, int, IntPtr> (n_SetNegativeButton_I));
 				return cb_setNegativeButton_I;
 			}
 
@@ -184,7 +184,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetNegativeButton_Ljava_lang_String_Handler ()
 			{
 				if (cb_setNegativeButton_Ljava_lang_String_ == null)
-					cb_setNegativeButton_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, IntPtr, IntPtr> (n_SetNegativeButton_Ljava_lang_String_));
+					cb_setNegativeButton_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, IntPtr, IntPtr> (n_SetNegativeButton_Ljava_lang_String_));
 				return cb_setNegativeButton_Ljava_lang_String_;
 			}
 
@@ -214,7 +214,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetOpenInNewTask_ZHandler ()
 			{
 				if (cb_setOpenInNewTask_Z == null)
-					cb_setOpenInNewTask_Z = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, bool, IntPtr> (n_SetOpenInNewTask_Z));
+					cb_setOpenInNewTask_Z = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, bool, IntPtr> (n_SetOpenInNewTask_Z));
 				return cb_setOpenInNewTask_Z;
 			}
 
@@ -238,7 +238,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetPositiveButton_IHandler ()
 			{
 				if (cb_setPositiveButton_I == null)
-					cb_setPositiveButton_I = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, int, IntPtr> (n_SetPositiveButton_I));
+					cb_setPositiveButton_I = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, int, IntPtr> (n_SetPositiveButton_I));
 				return cb_setPositiveButton_I;
 			}
 
@@ -262,7 +262,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetPositiveButton_Ljava_lang_String_Handler ()
 			{
 				if (cb_setPositiveButton_Ljava_lang_String_ == null)
-					cb_setPositiveButton_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, IntPtr, IntPtr> (n_SetPositiveButton_Ljava_lang_String_));
+					cb_setPositiveButton_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, IntPtr, IntPtr> (n_SetPositiveButton_Ljava_lang_String_));
 				return cb_setPositiveButton_Ljava_lang_String_;
 			}
 
@@ -292,7 +292,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetRationale_IHandler ()
 			{
 				if (cb_setRationale_I == null)
-					cb_setRationale_I = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, int, IntPtr> (n_SetRationale_I));
+					cb_setRationale_I = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, int, IntPtr> (n_SetRationale_I));
 				return cb_setRationale_I;
 			}
 
@@ -316,7 +316,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetRationale_Ljava_lang_String_Handler ()
 			{
 				if (cb_setRationale_Ljava_lang_String_ == null)
-					cb_setRationale_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, IntPtr, IntPtr> (n_SetRationale_Ljava_lang_String_));
+					cb_setRationale_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, IntPtr, IntPtr> (n_SetRationale_Ljava_lang_String_));
 				return cb_setRationale_Ljava_lang_String_;
 			}
 
@@ -346,7 +346,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetRequestCode_IHandler ()
 			{
 				if (cb_setRequestCode_I == null)
-					cb_setRequestCode_I = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, int, IntPtr> (n_SetRequestCode_I));
+					cb_setRequestCode_I = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, int, IntPtr> (n_SetRequestCode_I));
 				return cb_setRequestCode_I;
 			}
 
@@ -370,7 +370,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetThemeResId_IHandler ()
 			{
 				if (cb_setThemeResId_I == null)
-					cb_setThemeResId_I = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, int, IntPtr> (n_SetThemeResId_I));
+					cb_setThemeResId_I = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, int, IntPtr> (n_SetThemeResId_I));
 				return cb_setThemeResId_I;
 			}
 
@@ -394,7 +394,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetTitle_IHandler ()
 			{
 				if (cb_setTitle_I == null)
-					cb_setTitle_I = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, int, IntPtr> (n_SetTitle_I));
+					cb_setTitle_I = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, int, IntPtr> (n_SetTitle_I));
 				return cb_setTitle_I;
 			}
 
@@ -418,7 +418,7 @@ namespace Pub.Zentemex.Easypermissions
 			static Delegate GetSetTitle_Ljava_lang_String_Handler ()
 			{
 				if (cb_setTitle_Ljava_lang_String_ == null)
-					cb_setTitle_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Delegate) new Func<IntPtr, IntPtr, IntPtr, IntPtr> (n_SetTitle_Ljava_lang_String_));
+					cb_setTitle_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate (new Func<IntPtr, IntPtr, IntPtr, IntPtr> (n_SetTitle_Ljava_lang_String_));
 				return cb_setTitle_Ljava_lang_String_;
 			}
 
@@ -453,7 +453,7 @@ namespace Pub.Zentemex.Easypermissions
 
 				const string __id = "(Landroid/app/Activity;)V";
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-				__args [0] = new JniArgumentValue ((activity == null) ? IntPtr.Zero : ((global::Java.Lang.Object) activity).Handle);
+				__args [0] = new JniArgumentValue ((activity == null) ? IntPtr.Zero : activity.Handle);
 				var __r = _members.InstanceMethods.StartCreateInstance (__id, GetType (), __args);
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 				_members.InstanceMethods.FinishCreateInstance (__id, this, __args);
@@ -468,7 +468,7 @@ namespace Pub.Zentemex.Easypermissions
 
 				const string __id = "(Landroid/support/v4/app/Fragment;)V";
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-				__args [0] = new JniArgumentValue ((fragment == null) ? IntPtr.Zero : ((global::Java.Lang.Object) fragment).Handle);
+				__args [0] = new JniArgumentValue ((fragment == null) ? IntPtr.Zero : fragment.Handle);
 				var __r = _members.InstanceMethods.StartCreateInstance (__id, GetType (), __args);
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 				_members.InstanceMethods.FinishCreateInstance (__id, this, __args);

@@ -30,9 +30,9 @@ namespace Pub.Zentemex.Easypermissions
         {
         }
         [Register (".ctor", "()V", "")]
-        public unsafe EasyPermissions () : base ((IntPtr) 0, JniHandleOwnership.DoNotTransfer)
+        public unsafe EasyPermissions () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
         {
-            if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+            if (Handle != IntPtr.Zero)
                 return;
 
             global::Java.Interop.JniObjectReference _o = _members.InstanceMethods.StartCreateInstance ("()V", GetType (), null);
@@ -46,7 +46,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe bool HasPermissions (global::Android.Content.Context context, params string[] perms)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [2];
-            __args [0] = new JniArgumentValue ((context == null) ? IntPtr.Zero : ((global::Java.Lang.Object) context).Handle);
+            __args [0] = new JniArgumentValue ((context == null) ? IntPtr.Zero : context.Handle);
             IntPtr native_perms = JNIEnv.NewArray (perms);
             __args [1] = new JniArgumentValue (native_perms);
             try {
@@ -109,7 +109,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe bool PermissionPermanentlyDenied (global::Android.App.Activity host, string deniedPermission)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [2];
-            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : ((global::Java.Lang.Object) host).Handle);
+            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : host.Handle);
             IntPtr native_deniedPermission = JNIEnv.NewString (deniedPermission);
             __args [1] = new JniArgumentValue (native_deniedPermission);
             try {
@@ -124,7 +124,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe bool PermissionPermanentlyDenied (global::Android.Support.V4.App.Fragment host, string deniedPermission)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [2];
-            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : ((global::Java.Lang.Object) host).Handle);
+            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : host.Handle);
             IntPtr native_deniedPermission = JNIEnv.NewString (deniedPermission);
             __args [1] = new JniArgumentValue (native_deniedPermission);
             try {
@@ -139,7 +139,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe void RequestPermissions (global::Android.App.Activity host, string rationale, int requestCode, params string[] perms)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [4];
-            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : ((global::Java.Lang.Object) host).Handle);
+            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : host.Handle);
             IntPtr native_rationale = JNIEnv.NewString (rationale);
             __args [1] = new JniArgumentValue (native_rationale);
             __args [2] = new JniArgumentValue (requestCode);
@@ -162,7 +162,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe void RequestPermissions (global::Android.Support.V4.App.Fragment host, string rationale, int requestCode, params string[] perms)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [4];
-            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : ((global::Java.Lang.Object) host).Handle);
+            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : host.Handle);
             IntPtr native_rationale = JNIEnv.NewString (rationale);
             __args [1] = new JniArgumentValue (native_rationale);
             __args [2] = new JniArgumentValue (requestCode);
@@ -185,7 +185,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe void RequestPermissions (global::Pub.Zentemex.Easypermissions.PermissionRequest request)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-            __args [0] = new JniArgumentValue ((request == null) ? IntPtr.Zero : ((global::Java.Lang.Object) request).Handle);
+            __args [0] = new JniArgumentValue ((request == null) ? IntPtr.Zero : request.Handle);
             _members.StaticMethods.InvokeVoidMethod ("requestPermissions.(Lpub/zentemex/easypermissions/PermissionRequest;)V", __args);
         }
 
@@ -195,7 +195,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe bool SomePermissionDenied (global::Android.App.Activity host, params string[] perms)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [2];
-            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : ((global::Java.Lang.Object) host).Handle);
+            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : host.Handle);
             IntPtr native_perms = JNIEnv.NewArray (perms);
             __args [1] = new JniArgumentValue (native_perms);
             try {
@@ -216,7 +216,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe bool SomePermissionDenied (global::Android.Support.V4.App.Fragment host, params string[] perms)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [2];
-            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : ((global::Java.Lang.Object) host).Handle);
+            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : host.Handle);
             IntPtr native_perms = JNIEnv.NewArray (perms);
             __args [1] = new JniArgumentValue (native_perms);
             try {
@@ -237,7 +237,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe bool SomePermissionPermanentlyDenied (global::Android.App.Activity host, IList<string> deniedPermissions)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [2];
-            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : ((global::Java.Lang.Object) host).Handle);
+            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : host.Handle);
             IntPtr native_deniedPermissions = Android.Runtime.JavaList<string>.ToLocalJniHandle (deniedPermissions);
             __args [1] = new JniArgumentValue (native_deniedPermissions);
             try {
@@ -252,7 +252,7 @@ namespace Pub.Zentemex.Easypermissions
         public static unsafe bool SomePermissionPermanentlyDenied (global::Android.Support.V4.App.Fragment host, IList<string> deniedPermissions)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue [2];
-            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : ((global::Java.Lang.Object) host).Handle);
+            __args [0] = new JniArgumentValue ((host == null) ? IntPtr.Zero : host.Handle);
             IntPtr native_deniedPermissions = Android.Runtime.JavaList<string>.ToLocalJniHandle (deniedPermissions);
             __args [1] = new JniArgumentValue (native_deniedPermissions);
             try {
@@ -313,7 +313,7 @@ namespace Pub.Zentemex.Easypermissions
 
             public IPermissionCallbacksInvoker (IntPtr handle, JniHandleOwnership transfer) : base (Validate (handle), transfer)
             {
-                IntPtr local_ref = JNIEnv.GetObjectClass (((global::Java.Lang.Object) this).Handle);
+                IntPtr local_ref = JNIEnv.GetObjectClass (Handle);
                 this.class_ref = JNIEnv.NewGlobalRef (local_ref);
                 JNIEnv.DeleteLocalRef (local_ref);
             }
@@ -343,7 +343,7 @@ namespace Pub.Zentemex.Easypermissions
                 JValue* __args = stackalloc JValue [2];
                 __args [0] = new JValue (p0);
                 __args [1] = new JValue (native_p1);
-                JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onPermissionsDenied_ILjava_util_List_, __args);
+                JNIEnv.CallVoidMethod (Handle, id_onPermissionsDenied_ILjava_util_List_, __args);
                 JNIEnv.DeleteLocalRef (native_p1);
             }
 
@@ -372,7 +372,7 @@ namespace Pub.Zentemex.Easypermissions
                 JValue* __args = stackalloc JValue [2];
                 __args [0] = new JValue (p0);
                 __args [1] = new JValue (native_p1);
-                JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onPermissionsGranted_ILjava_util_List_, __args);
+                JNIEnv.CallVoidMethod (Handle, id_onPermissionsGranted_ILjava_util_List_, __args);
                 JNIEnv.DeleteLocalRef (native_p1);
             }
 
@@ -408,7 +408,7 @@ namespace Pub.Zentemex.Easypermissions
                 __args [0] = new JValue (requestCode);
                 __args [1] = new JValue (native_permissions);
                 __args [2] = new JValue (native_grantResults);
-                JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onRequestPermissionsResult_IarrayLjava_lang_String_arrayI, __args);
+                JNIEnv.CallVoidMethod (Handle, id_onRequestPermissionsResult_IarrayLjava_lang_String_arrayI, __args);
                 if (permissions != null) {
                     JNIEnv.CopyArray (native_permissions, permissions);
                     JNIEnv.DeleteLocalRef (native_permissions);
@@ -464,7 +464,7 @@ namespace Pub.Zentemex.Easypermissions
 
             public IRationaleCallbacksInvoker (IntPtr handle, JniHandleOwnership transfer) : base (Validate (handle), transfer)
             {
-                IntPtr local_ref = JNIEnv.GetObjectClass (((global::Java.Lang.Object) this).Handle);
+                IntPtr local_ref = JNIEnv.GetObjectClass (Handle);
                 this.class_ref = JNIEnv.NewGlobalRef (local_ref);
                 JNIEnv.DeleteLocalRef (local_ref);
             }
@@ -489,7 +489,7 @@ namespace Pub.Zentemex.Easypermissions
             {
                 if (id_onRationaleAccepted_I == IntPtr.Zero)
                     id_onRationaleAccepted_I = JNIEnv.GetMethodID (class_ref, "onRationaleAccepted", "(I)V");
-                JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onRationaleAccepted_I, new JValue (p0));
+                JNIEnv.CallVoidMethod (Handle, id_onRationaleAccepted_I, new JValue (p0));
             }
 
             static Delegate cb_onRationaleDenied_I;
@@ -512,7 +512,7 @@ namespace Pub.Zentemex.Easypermissions
             {
                 if (id_onRationaleDenied_I == IntPtr.Zero)
                     id_onRationaleDenied_I = JNIEnv.GetMethodID (class_ref, "onRationaleDenied", "(I)V");
-                JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onRationaleDenied_I, new JValue (p0));
+                JNIEnv.CallVoidMethod (Handle, id_onRationaleDenied_I, new JValue (p0));
             }
 
             internal static readonly JniPeerMembers _members = new JniPeerMembers ("pub/zentemex/easypermissions/EasyPermissions$RationaleCallbacks", typeof (IRationaleCallbacksInvoker));

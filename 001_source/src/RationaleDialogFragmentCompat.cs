@@ -53,8 +53,8 @@ namespace Pub.Zentemex.Easypermissions
             if (Handle != IntPtr.Zero)
                 return;
 
-            var __id = _members.InstanceMethods.StartCreateInstance("()V", GetType(), null);
-            SetHandle(__id.Handle, JniHandleOwnership.TransferLocalRef);
+            var __r = _members.InstanceMethods.StartCreateInstance("()V", GetType(), null);
+            SetHandle(__r.Handle, JniHandleOwnership.TransferLocalRef);
             _members.InstanceMethods.FinishCreateInstance("()V", this, null);
         }
 
@@ -118,7 +118,7 @@ namespace Pub.Zentemex.Easypermissions
             try
             {
                 JniArgumentValue* __args = stackalloc JniArgumentValue[2];
-                __args[0] = new JniArgumentValue((manager == null) ? IntPtr.Zero : ((global::Java.Lang.Object)manager).Handle);
+                __args[0] = new JniArgumentValue((manager == null) ? IntPtr.Zero : manager.Handle);
                 __args[1] = new JniArgumentValue(native_tag);
                 _members.InstanceMethods.InvokeVirtualVoidMethod("showAllowingStateLoss.(Landroid/support/v4/app/FragmentManager;Ljava/lang/String;)V", this, __args);
             }

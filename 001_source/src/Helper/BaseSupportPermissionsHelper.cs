@@ -56,13 +56,13 @@ namespace Pub.Zentemex.Easypermissions.Helper
             if (Handle != IntPtr.Zero)
                 return;
 
-            IntPtr native_host = JNIEnv.ToLocalJniHandle((Java.Lang.Object)host);
+            IntPtr native_host = JNIEnv.ToLocalJniHandle(host);
             try
             {
                 JniArgumentValue* __args = stackalloc JniArgumentValue[1];
                 __args[0] = new JniArgumentValue(native_host);
-                var __id = _members.InstanceMethods.StartCreateInstance("(Ljava/lang/Object;)V", GetType(), __args);
-                SetHandle(__id.Handle, JniHandleOwnership.TransferLocalRef);
+                var __r = _members.InstanceMethods.StartCreateInstance("(Ljava/lang/Object;)V", GetType(), __args);
+                SetHandle(__r.Handle, JniHandleOwnership.TransferLocalRef);
                 _members.InstanceMethods.FinishCreateInstance("(Ljava/lang/Object;)V", this, __args);
             }
             finally

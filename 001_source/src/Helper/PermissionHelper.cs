@@ -40,14 +40,14 @@ namespace Pub.Zentemex.Easypermissions.Helper
 		{
 			const string __id = "(Ljava/lang/Object;)V";
 
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (Handle != IntPtr.Zero)
 				return;
 
 			IntPtr native_host = JNIEnv.ToLocalJniHandle (host);
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (native_host);
-				var __r = _members.InstanceMethods.StartCreateInstance (__id, ((object) this).GetType (), __args);
+				var __r = _members.InstanceMethods.StartCreateInstance (__id, GetType (), __args);
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 				_members.InstanceMethods.FinishCreateInstance (__id, this, __args);
 			} finally {
@@ -390,8 +390,7 @@ namespace Pub.Zentemex.Easypermissions.Helper
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (native_p0);
-				var __rm = _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, __args);
-				return __rm;
+				return _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, __args);
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p0);
 			}
