@@ -14,11 +14,11 @@ namespace BririDex.Shared.Core.Database
 {
     public abstract class BaseDataModel
     {
-        protected bool DataModelInitiailized { get; private set; }
+        protected bool DataModelInitialized { get; private set; }
 
         public BaseDataModel() 
         {
-            this.DataModelInitiailized = false;
+            this.DataModelInitialized = false;
         } // constructor
 
         protected SQLiteAsyncConnection GetConnection()
@@ -62,7 +62,7 @@ namespace BririDex.Shared.Core.Database
 
             try
             {
-                if ((false == this.DataModelInitiailized) && (oConn != null))
+                if ((false == this.DataModelInitialized) && (oConn != null))
                 {
                     CreateTablesResult oTableResult = await this.CreateTables(oConn);
                     if (oTableResult != null)
@@ -73,7 +73,7 @@ namespace BririDex.Shared.Core.Database
                             Logger.Trace("[BaseDataModel:Initialize] Result oPair.Value=" + oPair.Value);
                         }
 
-                        this.DataModelInitiailized = true;
+                        this.DataModelInitialized = true;
                     }
                 }
             } // try
@@ -82,9 +82,9 @@ namespace BririDex.Shared.Core.Database
                 Logger.Trace("[BaseDataModel:Initialize] EXCEPTION E=" + e);
             }
 
-            Logger.Trace("[BaseDataModel:Initialize] DataModelInitiailized=" + this.DataModelInitiailized);
+            Logger.Trace("[BaseDataModel:Initialize] DataModelInitialized=" + this.DataModelInitialized);
 
-            return this.DataModelInitiailized;
+            return this.DataModelInitialized;
         } // Initialize()
 
         public virtual async Task<bool> Destroy()
@@ -109,7 +109,7 @@ namespace BririDex.Shared.Core.Database
 
                 bSuccess = (1 == iResult);
 
-                this.DataModelInitiailized = false;
+                this.DataModelInitialized = false;
             }
 
             Logger.Trace("[BaseDataModel:Destroy] bSuccess=" + bSuccess);
@@ -140,9 +140,9 @@ namespace BririDex.Shared.Core.Database
             if (bDestroyBeforeInsert)
             {
                 Logger.Trace("[BaseDataModel:BulkInsert] Destroy");
-                bool bDestorySuccess = await this.Destroy(oConn);
+                bool bDestroySuccess = await this.Destroy(oConn);
 
-                Logger.Trace("[BaseDataModel:BulkInsert] bDestorySuccess=" + bDestorySuccess);
+                Logger.Trace("[BaseDataModel:BulkInsert] bDestroySuccess=" + bDestroySuccess);
             }
 
             if (await this.Initialize(oConn))
@@ -341,12 +341,12 @@ namespace BririDex.Shared.Core.Database
 
             Logger.Trace("[BaseDataModel:QueryFirst]");
 
-            List<T> oPossibleR = await this.QueryCore<T, U>(oFilterExpressionList, oSortExpressionList, oSortAscendingList, oConn, false);
-            if(null != oPossibleR)
+            List<T> oQueryResult = await this.QueryCore<T, U>(oFilterExpressionList, oSortExpressionList, oSortAscendingList, oConn, false);
+            if(null != oQueryResult)
             {
-                if (oPossibleR.Count > 0)
+                if (oQueryResult.Count > 0)
                 {
-                    oResult = oPossibleR[0];
+                    oResult = oQueryResult[0];
                 }
             }
 
@@ -497,7 +497,7 @@ namespace BririDex.Shared.Core.Database
                     });
                 }
 
-                bSuccess = this.DataModelInitiailized && (iInsertActualCount == iInsertExpectedCount);
+                bSuccess = this.DataModelInitialized && (iInsertActualCount == iInsertExpectedCount);
             } // try
             catch (Exception e)
             {

@@ -19,9 +19,9 @@ namespace BririDex.Shared.Core.Database
             Logger.Trace("[BaseTable:DeserializeField]");
 
             // Need to mainpulate the expression, and grab the appropriate property and do a deserialization
-            string strSerializedO = (string)(((PropertyInfo)((MemberExpression)((LambdaExpression)oPropertyExpression).Body).Member).GetValue(this, null));
+            string sSerialized = (string)(((PropertyInfo)((MemberExpression)oPropertyExpression.Body).Member).GetValue(this, null));
 
-            return this.Deserialize<U>(strSerializedO);
+            return this.Deserialize<U>(sSerialized);
         }
 
         protected T Deserialize<T>(string s)
@@ -45,24 +45,24 @@ namespace BririDex.Shared.Core.Database
             Logger.Trace("[BaseTable:SerializeField]");
 
             // Need to mainpulate the expression, and grab the appropriate property and do a serialization
-            string strSerializedO = this.Serialize(oObject);
-            ((PropertyInfo)((MemberExpression)((LambdaExpression)oPropertyExpression).Body).Member).SetValue(this, strSerializedO, null);
+            string sSerialized = this.Serialize(oObject);
+            ((PropertyInfo)((MemberExpression)oPropertyExpression.Body).Member).SetValue(this, sSerialized, null);
         }
 
         protected string Serialize(object o)
         {
-            string strResult = null;
+            string sResult = null;
 
             try
             {
-                strResult = JsonConvert.SerializeObject(o);
+                sResult = JsonConvert.SerializeObject(o);
             } // try
             catch (Exception e)
             {
                 Logger.Trace("[BaseTable:Serialize] EXCEPTION E=" + e);
             }
 
-            return strResult;
+            return sResult;
         }
 
         public override string ToString()

@@ -82,7 +82,7 @@ namespace BririDex.Shared.Core.WebServices
 
         public bool Execute<T>(BaseRequest oRequest, Action<T> oCallback) where T : BaseResponse, new()
         {
-            bool oResult = true;
+            bool bResult = true;
 
             Logger.Trace("[BaseService:Execute<T>]");
 
@@ -100,7 +100,7 @@ namespace BririDex.Shared.Core.WebServices
                 }
             });
 
-            return oResult;
+            return bResult;
         }
 
 

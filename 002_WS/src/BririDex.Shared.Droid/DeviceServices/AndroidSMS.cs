@@ -33,9 +33,9 @@ namespace BririDex.Shared.Droid.DeviceServices
 
                 if((oRecipients != null) && (oRecipients.Count > 0))
                 {
-                    Uri oSMTPURI = Uri.Parse("smsto:" + StringUtilities.ForceString(oRecipients[0]));
+                    Uri oSMSToURI = Uri.Parse("smsto:" + StringUtilities.ForceString(oRecipients[0]));
 
-                    Intent intent = new Intent(Intent.ActionSendto, oSMTPURI);
+                    Intent intent = new Intent(Intent.ActionSendto, oSMSToURI);
                     intent.PutExtra("sms_body", StringUtilities.ForceString(sMessage));
                     intent.SetFlags(ActivityFlags.NewTask);
 

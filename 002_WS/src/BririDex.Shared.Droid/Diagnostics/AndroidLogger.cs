@@ -14,7 +14,7 @@ namespace BririDex.Shared.Droid.Diagnostics
 			Trace(sMessage, TraceLevel.Info);
 		}
 
-        public void Trace(string sMessage, TraceLevel eTraveLevel)
+        public void Trace(string sMessage, TraceLevel eTraceLevel)
         {
 			Console.WriteLine(sMessage);
         }

@@ -48,7 +48,7 @@ namespace BririDex.Shared.Droid.Environment
 
         #endregion
 
-        public AndroidSystemInfo(Context Context)
+        public AndroidSystemInfo(Context oContext)
         {
         }
 

@@ -52,9 +52,7 @@ namespace BririDex.Shared.Droid.UI
         {
             Logger.Trace("[BaseFragment:OnCreateView]");
 
-            View oView = UfPrepareForm(inflater, container, savedInstanceState);
-
-            return oView;
+            return UfPrepareForm(inflater, container, savedInstanceState);
         }
         
         public override void OnViewCreated(View view, Bundle savedInstanceState)
@@ -178,7 +176,7 @@ namespace BririDex.Shared.Droid.UI
                 var editText = sender as EditText;
 
                 var imm = (InputMethodManager) Activity.GetSystemService(Context.InputMethodService);
-                imm.HideSoftInputFromWindow(editText.WindowToken, 0); 
+                imm.HideSoftInputFromWindow(editText.WindowToken, HideSoftInputFlags.None); 
 
                 KeyboardGo(editText);
             }

@@ -212,10 +212,10 @@ namespace BririDex.Shared.Droid.UI
 
         #endregion
 
-        #region --- Quick Bookkeep Framework ---
+        #region --- Unified Framework ---
 
 		/// <summary>
-		/// Custom OnCreate Implementation- handles everything required to render a screen in the QB Framework
+		/// Custom OnCreate Implementation- handles everything required to render a screen in the Unified Framework
         /// Invoked in <see cref="OnCreate(Bundle)"/>
 		/// </summary>
         public virtual void UfInitializeScreen(Bundle oBundle)
@@ -401,7 +401,7 @@ namespace BririDex.Shared.Droid.UI
                 var editText = sender as EditText;
 
                 var imm = (InputMethodManager) GetSystemService(Context.InputMethodService);
-                imm.HideSoftInputFromWindow(editText.WindowToken, 0); 
+                imm.HideSoftInputFromWindow(editText.WindowToken, HideSoftInputFlags.None); 
 
                 KeyboardGo(editText);
             }

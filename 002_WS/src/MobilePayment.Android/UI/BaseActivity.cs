@@ -296,7 +296,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                 EditText editText = sender as EditText;
 
                 InputMethodManager imm = (InputMethodManager)GetSystemService(Context.InputMethodService);
-                imm.HideSoftInputFromWindow(editText.WindowToken, 0);
+                imm.HideSoftInputFromWindow(editText.WindowToken, HideSoftInputFlags.None);
 
                 KeyboardGo(editText);
             }

@@ -84,10 +84,10 @@ namespace BririDex.Shared.Core.App.Migration
             return iIndex;
         }
 
-        protected bool Migrate(string sDataVesion)
+        protected bool Migrate(string sDataVersion)
         {
             bool bSuccess = true;
-            int iDataVersion = IndexOfMatchingDataVersion(sDataVesion);
+            int iDataVersion = IndexOfMatchingDataVersion(sDataVersion);
             iDataVersion += 1;
             Logger.Trace("[BaseMigrator:Migrate] First Migration iDataVersion=" + iDataVersion);
 

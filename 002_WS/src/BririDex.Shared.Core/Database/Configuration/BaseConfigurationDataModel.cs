@@ -50,24 +50,24 @@ namespace BririDex.Shared.Core.Database.Configuration
                 Logger.Trace("[BaseConfigurationDataModel:Set] Initialized");
 
                 Expression<Func<ConfigurationItem, bool>> oFind = (s => s.Key.Equals(sKey));
-                ConfigurationItem oArticle = await this.QueryFirst<ConfigurationItem>(oFind, oConn);
-                if (oArticle != null)
+                ConfigurationItem oItem = await this.QueryFirst<ConfigurationItem>(oFind, oConn);
+                if (oItem != null)
                 {
                     Logger.Trace("[BaseConfigurationDataModel:Set] UPDATE");
-                    oArticle.Value = JsonConvert.SerializeObject(oValue);
-                    oArticle.Default = JsonConvert.SerializeObject(oDefault);
-                    iResult = await oConn.UpdateAsync(oArticle);
+                    oItem.Value = JsonConvert.SerializeObject(oValue);
+                    oItem.Default = JsonConvert.SerializeObject(oDefault);
+                    iResult = await oConn.UpdateAsync(oItem);
                 }
                 else
                 {
                     Logger.Trace("[BaseConfigurationDataModel:Set] INSERT");
-                    ConfigurationItem oNewArticle = new ConfigurationItem()
+                    ConfigurationItem oNewItem = new ConfigurationItem()
                     {
                         Key = sKey,
                         Value = JsonConvert.SerializeObject(oValue),
                         Default = JsonConvert.SerializeObject(oDefault)
                     };
-                    iResult = await oConn.InsertAsync(oNewArticle);
+                    iResult = await oConn.InsertAsync(oNewItem);
                 }
                 bSuccess = iResult == 1;
             }

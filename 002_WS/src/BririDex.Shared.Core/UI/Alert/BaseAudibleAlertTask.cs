@@ -48,7 +48,7 @@ namespace BririDex.Shared.Core.UI.Alert
         }
 
         // NOTE:  A derived class can override this behavior if desired - but this handles our actions above....
-        protected async override Task<bool> PerformTask(int oNewMessage, bool bQueueEmpty)
+        protected async override Task<bool> PerformTask(int iParameter, bool bQueueEmpty)
         {
             bool bSuccess = false;
 

@@ -30,37 +30,37 @@ namespace BririDex.Shared.Core.UI.ViewCoordination
 			Logger.Trace("[CoordinatedViewGroup:CoordinatedViewGroup:6]");
 		}
 
-		public CoordinatedViewGroup(T oID, IPlatformView lShow)
-			: this(oID, new List<IPlatformView>() { lShow }, null, true)
+		public CoordinatedViewGroup(T oID, IPlatformView oShow)
+			: this(oID, new List<IPlatformView>() { oShow }, null, true)
 		{
 			Logger.Trace("[CoordinatedViewGroup:CoordinatedViewGroup:5]");
 		}
 
-		public CoordinatedViewGroup(T oID, IPlatformView lShow, bool bBackNavigationEnabled)
-			: this(oID, new List<IPlatformView>() { lShow }, null, bBackNavigationEnabled)
+		public CoordinatedViewGroup(T oID, IPlatformView oShow, bool bBackNavigationEnabled)
+			: this(oID, new List<IPlatformView>() { oShow }, null, bBackNavigationEnabled)
 		{
 			Logger.Trace("[CoordinatedViewGroup:CoordinatedViewGroup:4]");
 		}
 
-		public CoordinatedViewGroup(T oID, List<IPlatformView> lShow) 
-			: this(oID, lShow, null, true)
+		public CoordinatedViewGroup(T oID, List<IPlatformView> oShow) 
+			: this(oID, oShow, null, true)
 		{
 			Logger.Trace("[CoordinatedViewGroup:CoordinatedViewGroup:3]");
 		}
 
-		public CoordinatedViewGroup(T oID, List<IPlatformView> lShow, bool bBackNavigationEnabled) 
-			: this(oID, lShow, null, bBackNavigationEnabled)
+		public CoordinatedViewGroup(T oID, List<IPlatformView> oShow, bool bBackNavigationEnabled) 
+			: this(oID, oShow, null, bBackNavigationEnabled)
 		{
 			Logger.Trace("[CoordinatedViewGroup:CoordinatedViewGroup:2]");
 		}
 
-		public CoordinatedViewGroup(T oID, List<IPlatformView> lShow, List<IPlatformView> lHide, bool bBackNavigationEnabled)
+		public CoordinatedViewGroup(T oID, List<IPlatformView> oShow, List<IPlatformView> lHide, bool bBackNavigationEnabled)
 		{
 			Logger.Trace("[CoordinatedViewGroup:CoordinatedViewGroup:1]");
 
 			ID = oID;
 
-			ShowViews = lShow;
+			ShowViews = oShow;
 
 			HideViews = lHide;
 

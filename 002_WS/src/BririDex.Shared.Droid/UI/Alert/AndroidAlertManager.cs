@@ -170,7 +170,7 @@ namespace BririDex.Shared.Droid.UI.Alert
 						Logger.Trace("[AndroidAlertManager:BringAppToForeground] oMyTask.Id=" + oMyTask.Id);
 
 						//FORCE THE MOVE
-						oActivityManager.MoveTaskToFront(oMyTask.Id, 0);
+						oActivityManager.MoveTaskToFront(oMyTask.Id, MoveTaskFlags.None);
 						//Set success
 						bSuccess = true;
 					}

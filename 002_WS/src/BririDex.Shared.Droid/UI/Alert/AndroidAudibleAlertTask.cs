@@ -36,9 +36,9 @@ namespace BririDex.Shared.Droid.UI.Alert
 				//Determine if the audio is appropriate
 				bool bSound = false;
 				bool bVibrate = false;
-				AudioManager oAudipManager = (AudioManager)Application.Context.GetSystemService(Context.AudioService);
+				AudioManager oAudioManager = (AudioManager)Application.Context.GetSystemService(Context.AudioService);
 
-				RingerMode eRinger = oAudipManager.RingerMode;
+				RingerMode eRinger = oAudioManager.RingerMode;
 				switch (eRinger)
 				{
 					case RingerMode.Silent:
