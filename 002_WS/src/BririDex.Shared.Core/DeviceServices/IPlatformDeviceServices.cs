@@ -9,7 +9,7 @@ namespace BririDex.Shared.Core.DeviceServices
 
     public interface IPlatformEmail
     {
-        bool SendEmail(List<string> sRecipients, string sSubject, string sBody);
+        bool SendEmail(List<string> oRecipients, string sSubject, string sBody);
     }
 
     public interface IPlatformMap

@@ -15,7 +15,7 @@ namespace BririDex.Shared.Droid.DeviceServices
             Logger.Trace("[AndroidEmail:AndroidEmail]");
         }
 
-        public bool SendEmail(List<string> sRecipients, string sSubject, string sBody)
+        public bool SendEmail(List<string> oRecipients, string sSubject, string sBody)
         {
             bool bSuccess = false;
 
@@ -25,7 +25,7 @@ namespace BririDex.Shared.Droid.DeviceServices
 			{
 				var email = new Intent(Intent.ActionSend);
 				email.SetType("message/rfc822");
-                email.PutExtra(Intent.ExtraEmail, sRecipients.ToArray());
+                email.PutExtra(Intent.ExtraEmail, oRecipients.ToArray());
                 email.PutExtra(Intent.ExtraSubject, StringUtilities.ForceString(sSubject));
                 email.PutExtra(Intent.ExtraText, StringUtilities.ForceString(sBody));
 				email.SetFlags(ActivityFlags.NewTask);
