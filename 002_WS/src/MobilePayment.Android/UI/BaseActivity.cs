@@ -207,15 +207,13 @@ namespace VALVALIX.MobilePayment.Android.UI
         private string GetAuthUsername()
         {
             byte[] abBase = Encoding.UTF8.GetBytes("SERVICE_USERNAME");
-            string sValue = new string(Encoding.UTF8.GetString(abBase).ToCharArray());
-            return sValue;
+            return new string(Encoding.UTF8.GetString(abBase).ToCharArray());
         }
 
         private string GetAuthPassword()
         {
             byte[] abBase = Encoding.UTF8.GetBytes("SERVICE_PASSWORD");
-            string sValue = new string(Encoding.UTF8.GetString(abBase).ToCharArray());
-            return sValue;
+            return new string(Encoding.UTF8.GetString(abBase).ToCharArray());
         }
 
         protected virtual void InitializeWebServices()
@@ -367,8 +365,8 @@ namespace VALVALIX.MobilePayment.Android.UI
 
             if (oError != null)
             {
-                sErrorMessage = Convert.ToString(oError.Message);
-                sErrorCode = Convert.ToString(Convert.ToInt32(oError.ID));
+                sErrorMessage = oError.Message;
+                sErrorCode = Convert.ToString(oError.ID);
             }
 
             ShowErrorAlert(sErrorMessage, sErrorCode);
@@ -436,17 +434,17 @@ namespace VALVALIX.MobilePayment.Android.UI
             if(EasyPermissions.HasPermissions(this, permissions))
             {
                 Logger.Trace("[BaseActivity:StartGeolocation] Permission Granted");
-                int iGPSScreemTimeout = 60;
+                int iGPSScreenTimeout = 60;
                 try
                 {
-                    iGPSScreemTimeout = Convert.ToInt32(m_oPreferences.GetString(Resources.GetString(Resource.String.GPSTimeout), "60"));
+                    iGPSScreenTimeout = Convert.ToInt32(m_oPreferences.GetString(Resources.GetString(Resource.String.GPSTimeout), "60"));
                 }
                 catch (Exception oException)
                 {
                     Logger.Trace("[BaseActivity:StartGeolocation] NO GPS SCREEN TIMEOUT EXCEPTION E=" + oException.ToString());
                 }
-                Logger.Trace(String.Format("[BaseActivity:StartGeolocation] iGPSScreemTimeout={0}", iGPSScreemTimeout));
-                bGeolocationStarted = Core.Geolocation.GeolocationManager.Instance.StartListening(iGPSScreemTimeout);
+                Logger.Trace(String.Format("[BaseActivity:StartGeolocation] iGPSScreenTimeout={0}", iGPSScreenTimeout));
+                bGeolocationStarted = Core.Geolocation.GeolocationManager.Instance.StartListening(iGPSScreenTimeout);
             }
             else
             {

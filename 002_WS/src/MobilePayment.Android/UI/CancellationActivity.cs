@@ -68,7 +68,7 @@ namespace VALVALIX.MobilePayment.Android.UI
 
             // Add handlers for success / fail buttons.
             var btnSuccess = FindViewById<Button>(Resource.Id.transactionCancellationSuccess);
-            btnSuccess.Click += (a, c) =>
+            btnSuccess.Click += (sender, args) =>
             {
                 if (m_oEventLimiter.EventTooSoon(btnSuccess))
                 {
@@ -80,7 +80,7 @@ namespace VALVALIX.MobilePayment.Android.UI
             };
 
             var btnFailure = FindViewById<Button>(Resource.Id.transactionCancellationFailure);
-            btnFailure.Click += (a, c) =>
+            btnFailure.Click += (sender, args) =>
             {
                 if (m_oEventLimiter.EventTooSoon(btnFailure))
                 {

@@ -15,7 +15,7 @@ namespace VALVALIX.MobilePayment.Android.UI
     public class ConfirmationActivity : BaseActivity, IOnMapReadyCallback
     {
         #region fields
-        protected const string MapFramentTag = "map_fragment";
+        protected const string MapFragmentTag = "map_fragment";
         #endregion     fields
 
         private GoogleMap _googleMap;
@@ -71,7 +71,7 @@ namespace VALVALIX.MobilePayment.Android.UI
             FragmentTransaction ft = FragmentManager.BeginTransaction();
 
             MapFragment mapFragment = MapFragment.NewInstance(oGoogleMapOptions);
-            ft.Add(Resource.Id.map_view, mapFragment, MapFramentTag);
+            ft.Add(Resource.Id.map_view, mapFragment, MapFragmentTag);
             ft.Commit();
 
             mapFragment.GetMapAsync(this);
@@ -81,7 +81,7 @@ namespace VALVALIX.MobilePayment.Android.UI
         {
             Logger.Trace("[ConfirmationActivity:MarkMap]");
 
-            MapFragment mapFragment = FragmentManager.FindFragmentByTag(MapFramentTag) as MapFragment;
+            MapFragment mapFragment = FragmentManager.FindFragmentByTag(MapFragmentTag) as MapFragment;
             if (mapFragment != null)
             {
                 Logger.Trace("[ConfirmationActivity:MarkMap] Get the map");

@@ -92,7 +92,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                 {
                     if (value != null)
                     {
-                        value = new string('*', value.Length);;
+                        value = new string('*', value.Length);
                     }
                 }
 

@@ -160,8 +160,8 @@ namespace VALVALIX.MobilePayment.Android.UI
             }
 
             // APPEND PREFERENCE ID TO TOKEN FOR BARCODE
-            string sPreferencedId = m_oPreferences.GetString(Resources.GetString(Resource.String.preference), "");
-            string sFormattedToken = string.Format("{0}{1}", sPreferencedId, sNewToken);
+            string sBarcodePrefix = m_oPreferences.GetString(Resources.GetString(Resource.String.preference), "");
+            string sFormattedToken = string.Format("{0}{1}", sBarcodePrefix, sNewToken);
             Logger.Trace("[TokenActivity:PopulateForm] sFormattedToken=" + sFormattedToken.ForceString());
             SetBarcode(sFormattedToken);
         }

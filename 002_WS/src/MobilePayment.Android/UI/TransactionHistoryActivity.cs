@@ -178,8 +178,8 @@ namespace VALVALIX.MobilePayment.Android.UI
 
                         // PROCESS THROUGH RESULTS 
                         ListView oListView = FindViewById<ListView>(Resource.Id.txnhistory_success_list);
-                        HistoryListAdapter aoHistory = new HistoryListAdapter(this, aoTransactionResults);
-                        RunOnUiThread(() => oListView.Adapter = aoHistory);
+                        HistoryListAdapter oHistoryListAdapter = new HistoryListAdapter(this, aoTransactionResults);
+                        RunOnUiThread(() => oListView.Adapter = oHistoryListAdapter);
                         Logger.Trace("[TransactionHistoryActivity:ExecuteService:oGetTransactionResultsResponse] Set Size");
 
                         // SUCCESS OR FAILURE

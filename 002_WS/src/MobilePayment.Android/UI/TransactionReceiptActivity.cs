@@ -98,7 +98,7 @@ namespace VALVALIX.MobilePayment.Android.UI
 
             // Add handlers for done buttons.
             var btnSuccessDone = FindViewById<Button>(Resource.Id.txReceiptSuccessDone);
-            btnSuccessDone.Click += (a, c) =>
+            btnSuccessDone.Click += (sender, args) =>
             {
                 if (m_oEventLimiter.EventTooSoon(btnSuccessDone))
                 {
@@ -110,7 +110,7 @@ namespace VALVALIX.MobilePayment.Android.UI
             };
 
             var btnFailureDone = FindViewById<Button>(Resource.Id.txReceiptFailureDone);
-            btnFailureDone.Click += (a, c) =>
+            btnFailureDone.Click += (sender, args) =>
             {
                 if (m_oEventLimiter.EventTooSoon(btnFailureDone))
                 {

@@ -365,10 +365,10 @@ namespace VALVALIX.MobilePayment.Android.UI
                                     {
                                         // Set
                                         sResultAmount        = "$" + oFuelTransactionResult.Amount.ToString("#,##0.00");
-                                        sResultUnitPrice     = "$" + oFuelTransactionResult.FuelPrice.ToString("#,##0.000") + "/" + Convert.ToString(oFuelTransactionResult.UnitsOfMeasure);
-                                        sResultQuantity      = Convert.ToString(oFuelTransactionResult.Quantity) + " " + Convert.ToString(oFuelTransactionResult.UnitsOfMeasure) + "(s)";
+                                        sResultUnitPrice     = "$" + oFuelTransactionResult.FuelPrice.ToString("#,##0.000") + "/" + oFuelTransactionResult.UnitsOfMeasure;
+                                        sResultQuantity      = Convert.ToString(oFuelTransactionResult.Quantity) + " " + oFuelTransactionResult.UnitsOfMeasure + "(s)";
                                         sResultTransactionId = Convert.ToString(oFuelTransactionResult.TransactionID);
-                                        sResultApprovalCode  = Convert.ToString(oFuelTransactionResult.NpcApprovalCode);
+                                        sResultApprovalCode  = oFuelTransactionResult.NpcApprovalCode;
                                     }
                                 }
                                 break;
@@ -381,7 +381,7 @@ namespace VALVALIX.MobilePayment.Android.UI
                                         // Set
                                         sResultAmount        = "$" + oInsideStoreTransactionResult.Amount.ToString("#,##0.00");
                                         sResultTransactionId = Convert.ToString(oInsideStoreTransactionResult.TransactionID);
-                                        sResultApprovalCode  = Convert.ToString(oInsideStoreTransactionResult.NpcApprovalCode);
+                                        sResultApprovalCode  = oInsideStoreTransactionResult.NpcApprovalCode;
                                     }
                                 }
                                 break;
@@ -427,11 +427,11 @@ namespace VALVALIX.MobilePayment.Android.UI
                             }
 
                             // Find
-                            TextView results_error_textview = (TextView)FindViewById(Resource.Id.txresult_failure_error_textview);
-                            if (results_error_textview != null && sGetTransactionResultResponseErrorMessage != null)
+                            TextView oErrorTextView = (TextView)FindViewById(Resource.Id.txresult_failure_error_textview);
+                            if (oErrorTextView != null && sGetTransactionResultResponseErrorMessage != null)
                             {
                                 // Set
-                                results_error_textview.Text = sGetTransactionResultResponseErrorMessage;
+                                oErrorTextView.Text = sGetTransactionResultResponseErrorMessage;
                             }
 
                             // Global
@@ -461,20 +461,20 @@ namespace VALVALIX.MobilePayment.Android.UI
         public void PopulateResultField(int iTextViewFieldResourceId, int iLabelStringResourceId, string sValue)
         {
             // Get
-            TextView txActivationSuccessField = (TextView)FindViewById(iTextViewFieldResourceId);
-            if (txActivationSuccessField != null)
+            TextView oFieldTextView = (TextView)FindViewById(iTextViewFieldResourceId);
+            if (oFieldTextView != null)
             {
                 // Test
                 if (sValue != null && sValue.Length > 0)
                 {
                     // Value-Based
-                    txActivationSuccessField.Visibility = ViewStates.Visible;
-                    txActivationSuccessField.Text = Resources.GetText(iLabelStringResourceId) + ": " + sValue;
+                    oFieldTextView.Visibility = ViewStates.Visible;
+                    oFieldTextView.Text = Resources.GetText(iLabelStringResourceId) + ": " + sValue;
                 }
                 else
                 {
                     // Value-Based
-                    txActivationSuccessField.Visibility = ViewStates.Gone;
+                    oFieldTextView.Visibility = ViewStates.Gone;
                 }
             }
         }
