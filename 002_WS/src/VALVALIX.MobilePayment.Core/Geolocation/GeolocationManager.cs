@@ -18,7 +18,7 @@ namespace VALVALIX.MobilePayment.Core.Geolocation
         private static readonly object c_oLock = new object();
 
         protected Geolocator m_oGeoLocator;
-        protected Func<Geolocator> geolocatorFactory;
+        protected Func<Geolocator> m_oGeolocatorFactory;
 
         protected Position m_oPosition;
 
@@ -71,26 +71,26 @@ namespace VALVALIX.MobilePayment.Core.Geolocation
         {
             Logger.Trace("[GeolocationManager:AndroidSetup]");
 
-            this.geolocatorFactory = () =>
+            this.m_oGeolocatorFactory = () =>
                 {
-                    var geolocator = new Geolocator(oContext);
+                    var oGeolocator = new Geolocator(oContext);
 
-                    this.InitializeGeolocator(geolocator);
-                    return geolocator;
+                    this.InitializeGeolocator(oGeolocator);
+                    return oGeolocator;
                 };
         }
 
-        protected bool InitializeGeolocator(Geolocator geolocator)
+        protected bool InitializeGeolocator(Geolocator oGeolocator)
         {
             bool bSuccess = false;
 
             Logger.Trace("[GeolocationManager:InitializeGeolocator]");
 
-            if (geolocator != null)
+            if (oGeolocator != null)
             {
-                geolocator.DesiredAccuracy = 50;
-                geolocator.PositionError += this.OnListeningError;
-                geolocator.PositionChanged += this.OnPositionChanged;
+                oGeolocator.DesiredAccuracy = 50;
+                oGeolocator.PositionError += this.OnListeningError;
+                oGeolocator.PositionChanged += this.OnPositionChanged;
                 bSuccess = true;
             }
             
@@ -113,7 +113,7 @@ namespace VALVALIX.MobilePayment.Core.Geolocation
             {
                 Logger.Trace("[GeolocationManager:StartListening] Instantiate");
 
-                m_oGeoLocator = this.geolocatorFactory();
+                m_oGeoLocator = this.m_oGeolocatorFactory();
             }
 
             Logger.Trace("[GeolocationManager:StartListening] iTimeoutInSeconds=" + iTimeoutInSeconds);
@@ -251,7 +251,7 @@ namespace VALVALIX.MobilePayment.Core.Geolocation
         //
         // Status Utilities
         //
-        public static String StatusMessage(Position oPosition, int iPositionExpirationTimout)
+        public static String StatusMessage(Position oPosition, int iPositionExpirationTimeout)
         {
             string sMessage = "Location: NO";
 
@@ -261,9 +261,9 @@ namespace VALVALIX.MobilePayment.Core.Geolocation
 
                 bool bExpired = false;
 
-                if(iPositionExpirationTimout > 0)
+                if(iPositionExpirationTimeout > 0)
                 {
-                    bExpired = dTS.TotalSeconds > (iPositionExpirationTimout * 60);
+                    bExpired = dTS.TotalSeconds > (iPositionExpirationTimeout * 60);
                 }
             
                 if(bExpired)

@@ -18,21 +18,21 @@ namespace VALVALIX.MobilePayment.Core.Models {
             this.ExecuteGetStoreAddress<VALVALIX.MobilePayment.Core.WebServices.GetStoreAddressResponse>( (VALVALIX.MobilePayment.Core.WebServices.GetStoreAddressResponse oGetStoreAddressResponse) => {
                 BririDex.Shared.Core.Diagnostics.Logger.Trace( "[LocationModel:ExecuteService:anonymous] GET STORE ADDRESS Complete" );
 
-                bool bResponseSuccess = false;
+                bool bServiceSuccess = false;
 
                 if( oGetStoreAddressResponse != null ) {
                     VALVALIX.MobilePayment.Core.WebServices.Error oError = oGetStoreAddressResponse.Error;
 
                     if( oError != null ) {
-                        if( (int) oError.ValidatedID == 0 ) {
+                        if( oError.ValidatedID == VALVALIX.MobilePayment.Core.WebServices.Error.ErrorIDEnum.Success ) {
                             VALVALIX.MobilePayment.Core.WebServices.ServiceConfiguration.MPayStoreLocation = oGetStoreAddressResponse.Store;
 
-                            bResponseSuccess = true;
+                            bServiceSuccess = true;
                         }
                     }
                 }
 
-                BririDex.Shared.Core.Diagnostics.Logger.Trace( "[LoginModel:ExecuteService:anonymous] bServiceSuccess=" + bResponseSuccess );
+                BririDex.Shared.Core.Diagnostics.Logger.Trace( "[LoginModel:ExecuteService:anonymous] bServiceSuccess=" + bServiceSuccess );
                 oCallback( oGetStoreAddressResponse );
             } );
 
@@ -63,7 +63,7 @@ namespace VALVALIX.MobilePayment.Core.Models {
             this.ExecuteGetAuthToken<VALVALIX.MobilePayment.Core.WebServices.GetAuthTokenResponse>( (VALVALIX.MobilePayment.Core.WebServices.GetAuthTokenResponse oGetAuthTokenResponse) => {
                 BririDex.Shared.Core.Diagnostics.Logger.Trace( "[LocationModel:DoGetAuthToken] GET AUTH TOKEN Complete" );
 
-                bool bResponseSuccess = false;
+                bool bServiceSuccess = false;
 
                 if( oGetAuthTokenResponse != null ) {
                     VALVALIX.MobilePayment.Core.WebServices.ServiceConfiguration.Token = oGetAuthTokenResponse.Token;
@@ -80,13 +80,13 @@ namespace VALVALIX.MobilePayment.Core.Models {
                     VALVALIX.MobilePayment.Core.WebServices.Error oError = oGetAuthTokenResponse.Error;
 
                     if( oError != null ) {
-                        if( (int) oError.ValidatedID == 0 ) {
-                            bResponseSuccess = true;
+                        if( oError.ValidatedID == VALVALIX.MobilePayment.Core.WebServices.Error.ErrorIDEnum.Success ) {
+                            bServiceSuccess = true;
                         }
                     }
                 }
 
-                BririDex.Shared.Core.Diagnostics.Logger.Trace( "[LocationModel:DoGetAuthToken] bServiceSuccess=" + bResponseSuccess );
+                BririDex.Shared.Core.Diagnostics.Logger.Trace( "[LocationModel:DoGetAuthToken] bServiceSuccess=" + bServiceSuccess );
                 oCallback( oGetAuthTokenResponse );
             } );
 

@@ -71,7 +71,6 @@ namespace VALVALIX.MobilePayment.Core.Models
             if (bFirstTime == false)
             {
                 TimeSpan oTimeSpan = DateTime.Now - m_dFirstQuery;
-                double dTotalMinutes = oTimeSpan.TotalMinutes;
                 Logger.Trace("[TransactionResultModel:TryExecuteService] oTimeSpan.TotalMinutes=" + oTimeSpan.TotalMinutes);
                 if (oTimeSpan.TotalMinutes < m_iResultOverallTimeout)
                 {

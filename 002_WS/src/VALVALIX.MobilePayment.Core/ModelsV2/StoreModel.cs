@@ -22,7 +22,7 @@ namespace VALVALIX.MobilePayment.Core.ModelsV2
 
             try
             {
-                FindStoresService oService = new WebServicesV2.FindStores.FindStoresService(new FindStoresRequest { SourceLatitude = fLatitude, SourceLongitude = fLongitude, RangeMiles = fRange });
+                FindStoresService oService = new FindStoresService(new FindStoresRequest { SourceLatitude = fLatitude, SourceLongitude = fLongitude, RangeMiles = fRange });
 
                 var oResponse = await oService.ExecuteAsync<FindStoresResponse>();
 
@@ -30,7 +30,7 @@ namespace VALVALIX.MobilePayment.Core.ModelsV2
                 {
                     Logger.Trace("[StoreModel:ExecuteFindStores] oResponse=" + oResponse);
 
-                    oResult.Success = (oResponse.Error.ID == 0);
+                    oResult.Success = (oResponse.Error.ID == (int)WebServicesV2.Common.Error.ErrorIDEnum.Success);
                     oResult.ErrorCode = oResponse.Error.ID;
                     oResult.ErrorMessage = oResponse.Error.Message;
 

@@ -81,7 +81,7 @@ namespace VALVALIX.MobilePayment.Core.WebServices
             ServiceConfiguration.Token = "";
             ServiceConfiguration.StoreCodeGeolocated = "";
             ServiceConfiguration.StoreCode = "";
-            ServiceConfiguration.PumpID = 0;
+            ServiceConfiguration.PumpID = ServiceConfiguration.UNINITIALIZED;
             ServiceConfiguration.Email = "";
             ServiceConfiguration.PIN = "";
             ServiceConfiguration.UserID = -1L;

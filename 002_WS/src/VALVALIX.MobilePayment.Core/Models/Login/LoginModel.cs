@@ -119,7 +119,7 @@ namespace VALVALIX.MobilePayment.Core.Models.Login
 			}
 
 			ServiceConfiguration.StoreCode = "";
-			ServiceConfiguration.PumpID = 0;
+			ServiceConfiguration.PumpID = ServiceConfiguration.UNINITIALIZED;
 			ServiceConfiguration.StoreCodeGeolocated = "";
 
 			if (Enum.IsDefined (typeof(ServiceConfiguration.SiteAuthorizationType), m_iSiteAuthorizationType)) 

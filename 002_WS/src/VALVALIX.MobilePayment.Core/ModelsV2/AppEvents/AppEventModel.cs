@@ -19,17 +19,17 @@ namespace VALVALIX.MobilePayment.Core.ModelsV2.AppEvents
         public async System.Threading.Tasks.Task<List<AppEvent>> GetAll()
         {
             Logger.Trace("[AppEventModel:GetAll]");
-            List<AppEvent> oResult = null;
+            List<AppEvent> oAppEvents = null;
 
             AppEventDataModel oDataModel = TinyIoCContainer.Current.Resolve<AppEventDataModel>();
 
             if (oDataModel != null)
             {
-                oResult = await oDataModel.QueryAll();
+                oAppEvents = await oDataModel.QueryAll();
             }
 
-            Logger.Trace("[AppEventModel:GetAll] oAppEvents=" + ((oResult != null) ? string.Concat(oResult.Select(o => o.ToString() + ", ")) : "NULL!!!"));
-            return oResult;
+            Logger.Trace("[AppEventModel:GetAll] oAppEvents=" + ((oAppEvents != null) ? string.Concat(oAppEvents.Select(o => o.ToString() + ", ")) : "NULL!!!"));
+            return oAppEvents;
         }
 
         public async System.Threading.Tasks.Task<bool> AddWebServiceEvent(string sSummary, string sDetail, string sRequestJson, string sResponseJson, System.Exception oException = null)
@@ -44,18 +44,18 @@ namespace VALVALIX.MobilePayment.Core.ModelsV2.AppEvents
 
         public async System.Threading.Tasks.Task<bool> Add(string sSummary, string sDetail, AppEventType eType, string sParameter1 = null, string sParameter2 = null, string sParameter3 = null)
         {
-            bool bResult = false;
+            bool bSuccess = false;
             Logger.Trace("[AppEventModel:Add]");
 
             AppEventDataModel oDataModel = TinyIoCContainer.Current.Resolve<AppEventDataModel>();
 
             if (oDataModel != null)
             {
-                bResult = await oDataModel.InsertAppEvent(sSummary, sDetail, eType, sParameter1, sParameter2, sParameter3);
+                bSuccess = await oDataModel.InsertAppEvent(sSummary, sDetail, eType, sParameter1, sParameter2, sParameter3);
             }
 
-            Logger.Trace("[AppEventModel:Add] bSuccess=" + bResult);
-            return bResult;
+            Logger.Trace("[AppEventModel:Add] bSuccess=" + bSuccess);
+            return bSuccess;
         }
     }
 }

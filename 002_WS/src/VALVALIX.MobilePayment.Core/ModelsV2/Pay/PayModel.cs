@@ -151,7 +151,7 @@ namespace VALVALIX.MobilePayment.Core.ModelsV2.Pay
                     {
                         Logger.Trace("[PayModel:ExecutePayByToken] oResponse=" + StringUtilities.GetProperties(oResponse));
 
-                        oResult.Success = (oResponse.Error.ID == 0);
+                        oResult.Success = (oResponse.Error.ID == (int)WebServicesV2.Common.Error.ErrorIDEnum.Success);
                         oResult.ErrorCode = oResponse.Error.ID;
                         oResult.ErrorMessage = oResponse.Error.Message;
                         oResult.Result = oResponse;
@@ -209,7 +209,7 @@ namespace VALVALIX.MobilePayment.Core.ModelsV2.Pay
                     {
                         Logger.Trace("[PayModel:ExecuteGetTransactionResultByToken] oResponse=" + StringUtilities.GetProperties(oResponse));
 
-                        oResult.Success = (oResponse.Error.ID == 0);
+                        oResult.Success = (oResponse.Error.ID == (int)WebServicesV2.Common.Error.ErrorIDEnum.Success);
                         oResult.ErrorCode = oResponse.Error.ID;
                         oResult.ErrorMessage = oResponse.Error.Message;
                         oResult.Result = oResponse;

@@ -78,7 +78,7 @@ namespace VALVALIX.MobilePayment.Core.WebServicesV2.Common
 
         public Error()
         {
-            this.ID = -1;
+            this.ID = (int)ErrorIDEnum.Unknown;
         }
     }
 }

@@ -5,10 +5,10 @@ namespace VALVALIX.MobilePayment.Core.WebServicesV2.PayByToken
 {
     public class PayByTokenService : Service
     {
-        public const string METHOD_URL = "PayByToken";
+        public const string SERVICE_URL_PAY_BY_TOKEN = "PayByToken";
 
         public PayByTokenService(PayByTokenRequest oRequest)
-            : base(METHOD_URL, oRequest)
+            : base(SERVICE_URL_PAY_BY_TOKEN, oRequest)
         {
         }
     }
