@@ -195,7 +195,7 @@ namespace MobilePayment.Tests.Droid
 
                 oSettings = new AndroidSettings(Boot(sData).ApplicationContext, Resource.Xml.preferences);
                 Assert.Equal(("http://127.0.0.1:6000/", false), (oSettings.GetString("pref_host_url"), oSettings.GetBool("pref_use_v2")));
-                Assert.Contains("[AndroidSettings:IsHiddenInitiailized] sInitialized=1", oLogger.Lines);
+                Assert.Contains("[AndroidSettings:IsHiddenInitialized] sInitialized=1", oLogger.Lines);
             }
             finally
             {

@@ -35,7 +35,7 @@ namespace MobilePayment.Tests.Core
         private class TestNavigation : IPlatformNavigation
         {
             public bool? Back;
-            public bool EnableBackwardkNavigation(bool bEnabled) { Back = bEnabled; return true; }
+            public bool EnableBackwardNavigation(bool bEnabled) { Back = bEnabled; return true; }
         }
 
         [Fact]

@@ -41,7 +41,7 @@ namespace BririDex.Shared.Droid.Settings
 			if(IsHiddenInitialized() == false)
 			{		
 				// Set "hidden" (or internal) defaults
-				bSuccess = InitiailizeHiddenSettings(oApplicationContext);
+				bSuccess = InitializeHiddenSettings(oApplicationContext);
 			}
 			else
 			{
@@ -57,18 +57,18 @@ namespace BririDex.Shared.Droid.Settings
 
             try
             {
-				string sHiddenDefaultsInitailized;
+				string sHiddenDefaultsInitialized;
 
-				sHiddenDefaultsInitailized = m_oPreferences.GetString(PREFERENCE_HIDDEN_DEFAULTS_INITIALIZED, "");
-				if((sHiddenDefaultsInitailized != null) && (sHiddenDefaultsInitailized.Length > 0))
+				sHiddenDefaultsInitialized = m_oPreferences.GetString(PREFERENCE_HIDDEN_DEFAULTS_INITIALIZED, "");
+				if((sHiddenDefaultsInitialized != null) && (sHiddenDefaultsInitialized.Length > 0))
                 {
-                    Logger.Trace("[AndroidSettings:IsHiddenInitiailized] sInitialized=" + sHiddenDefaultsInitailized);
+                    Logger.Trace("[AndroidSettings:IsHiddenInitialized] sInitialized=" + sHiddenDefaultsInitialized);
 					bIsHiddenInitialized = true;
                 }
             }
             catch (Exception e)
             {
-                Logger.Trace("[AndroidSettings:IsHiddenInitiailized] EXCEPTION E=" + e.ToString());
+                Logger.Trace("[AndroidSettings:IsHiddenInitialized] EXCEPTION E=" + e.ToString());
             }
 
 			Logger.Trace("[AndroidSettings:IsHiddenInitialized] bInitialized=" + bIsHiddenInitialized.ToString());
@@ -76,11 +76,11 @@ namespace BririDex.Shared.Droid.Settings
 			return bIsHiddenInitialized;
 		}
 
-		protected virtual bool InitiailizeHiddenSettings(Context oContext)
+		protected virtual bool InitializeHiddenSettings(Context oContext)
 		{
             bool bSuccess = false;
 
-			Logger.Trace("[AndroidSettings:InitiailizeHiddenSettings]");
+			Logger.Trace("[AndroidSettings:InitializeHiddenSettings]");
 
 			try
             {
@@ -98,10 +98,10 @@ namespace BririDex.Shared.Droid.Settings
             }
             catch (Exception e)
             {
-                Logger.Trace("[AndroidSettings:InitiailizeHiddenSettings] EXCEPTION E=" + e.ToString());
+                Logger.Trace("[AndroidSettings:InitializeHiddenSettings] EXCEPTION E=" + e.ToString());
             }
 
-            Logger.Trace("[AndroidSettings:InitiailizeHiddenSettings] bSuccess=" + bSuccess.ToString());
+            Logger.Trace("[AndroidSettings:InitializeHiddenSettings] bSuccess=" + bSuccess.ToString());
 
             return bSuccess;
         }

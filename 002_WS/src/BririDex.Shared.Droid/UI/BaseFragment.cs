@@ -105,7 +105,7 @@ namespace BririDex.Shared.Droid.UI
             base.OnDestroyView();
 
             // NOTE: We have to re-initialize the view if we go back to it.
-            Logger.Trace("[BaseFragment:OnDestroyView] View must be reinitiailized to be reused");
+            Logger.Trace("[BaseFragment:OnDestroyView] View must be reinitialized to be reused");
 
             BaseFragmentActivity oParentActivity = Activity as BaseFragmentActivity;
             if (oParentActivity != null)

@@ -241,7 +241,7 @@ namespace VALVALIX.MobilePayment.Android.UI
 
             Logger.Trace("[ActivationActivity:ShowActionBarMenu]");
 
-            if (m_oViewManager.CurrenPlatformViewId == PlatformViewIdType.Success)
+            if (m_oViewManager.CurrentPlatformViewId == PlatformViewIdType.Success)
             {
                 iMenu = Resource.Menu.transaction_action_menu;
             }

@@ -200,7 +200,7 @@ namespace VALVALIX.MobilePayment.Android.UI
         protected override int ShowActionBarMenu()
         {
             int iMenu = 0;
-            switch (m_oViewManager.CurrenPlatformViewId)
+            switch (m_oViewManager.CurrentPlatformViewId)
             {
                 case PlatformViewIdType.Content:
                     iMenu = Resource.Menu.transaction_history_menu;

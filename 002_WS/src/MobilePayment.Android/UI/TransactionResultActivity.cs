@@ -203,13 +203,13 @@ namespace VALVALIX.MobilePayment.Android.UI
             // Initialize Form
             int iMenu = 0;
             
-            // CurrenPlatformViewId Success
-            if (m_oViewManager.CurrenPlatformViewId == PlatformViewIdType.Success)
+            // CurrentPlatformViewId Success
+            if (m_oViewManager.CurrentPlatformViewId == PlatformViewIdType.Success)
             {
                 iMenu = Resource.Menu.menu_txresult_success_actionbar;
             }
-            // CurrenPlatformViewId Failure
-            else if (m_oViewManager.CurrenPlatformViewId == PlatformViewIdType.Failure)
+            // CurrentPlatformViewId Failure
+            else if (m_oViewManager.CurrentPlatformViewId == PlatformViewIdType.Failure)
             {
                 iMenu = Resource.Menu.menu_txresult_failure_actionbar;
             }

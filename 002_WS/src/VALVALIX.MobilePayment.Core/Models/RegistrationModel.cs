@@ -69,11 +69,11 @@ namespace VALVALIX.MobilePayment.Core.Models {
                 sGetParameter = "?" + HTTP_GET_PARAMETER_USERID + "=" + this.UserID;
             }
 
-            string sRegistationUrl = this.EnrollmentUrl + sGetParameter;
+            string sRegistrationUrl = this.EnrollmentUrl + sGetParameter;
 
-            BririDex.Shared.Core.Diagnostics.Logger.Trace( "[RegistrationModel:GetRegistrationUrl] sRegistationUrl=" + sRegistationUrl );
+            BririDex.Shared.Core.Diagnostics.Logger.Trace( "[RegistrationModel:GetRegistrationUrl] sRegistrationUrl=" + sRegistrationUrl );
 
-            return sRegistationUrl;
+            return sRegistrationUrl;
         }
 
         public NavigationAction HandleNavigation( string sUrl, bool bSuccess ) {
@@ -268,14 +268,14 @@ namespace VALVALIX.MobilePayment.Core.Models {
             return bSuccess;
         }
 
-        protected async Task<bool> HandleEnrollSumbit() {
+        protected async Task<bool> HandleEnrollSubmit() {
             bool bSuccess = false;
 
-            BririDex.Shared.Core.Diagnostics.Logger.Trace( "[RegistrationModel:HandleEnrollSumbit]" );
+            BririDex.Shared.Core.Diagnostics.Logger.Trace( "[RegistrationModel:HandleEnrollSubmit]" );
 
             bSuccess = true;
 
-            BririDex.Shared.Core.Diagnostics.Logger.Trace( "[RegistrationModel:HandleEnrollSumbit] bSuccess=" + bSuccess );
+            BririDex.Shared.Core.Diagnostics.Logger.Trace( "[RegistrationModel:HandleEnrollSubmit] bSuccess=" + bSuccess );
 
             return bSuccess;
         }

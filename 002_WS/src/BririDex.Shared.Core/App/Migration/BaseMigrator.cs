@@ -11,7 +11,7 @@ namespace BririDex.Shared.Core.App.Migration
     {
         public const string PREF_APP_VERSION = "pref_app_version";
         public const char BUILD_DELIMITER = '.';
-        public const int BUILD_DELIMITER_OCCURANCE = 3;
+        public const int BUILD_DELIMITER_OCCURRENCE = 3;
         #region "Constructors"
 
         public BaseMigrator()
@@ -46,7 +46,7 @@ namespace BririDex.Shared.Core.App.Migration
         protected virtual string FormattedVersionNumber(string sVersionNumber)
         {
             string sFormatted = sVersionNumber.ForceString("");
-            int iIndex = this.GetNthIndex(sVersionNumber, BUILD_DELIMITER, BUILD_DELIMITER_OCCURANCE);
+            int iIndex = this.GetNthIndex(sVersionNumber, BUILD_DELIMITER, BUILD_DELIMITER_OCCURRENCE);
             if (iIndex > 0)
             {
                 sFormatted = sFormatted.Substring(0, iIndex);

@@ -11,7 +11,7 @@ namespace BririDex.Shared.Core.UI.ViewCoordination
 
     public interface IPlatformNavigation
     {
-        bool EnableBackwardkNavigation(bool bEnabled);
+        bool EnableBackwardNavigation(bool bEnabled);
     }
 
     // The views a screen coordinates: its content, its activity (progress) view, and its results

@@ -172,7 +172,7 @@ namespace BririDex.Shared.Core.UI.ViewCoordination
 				// enable/disable platform forward/backward navigation...
 				if ((bSuccess) && (PlatformNavigation != null))
 				{
-					PlatformNavigation.EnableBackwardkNavigation(oViewGroup.BackNavigationEnabled);
+					PlatformNavigation.EnableBackwardNavigation(oViewGroup.BackNavigationEnabled);
 				}
 			}
 

@@ -12,10 +12,10 @@ namespace BririDex.Shared.Droid.UI.ViewCoordination
 
 		public BaseFragmentActivity Activity { get; set; }
 
-		public bool EnableBackwardkNavigation(bool bEnabled)
+		public bool EnableBackwardNavigation(bool bEnabled)
 		{
 			bool bSuccess = true;
-			Logger.Trace("[AndroidNavigation:EnableBackwardkNavigation] bEnabled=" + bEnabled);
+			Logger.Trace("[AndroidNavigation:EnableBackwardNavigation] bEnabled=" + bEnabled);
 			//Set
 			if (Activity != null)
 			{
@@ -26,6 +26,6 @@ namespace BririDex.Shared.Droid.UI.ViewCoordination
 			}
 			//Done
 			return bSuccess;
-		}//EnableBackwardkNavigation
+		}//EnableBackwardNavigation
 	}//AndroidNavigation
 }//BririDex.Shared.Droid.UI.ViewCoordination

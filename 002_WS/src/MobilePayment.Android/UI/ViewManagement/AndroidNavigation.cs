@@ -22,11 +22,11 @@ namespace VALVALIX.MobilePayment.Android.UI.ViewManagement
 
         #region IPlatformNavigation Interface
 
-		public bool EnableBackwardkNavigation(bool bEnabled)
+		public bool EnableBackwardNavigation(bool bEnabled)
 		{
 			bool bReturn = true;
 
-			Logger.Trace("[AndroidNavigation:EnableBackwardkNavigation] bEnabled=" + bEnabled);
+			Logger.Trace("[AndroidNavigation:EnableBackwardNavigation] bEnabled=" + bEnabled);
 
 			if (Activity != null)
 			{

@@ -19,7 +19,7 @@ namespace VALVALIX.MobilePayment.Core.UI.ViewManagement
     /// </summary>
     public class ViewManager : ViewCoordinator<PlatformViewIdType>
     {
-        public PlatformViewIdType CurrenPlatformViewId { get { return CurrentID; } }
+        public PlatformViewIdType CurrentPlatformViewId { get { return CurrentID; } }
     }
 
     /// <summary>
